@@ -1,0 +1,14 @@
+using EasyGame;
+using Game;
+using EasyNetwork;
+using Game.Protocol;
+using Backend;
+using GameFramework;
+using GameLogic;
+
+namespace Daldedor
+{
+    public partial class DaldedorPlayer : Player
+    {
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using EasyGame;
+using Game;
+using EasyNetwork;
+using Game.Protocol;
+using GameLogic;
+using Backend;
+
+namespace Daldedor
+{
+    public partial class DaldedorPlayer : Player
+    {
+        /// <summary>
+        /// Builds a player's detail from the live player when online, else from this server's
+        /// storage, then from cross-server storage.
+        /// </summary>
+        public async System.Threading.Tasks.Task<PlayerDetail> QueryPlayer(Game.PlayerKey key)
+        {
+            long pid = (long)key;
+            if (HasPlayer(pid))
+            {
+                var player = GetPlayer(pid);
+                return GetPlayerDetail(player);
+            }
+
+            var data = await Game.VeldaTec.DataStorage.QueryPlayer(pid,
+                new string[]{
+                    DaldedorPlayer.TEAM,
+                    DaldedorPlayer.UNITS,
+                    DaldedorPlayer.HOME,
+                    DaldedorPlayer.NEWEQUIPS,
+                });
+            // Cross-server data is only tried when the local lookup finds nothing.
+            if (data == null && Game.VeldaTec.CrossServerDataStorage != null)
+            {
+                data = await Game.VeldaTec.CrossServerDataStorage.QueryCrossServerPlayerData(pid);
+            }
+
+            if (data == null)
+            {
+                return null;
+            }
+
+            var detail = new PlayerDetail();
+            var playerInfo = data.info.ToPayerInfo(pid);
+            var team = data.extra[DaldedorPlayer.TEAM].Parse<TeamConfig>();
+            var pms = data.extra[DaldedorPlayer.UNITS].Parse<List<PetData>>();
+            var artifact = data.extra[DaldedorPlayer.NEWEQUIPS].Parse<List<NewEquipInfo>>();
+            // BATTLEPROGRESS is read here but is not among the keys requested above.
+            var extraBattleProgress = data.extra[DaldedorPlayer.BATTLEPROGRESS].Parse<BattleProgress>();
+            detail.playerInfo = playerInfo;
+            detail.team = team;
+            detail.battlePms = DaldedorPlayer.GetBattlePms(pms, team, artifact);
+            detail.helpPms = DaldedorPlayer.GetHelpPms(pms, team);
+            var extraHome = data.extra[DaldedorPlayer.HOME];
+            // Home is optional; an empty value leaves detail.home unset.
+            if (!String.IsNullOrEmpty(extraHome))
+            {
+                var myHome = extraHome.Parse<MyHomeInfo>();
+                detail.home = myHome.HomeInfo;
+            }
+
+            // Guild science is added only for a member whose guild id is non-zero and whose guild
+            // still exists.
+            var guildMember = Guild.FindMember(pid);
+            if (guildMember != null && guildMember.info.guildId != 0)
+            {
+                var guild = Guild.GetGuild(guildMember.info.guildId);
+                if (guild != null)
+                {
+                    detail.science = guild.GetMemberGuildScience(guildMember);
+                }
+            }
+
+            if( extraBattleProgress != null && extraBattleProgress.gymInfo != null )
+                detail.honorLv = extraBattleProgress.gymInfo.info.honorLevel;
+            
+            return detail;
+        }
+    }
+}

@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Linq;
+using EasyGame;
+using Game;
+using EasyNetwork;
+using Game.Protocol;
+using Backend;
+using GameFramework;
+using GameLogic;
+using DaldedorBackend;
+
+namespace Daldedor
+{
+    public partial class DaldedorPlayer : Player
+    {
+        /// <summary>
+        /// Returns the info for the given pet ids; ids that are not found are removed from the
+        /// caller's _pms list.
+        /// </summary>
+        public List<PmInfoData> GetTeamPmInfos(long key, List<int> _pms)
+        {
+            List<PmInfoData> result = new List<PmInfoData>();
+
+            DaldedorPlayer player = DaldedorPlayer.GetPlayerOrEmpty(key);
+            if (player != null)
+            {
+                for (int i = 0; i < _pms.Count; i++)
+                {
+                    int pmId = _pms[i];
+                    var pm = player.GetElfById(pmId);
+                    if (pm == null)
+                    {
+                        // Remove takes the first match by value and i-- re-reads the same index,
+                        // so the next id is not skipped.
+                        _pms.Remove(pmId);
+                        i--;
+                    }
+                    else
+                        result.Add(pm.Info);
+                }
+
+                return result;
+            }
+            else
+            {
+                // The offline query is not awaited: the method returns the empty result at once,
+                // and the continuation fills that same list and edits _pms later, on another
+                // thread.
+                Game.VeldaTec
+                .DataStorage
+                .QueryPlayer(key, new string[] { UNITS })
+                .ContinueWith(data =>
+                {
+                    var data2 = data.Result;
+                    if (data2 == null)
+                        return;
+
+                    var pms = data2.extra[UNITS].Parse<List<PetData>>();
+                    // NEWEQUIPS is read here but only UNITS is requested.
+                    var artifacts = data2.extra[NEWEQUIPS].Parse<List<NewEquipInfo>>();
+
+                    for (int i = 0; i < _pms.Count; i++)
+                    {
+                        var pmid = _pms[i];
+                        var elfData = pms.FirstOrDefault(e => e.id == pmid);
+                        if (elfData == null)
+                        {
+                            _pms.Remove(pmid);
+                            i--;
+                        }
+                        else
+                        {
+                            var elf = new PmInfo() 
+                            { 
+                                Data = elfData, 
+                                Info = new PmInfoData(), 
+                            };
+
+                            elf.Update(artifacts);
+
+                            result.Add(elf.Info);
+                        }
+                    }
+                });
+            } 
+
+            return result;
+        }
+    }
+}
