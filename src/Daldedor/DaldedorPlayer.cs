@@ -6,8 +6,6 @@ using Game;
 using GameLogic;
 using EasyGame;
 using Backend;
-using Table;
-using global::DaldedorProto;
 using EasyGame.Helper;
 using EasyGame.SDK.YW.JsonObject;
 namespace Daldedor

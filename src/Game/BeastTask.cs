@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MiviRen;
 using Pokemon;
 using PokemonBackend;
 

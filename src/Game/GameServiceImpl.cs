@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EasyGame;
-using Pomelo.Protocol;
-using Protocol;
-using Protocol.Extensions;
 using Backend;
 
 namespace Game

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Backend;
-using MiviRen;
 using Pokemon;
 using PokemonBackend;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Chocolate.Config;
 using Backend;
 using EasyGame;
 using PokemonBackend;
 using Pokemon;
 
-using CLProtocol;
 
 namespace Game
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Game.Protocol;
 using EasyGame.Protocol;
 using Pokemon.Protocol;
-using Google.ProtocolBuffers;
 using EasyGame.WordKeyReplace;
 
 

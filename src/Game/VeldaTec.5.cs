@@ -9,11 +9,8 @@ using Backend;
 using EasyGame;
 using EasyGame.Base;
 using GameLogic;
-using Google.Protobuf;
 using Pokemon;
 using PokemonBackend;
-using ProtocolCF;
-using EnvSet = PokemonServer.EnvSet;
 #endregion
 
 namespace Game

@@ -8,8 +8,6 @@ using EasyGame;
 using Pokemon;
 using PokemonBackend;
 using Backend;
-using AchievementProto;
-using AccountProto.Exceptions;
 using Pokemon.Protocol;
 
 namespace Game

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using EasyGame;
-using Game.Xsls;
-using SLG.Defines;
 
 namespace Pokemon
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using EasyGame;
 using Pokemon.Protocol;
-using Pokemon.Protocol.Entitys;
 using Server.Protocol;
 using Game.Protocol;
 using System.Linq;

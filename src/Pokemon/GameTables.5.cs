@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 using Message = Pokemon.Protocol.Message;
-using ErrorCode = Pokemon.Protocol.ErrorCode;
 using Item = Game.Protocol.BagType;
 using TReward = Game.Protocol.BagType[];
 using TEvent = System.Int32;

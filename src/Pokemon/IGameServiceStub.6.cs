@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using EasyGame;
 using Game;
-using Pokemon_Server;
 using Pokemon;
 
 namespace Pokemon

@@ -1,7 +1,6 @@
 using EasyGame;
 using Game;
 using Pokemon;
-using PokemonShare;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,22 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cynonix.Data.Proto;
 using Game;
-using Cynonix.Data;
 using EasyGame.Data.Proto;
-using Cynonix.Data.MailProto;
-using Cynonix.Data.ActivityProto;
 using EasyGame;
-using Cynonix.Data.ClientServerProto;
 using EasyGame.Data;
-using ProtoBuf;
-using Cynonix.Data.Client.PokemonProto;
-using Cynonix.BattleProto;
 using System.Collections;
-using Cynonix.BattleProto.Data;
-using Pokemon.Utility;
-using Pokemon.AI;
 
 namespace Pokemon
 {

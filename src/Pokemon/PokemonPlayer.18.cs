@@ -7,7 +7,6 @@ using EasyGame;
 using Game.Protocol;
 using GameFramework.Config;
 using System.Text.RegularExpressions;
-using Pokemon.GameLogic;
 using Server.Protocol;
 
 namespace Pokemon

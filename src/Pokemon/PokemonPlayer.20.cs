@@ -9,7 +9,6 @@ using PokemonServerMessageResult = PokemonBackend.ServerMessageResult;
 using PokemonBackend;
 using ServerGet = PokemonBackend.Get;
 using ServerCost = PokemonBackend.Cost;
-using Element = PokemonBackend.SkillFlag;
 
 namespace Pokemon
 {

@@ -6,7 +6,6 @@ using EasyGame;
 using EasyGame.Collection;
 
 using Game;
-using Game.Service;
 using Pokemon.Protocol;
 
 namespace Pokemon

@@ -9,11 +9,7 @@ using Game;
 using EasyNetwork.Serialize;
 using Pokemon.Protocol;
 using EasyNetwork;
-using TEntity;
-using Game.Message;
-using Pokemon.StreamPacket;
 using PokemonBackend;
-using PokemonGameLogic.Quests;
 using System.Xml.XPath;
 
 namespace Pokemon

@@ -1,0 +1,1 @@
+-- Schema of the t_* tables that the server reads and writes (MariaDB).
