@@ -5,23 +5,10 @@ using System.Threading.Tasks;
 using EasyGame;
 using Game;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
-        public ActivityInfo _activityInfo;
-        TeamConfig _team;
-        public QuestProgress _questProgress;
-        public BattleProgress _battleProgress;
-        List<PlayerInfo> _friendNotices = new List<PlayerInfo>();
-        List<FriendInfo> _friends = new List<FriendInfo>();
-        public static Dictionary<long, DaldedorPlayer> _players = new Dictionary<long, DaldedorPlayer>();
-        public static List<Message> _cachedMessages = new List<Message>();
-        public Guild Guild
-        {
-            get;
-            set;
-        }
         /// <summary>
         /// Pending requests are returned at once and leave the recommend cooldown untouched. Fresh
         /// recommendations are fetched only once the cooldown has passed. Otherwise the method
@@ -54,92 +41,6 @@ namespace Daldedor
             return ret;
         }
         /// <summary>
-        /// new point
-        /// 申请加好友
-        /// </summary>
-        /// <param name="fkey"></param>
-        public async Task<bool> ApplyAddFriend(Game.PlayerKey fkey)
-        {
-            // An existing friend cannot be requested again.
-            if (_friends.Any(f => f.sid == fkey.sid && f.pid == fkey.pid)) return false;
-
-            if (!HasPlayer(fkey))
-            {
-                return false;
-            }
-            var friend = GetPlayer(fkey);
-            // Both caps are checked against the target: a full friend list or a full request list
-            // rejects the request.
-            if (friend._friends.Count >= GameTables.Constant.friendMax)
-            {
-                return false;
-            }
-            if (friend._friendNotices.Count >= GameTables.Constant.friendNoticeMax)
-            {
-                return false;
-            }
-            // A request already pending from this player counts as success and is not stored a
-            // second time. Notices keep the pid in id and the sid in rank.
-            if (friend._friendNotices.FindIndex(f => f.id == Key.pid && f.rank == Key.sid) != -1)
-            {
-                return true;
-            }
-            var player = Game.VeldaTec.DataStorage.Query(fkey);
-            if (player == null)
-            {
-                return false;
-            }
-            // The notice goes into the target's in-memory list before it is persisted.
-            friend._friendNotices.Add(Info);
-            await Game.VeldaTec.DataStorage.InsertFriendNotice(fkey, Info);
-            return true;
-        }
-
-        /// <summary>
-        /// Accepts a pending request from fkey and returns the new entry for this player's list.
-        /// Only the other player's friend cap is checked here, and that player must be online.
-        /// </summary>
-        public async Task<FriendInfo> ApointAddFriend(Game.PlayerKey fkey)
-        {
-            if (_friends.Any(f => f.sid == fkey.sid && f.pid == fkey.pid)) return null;
-
-            // Only a player who has a pending notice here can be accepted. Both key parts are cast
-            // to int to match the notice fields.
-            if (_friendNotices.FindIndex(n => n.id == (int)fkey.pid && n.rank == (int)fkey.sid) == -1)
-            {
-                return null;
-            }
-
-            if (!HasPlayer(fkey))
-            {
-                return null;
-            }
-            var friend = GetPlayer(fkey);
-            if (friend._friends.Count >= GameTables.Constant.friendMax)
-            {
-                return null;
-            }
-
-            // The new friend starts with intimacy 0. The entry is a snapshot of the friend's info
-            // taken at this moment.
-            var f = new FriendInfo { power = friend.Info.power, intimacy = 0, id = friend.Info.id, rank = friend.Info.rank, level = friend.Info.level, visual = friend.Info.visual, name = friend.Info.name, ext = friend.Ext };
-            // Each side gets an entry describing the other, so the relation is symmetric in
-            // memory.
-            friend._friends.Add(new FriendInfo { id = Info.id, rank = Info.rank, level = Info.level, power = Info.power, visual = Info.visual, name = Info.name, ext = Ext });
-            _friends.Add(f);
-            OpLog("添加好友", EasyGame.JSON.Serialize(new { }), EasyGame.JSON.Serialize(new { pid = fkey.pid, sid = fkey.sid }));
-            friend.OpLog("添加好友", EasyGame.JSON.Serialize(new { }), EasyGame.JSON.Serialize(new { pid = Key.pid, sid = Key.sid }));
-            // The relation is stored once in each direction, matching the two in-memory entries.
-            await Game.VeldaTec.DataStorage.InsertFriendRelation(Key, fkey);
-            await Game.VeldaTec.DataStorage.InsertFriendRelation(fkey, Key);
-
-            // The friend is told about the change along with the count of their own remaining
-            // notices.
-            IGameNotifyProxy.OnFriendNotice(friend.Connection, GetNotice(_friendNotices.FindIndex(n => n.id == friend.ID && n.rank == friend.Key.sid)), friend._friendNotices.Count);
-            return f;
-        }
-
-        /// <summary>
         /// 忽略推荐列表中的玩家
         /// </summary>
         /// <param name="fkey"></param>
@@ -152,24 +53,6 @@ namespace Daldedor
         }
 
         /// <summary>
-        /// Results are appended to the in-memory lists rather than replacing them.
-        /// </summary>
-        public async Task<List<FriendInfo>> LoadFriends()
-        {
-            var friends = await Game.VeldaTec.DataStorage.QueryFriends(Key);
-            foreach (var f in friends)
-            {
-                _friends.Add(f);
-            }
-            var notices = await Game.VeldaTec.DataStorage.QueryFriendNotices(Key);
-            foreach (var n in notices)
-            {
-                _friendNotices.Add(n);
-            }
-            return _friends;
-        }
-
-        /// <summary>
         /// Drops the friendship on both sides. Any assist slot that points across it is cleared as
         /// well. The other player's memory and notification are handled only while that player is
         /// online, but both storage rows are always deleted.
@@ -179,7 +62,7 @@ namespace Daldedor
             _friends.RemoveAll(f => f.sid == (int)fkey.sid && f.pid == (long)fkey.pid);
 
             var team = _team;
-            // Zero in both sid and pid means no assist friend. FriendAssist stops when pid is 0.
+            // Zero in both sid and pid means no assist friend, and FriendAssist stops then.
             if (team.assistFriend.sid == fkey.sid && team.assistFriend.pid == fkey.pid)
             {
                 team.assistFriend.sid = 0;
@@ -187,7 +70,7 @@ namespace Daldedor
                 UpdateTeam(true);
             }
             var fid = (long)fkey;
-            DaldedorPlayer player = null;
+            PokemonPlayer player = null;
             if (HasPlayer(fid))
             {
                 player = GetPlayer(fid);
@@ -234,107 +117,6 @@ namespace Daldedor
             return true;
         }
 
-        public async Task<List<PlayerInfo>> LoadIAssist()
-        {
-            return await Game.VeldaTec.DataStorage.QueryIAssist(this.Key);
-        }
-
-        /// <summary>
-        /// Lends creatures between this player and the assist friend. Slot 0 of this team is copied
-        /// into the friend's team. If both sides have an assist elf, those two elves are swapped in
-        /// both collections and both teams. The method does nothing if no assist friend is set or
-        /// the friend is not online.
-        /// </summary>
-        public async Task FriendAssist()
-        {
-            if (_team.assistFriend.pid == 0) return;
-            var fid = _team.assistFriend;
-            var player = GetTryPlayer(fid);
-            if (player == null) return;
-            // This player takes the friend's city.
-            Info.city = player.Info.city;
-            var mem = _team.members[0];
-            // Slot 0 is copied into the friend's team only when it holds an elf, meaning id is not
-            // 0.
-            if (mem.id != 0)//主角色替换
-            {
-                player._team.members[0] = mem;
-                player.UpdateTeam(true);
-            }
-
-            var asst = _team.assist;
-            var asstFriend = player._team.assist;
-            // Zero means no assist is set. The swap needs an assist on both sides.
-            if (asst != 0 && asstFriend != 0)
-            {
-                var asstElf = GetElfById(asst);
-                var asstFElf = player.GetElfById(asstFriend);
-                if (asstElf != null && asstFElf != null)//协助者进行交换
-                {
-                    // Each dictionary keeps its own key but now holds the other player's elf
-                    // object.
-                    player._elfs[asstFriend] = asstElf;
-                    _elfs[asst] = asstFElf;
-                    player.UpdateElfs(true);
-                    UpdateElfs(true);
-                    IGameNotifyProxy.OnAddElfs(
-                        Connection,
-                        player.GetElfById(asstFriend)
-                        );
-                    // Only the first team slot holding the lent elf is replaced, and it is
-                    // replaced by a fresh member with only an id.
-                    for (int i = 0; i < _team.members.Length; ++i)//己方宠物替换
-                    {
-                        if (_team.members[i].id == asst)
-                        {
-                            _team.members[i] = new PmMember { id = asstFriend };
-                            break;
-                        }
-                    }
-                    UpdateTeam(true);
-                    IGameNotifyProxy.OnTeamChange(
-                        Connection,
-                        player.GetElfById(asstFriend),
-                        _team
-                        );
-
-                    for (int i = 0; i < player._team.members.Length; ++i)//协助者宠物替换
-                    {
-                        if (player._team.members[i].id == asstFriend)
-                        {
-                            player._team.members[i] = new PmMember { id = asst };
-                            break;
-                        }
-                    }
-                    player.UpdateTeam(true);
-                    IGameNotifyProxy.OnTeamChange(
-                        player.Connection,
-                        GetElfById(asst),
-                        player._team
-                        );
-                }
-            }
-            else
-            {
-                // When either assist is unset, only the friend's storage is saved and pushed to
-                // them.
-                player.UpdateStorage(true);
-                IGameNotifyProxy.OnStorage(player.Connection, player._elfs, player._elfStorage, player._items);
-            }
-            UpdateQuestProgress(QuestCategory.每日, false, true);
-            UpdateQuestProgress(true);
-            // Two log entries are written, one from each player's point of view. nAsst is
-            // overwritten with the friend's own key before the second entry.
-            var nFid = new PlayerKey { sid = Key.sid, pid = Key.pid };
-            var nAsst = new PlayerKey { sid = fid.sid, pid = fid.pid };
-            var fargs = new { fkey = fid.sid + ":" + fid.pid, input = "FriendAssist" };
-            OpLog("召唤助战", EasyGame.JSON.Serialize(fargs), EasyGame.JSON.Serialize(nFid));
-            nAsst.sid = player.Key.sid;
-            nAsst.pid = player.Key.pid;
-            fargs = new { fkey = Key.sid + ":" + Key.pid, input = "FriendAssist" };
-            OpLog("召唤助战", EasyGame.JSON.Serialize(fargs), EasyGame.JSON.Serialize(nAsst));
-        }
-
         /// <summary>
         /// The help counter is incremented and saved before any limit check, so the checks below
         /// only log and never undo the increment.
@@ -377,7 +159,7 @@ namespace Daldedor
 
             // Gems are only checked before creation. They are spent after a guild comes back, so a
             // failed creation costs nothing.
-            var guild = await Daldedor.Guild.CreateGuild(this, icon, buildingType, name);
+            var guild = await Pokemon.Guild.CreateGuild(this, icon, buildingType, name);
 
             if (guild == null) return null;
 
@@ -411,7 +193,7 @@ namespace Daldedor
                 return;
             }
 
-            Daldedor.Guild.DissoveGuild(guild);
+            Pokemon.Guild.DissoveGuild(guild);
         }
 
         public bool ApplyJoinGuild(int id)
@@ -421,13 +203,13 @@ namespace Daldedor
             GuildMember mem = null;
             // A stored member record gets its time refreshed even when the request is then
             // rejected because the record still names a guild.
-            if (Daldedor.Guild.TotalMembers.TryGetValue(Key, out mem))
+            if (Pokemon.Guild.TotalMembers.TryGetValue(Key, out mem))
             {
                 mem.info.time = DateTime.Now;
                 if (mem.info.guildId != 0) return false;
             }
 
-            var guild = Daldedor.Guild.GetGuild(id);
+            var guild = Pokemon.Guild.GetGuild(id);
             if (guild == null) return false;
 
             var ret = guild.ApplyJoinGuild(Info);
@@ -696,7 +478,7 @@ namespace Daldedor
             for (var i = list.Count - 1; i >= 0; i--)
             {
                 var n = list[i];
-                if (Daldedor.Guild.TotalMembers.TryGetValue(n.id, out mem))
+                if (Pokemon.Guild.TotalMembers.TryGetValue(n.id, out mem))
                 {
                     if (mem.info.guildId != 0)
                     {
@@ -972,7 +754,7 @@ namespace Daldedor
         public List<GuildBaseInfo> GetGuildList()
         {
             var infos = new List<GuildBaseInfo>();
-            var gs = Daldedor.Guild.Guilds.Values.ToArray();
+            var gs = Pokemon.Guild.Guilds.Values.ToArray();
             for (int i = 0, m = gs.Length; i < m; i++)
             {
                 infos.Add(gs[i].ToGuildBaseInfo());
@@ -982,7 +764,7 @@ namespace Daldedor
 
         public GuildBaseInfo QueryGuildInfo(int guildId)
         {
-            var guild = Daldedor.Guild.GetGuild(guildId);
+            var guild = Pokemon.Guild.GetGuild(guildId);
             if (guild == null) return null;
             else return guild.ToGuildBaseInfo();
         }
@@ -1104,7 +886,7 @@ namespace Daldedor
             return guild.SendGuildBossReward(Key, bossId);
         }
 
-        public LeaveDaldedorInfo LeaveDaldedor(int id)
+        public LeavePokemonInfo LeavePokemon(int id)
         {
             var pm = GetElfById(id);
             if (pm == null)
@@ -1120,10 +902,10 @@ namespace Daldedor
             var guild = Guild;
             if (guild == null)
             {
-                Log.Error("LeaveDaldedor:no guild");
+                Log.Error("LeavePokemon:no guild");
                 return null;
             }
-            return guild.LeaveDaldedor(this, Key, tinfo.attribute, id);
+            return guild.LeavePokemon(this, Key, tinfo.attribute, id);
         }
         #endregion
     }

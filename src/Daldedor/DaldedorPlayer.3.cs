@@ -1,19 +1,15 @@
 using EasyGame;
-using EasyNetwork;
-using GameFramework;
-using GameFramework.Data_Access.DataBaseService;
-using GameFramework.Network;
-using Daldedor.Protocol;
+using Pokemon.Protocol;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Daldedor
+namespace Pokemon
 {
     /// <summary>
     /// 玩家类,用于描述玩家数据.
     /// </summary>
-    public partial class DaldedorPlayer : Game.Player
+    public partial class PokemonPlayer : Game.Player
     {
         #region method Data
 
@@ -22,7 +18,7 @@ namespace Daldedor
         /// </summary>
         /// <param name="sortType"></param>
         /// <returns></returns>
-        public List<PmInfoData> SortDaldedorsBy(SortType sortType)
+        public List<PmInfoData> SortPokemonsBy(SortType sortType)
         {
             int gridIndex = 1;
 
@@ -44,7 +40,7 @@ namespace Daldedor
                         GuildScience science = null;
                         if (Guild != null)
                         {
-                            GuildMember member = Daldedor.Guild.FindMember(Key);
+                            GuildMember member = Pokemon.Guild.FindMember(Key);
                             if (member != null)
                             {
                                 science = Guild.GetMemberGuildScience(member);
@@ -331,7 +327,7 @@ namespace Daldedor
             if (Game.VeldaTec.CrossServerDataStorage == null)
             {
                 AddCacheMessage(item);
-                IGameNotifyProxy.OnMessage(Game.User.Multicast(_players.Values.Select(p =>p.ID).ToList()), channel, item);
+                IGameNotifyProxy.OnMessage(Backend.User.Multicast(_players.Values.Select(p =>p.ID).ToList()), channel, item);
             }
         }
         #endregion
@@ -582,11 +578,11 @@ namespace Daldedor
             UpdateExts(true);
             UpdateQuestProgress(true);
 
-            if (ret.daldedors.Count != 0)
+            if (ret.pokemons.Count != 0)
             {
-                for (int i = 0, l = ret.daldedors.Count; i < l; i++)
+                for (int i = 0, l = ret.pokemons.Count; i < l; i++)
                 {
-                    table_宝可梦 s = GameTables.TElfTbl[ret.daldedors[i].type];
+                    table_宝可梦 s = GameTables.TElfTbl[ret.pokemons[i].type];
                     GetHighQualityPet(SystemNoticeType.ospm, s.id, s, new string[] { Info.name, s.name });
                 }
             }
@@ -609,7 +605,7 @@ namespace Daldedor
         /// </summary>
         /// <param name="id">TRedElfShop id</param>
         /// <returns></returns>
-        public PmInfoData ExchangeDaldedor(int id)
+        public PmInfoData ExchangePokemon(int id)
         {
             TRedElfShop shopInfo = GameTables.GetTRedElfShop(id);
             if (shopInfo == null)
@@ -756,7 +752,7 @@ namespace Daldedor
             UpdatePms(true);
             if (_team.helps.Contains(id))
             {
-                UpdateHelpDaldedorStats();
+                UpdateHelpPokemonStats();
                 UpdateFightValue();
             }
             else if (elf.slot == 0)
@@ -795,7 +791,7 @@ namespace Daldedor
             UpdatePms(true);
             if (_team.helps.Contains(id))
             {
-                UpdateHelpDaldedorStats();
+                UpdateHelpPokemonStats();
                 UpdateFightValue();
             }
             else if(elf.slot == 0)

@@ -1,14 +1,11 @@
-using EasyNetwork;
 using EasyGame;
 using Game;
 using Game.Protocol;
 using Backend;
-using GameLogic;
-using GameFramework;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
     }
 }

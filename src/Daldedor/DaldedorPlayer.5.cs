@@ -6,9 +6,9 @@ using Backend;
 using EasyGame;
 using Game;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
 
         public enum YuandanRewardQuestType
@@ -50,7 +50,7 @@ namespace Daldedor
 
                 if (HasPlayer(id))
                 {
-                    DaldedorPlayer player = GetPlayer(id);
+                    PokemonPlayer player = GetPlayer(id);
                     data.info = player.Info;
 
                     data.follow = player.GetFollowPmData();

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 using Game;
-using EasyNetwork;
 using Game.Protocol;
 using Backend;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
         /// <summary>
         /// Rebuilds the friend-help notice list from stored records of type 1, keeping at most
@@ -37,7 +36,7 @@ namespace Daldedor
             // runs backwards from the one before it.
             var numRecord = records.Count;
             var deleteIDs = new List<int>();
-            var notifyRecord = new List<DaldedorBackend.RecordData>();
+            var notifyRecord = new List<PokemonBackend.RecordData>();
             notifyRecord.Add(records[numRecord - 1]);
             for (int i = numRecord - 2; i >= 0; i--)
             { 
@@ -146,7 +145,7 @@ namespace Daldedor
 
 
             var pid = (long)assist;
-            DaldedorPlayer assist2Player = null;
+            PokemonPlayer assist2Player = null;
             if (HasPlayer(pid))
             {
                 assist2Player = GetPlayer(pid);
@@ -157,7 +156,7 @@ namespace Daldedor
             else
             {
                 //! 查找数据，更新积分
-                var data = await Game.VeldaTec.DataStorage.QueryPlayer(pid, new string[] { DaldedorPlayer.ASSISTS, DaldedorPlayer.FRIENDPOINT });
+                var data = await Game.VeldaTec.DataStorage.QueryPlayer(pid, new string[] { PokemonPlayer.ASSISTS, PokemonPlayer.FRIENDPOINT });
                 if (data == null)
                 {
                     EasyGame.Log.Error("FriendAssist:player not exist:sid:{0},pid:{1}", assist.sid, assist.pid);
@@ -166,11 +165,11 @@ namespace Daldedor
 
                 int assistsCount = 0;
                 int friendPoint = 0;
-                string value = data.extra[DaldedorPlayer.ASSISTS];
+                string value = data.extra[PokemonPlayer.ASSISTS];
                 // A missing or empty stored value counts as zero.
                 if (!string.IsNullOrEmpty(value))
                     assistsCount = int.Parse(value);
-                value = data.extra[DaldedorPlayer.FRIENDPOINT];
+                value = data.extra[PokemonPlayer.FRIENDPOINT];
                 if (!string.IsNullOrEmpty(value))
                     friendPoint = int.Parse(value);
 
@@ -182,12 +181,12 @@ namespace Daldedor
                 PRankServer.UpdateRankValue(pid, RankType.FriendRank, assistsCount);
 
                 var extra = new Dictionary<string, string>();
-                extra.Add(DaldedorPlayer.ASSISTS, assistsCount.ToString());
-                extra.Add(DaldedorPlayer.FRIENDPOINT, friendPoint.ToString());
+                extra.Add(PokemonPlayer.ASSISTS, assistsCount.ToString());
+                extra.Add(PokemonPlayer.FRIENDPOINT, friendPoint.ToString());
                 Game.VeldaTec.DataStorage.UpdatePlayerData(pid, null, extra);
 
                 //! 添加友情推送
-                var record = new DaldedorBackend.Record(1, assist.sid, assist.pid, Key.sid, Key.pid, DateTime.Now, "");
+                var record = new PokemonBackend.Record(1, assist.sid, assist.pid, Key.sid, Key.pid, DateTime.Now, "");
                 Game.VeldaTec.DataStorage.AddRecord(record);
             }
         }

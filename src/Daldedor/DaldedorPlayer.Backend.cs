@@ -1,14 +1,11 @@
 using EasyGame;
 using Game;
-using EasyNetwork;
 using Game.Protocol;
 using Backend;
-using GameFramework;
-using GameLogic;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
     }
 }

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 using Game;
-using EasyNetwork;
 using Game.Protocol;
 using Backend;
-using GameLogic;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
         /// <summary>
         /// Returns null when no cross-server storage is set, and an empty list when it holds no
@@ -26,11 +24,11 @@ namespace Daldedor
                 var messages = await crossServerDataStorage.GetAllMessage(Game.VeldaTec.Cid);
                 if(messages != null && messages.Count > 0)
                 {
-                    Func<DaldedorBackend.Message, Message> func = (e) =>
+                    Func<PokemonBackend.Message, Message> func = (e) =>
                     {
                         var msg = new Message();
                         msg.id = e.id;
-                        msg.sender = ToDaldedorPlayerInfo(e.sender);
+                        msg.sender = ToPokemonPlayerInfo(e.sender);
                         msg.content = e.content;
                         msg.time = e.time;
                         return msg;

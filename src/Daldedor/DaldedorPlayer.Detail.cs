@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using EasyGame;
 using Game;
-using EasyNetwork;
 using Game.Protocol;
-using GameLogic;
 using Backend;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
         /// <summary>
         /// Builds a player's detail from the live player when online, else from this server's
@@ -26,10 +24,10 @@ namespace Daldedor
 
             var data = await Game.VeldaTec.DataStorage.QueryPlayer(pid,
                 new string[]{
-                    DaldedorPlayer.TEAM,
-                    DaldedorPlayer.UNITS,
-                    DaldedorPlayer.HOME,
-                    DaldedorPlayer.NEWEQUIPS,
+                    PokemonPlayer.TEAM,
+                    PokemonPlayer.UNITS,
+                    PokemonPlayer.HOME,
+                    PokemonPlayer.NEWEQUIPS,
                 });
             // Cross-server data is only tried when the local lookup finds nothing.
             if (data == null && Game.VeldaTec.CrossServerDataStorage != null)
@@ -44,16 +42,16 @@ namespace Daldedor
 
             var detail = new PlayerDetail();
             var playerInfo = data.info.ToPayerInfo(pid);
-            var team = data.extra[DaldedorPlayer.TEAM].Parse<TeamConfig>();
-            var pms = data.extra[DaldedorPlayer.UNITS].Parse<List<PetData>>();
-            var artifact = data.extra[DaldedorPlayer.NEWEQUIPS].Parse<List<NewEquipInfo>>();
+            var team = data.extra[PokemonPlayer.TEAM].Parse<TeamConfig>();
+            var pms = data.extra[PokemonPlayer.UNITS].Parse<List<PetData>>();
+            var artifact = data.extra[PokemonPlayer.NEWEQUIPS].Parse<List<NewEquipInfo>>();
             // BATTLEPROGRESS is read here but is not among the keys requested above.
-            var extraBattleProgress = data.extra[DaldedorPlayer.BATTLEPROGRESS].Parse<BattleProgress>();
+            var extraBattleProgress = data.extra[PokemonPlayer.BATTLEPROGRESS].Parse<BattleProgress>();
             detail.playerInfo = playerInfo;
             detail.team = team;
-            detail.battlePms = DaldedorPlayer.GetBattlePms(pms, team, artifact);
-            detail.helpPms = DaldedorPlayer.GetHelpPms(pms, team);
-            var extraHome = data.extra[DaldedorPlayer.HOME];
+            detail.battlePms = PokemonPlayer.GetBattlePms(pms, team, artifact);
+            detail.helpPms = PokemonPlayer.GetHelpPms(pms, team);
+            var extraHome = data.extra[PokemonPlayer.HOME];
             // Home is optional; an empty value leaves detail.home unset.
             if (!String.IsNullOrEmpty(extraHome))
             {

@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using EasyGame;
 using Game;
-using EasyNetwork;
 using Game.Protocol;
 using Backend;
-using GameFramework;
-using GameLogic;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
         /// <summary>
         /// Loads the player's mail from storage; when storage is not set, the current _mails is

@@ -2,16 +2,13 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 using Game;
-using EasyNetwork;
 using Game.Protocol;
 using Backend;
-using GameFramework;
-using GameLogic;
-using DaldedorBackend;
+using PokemonBackend;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
         /// <summary>
         /// Returns the info for the given pet ids; ids that are not found are removed from the
@@ -21,7 +18,7 @@ namespace Daldedor
         {
             List<PmInfoData> result = new List<PmInfoData>();
 
-            DaldedorPlayer player = DaldedorPlayer.GetPlayerOrEmpty(key);
+            PokemonPlayer player = PokemonPlayer.GetPlayerOrEmpty(key);
             if (player != null)
             {
                 for (int i = 0; i < _pms.Count; i++)

@@ -3,17 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 using Game;
-using EasyNetwork;
 using Game.Protocol;
-using GameLogic;
 using Backend;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
         // 塔防的接口
-        public List<PmInfoData> SweepQueryDaldedorInfo(int id, List<int> canUseList)
+        public List<PmInfoData> SweepQueryPokemonInfo(int id, List<int> canUseList)
         {
             // ** 塔防的宠物
             var perferPms = this._unit.pms.Where(p => p.Data.id != id && canUseList.Contains(p.Data.type)).ToList();

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 using Game;
-using EasyNetwork;
 using Game.Protocol;
-using GameLogic;
 using Backend;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
         /// <summary>
         /// Gets one pet's info from the live player if online, else rebuilds it from stored units
@@ -18,7 +16,7 @@ namespace Daldedor
         /// </summary>
         public async System.Threading.Tasks.Task<PmInfoData> GetPmInfoData(long key, int id)
         {
-            DaldedorPlayer player = null;
+            PokemonPlayer player = null;
             if (HasPlayer(key))
             {
                 player = GetPlayer(key);
@@ -64,7 +62,7 @@ namespace Daldedor
         {
             List<PmInfoData> result = new List<PmInfoData>();
 
-            DaldedorPlayer player = GetPlayerOrEmpty(key);
+            PokemonPlayer player = GetPlayerOrEmpty(key);
 
             if (player != null)
             {

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 using Game;
-using EasyNetwork;
 using Game.Protocol;
-using GameLogic;
 using Backend;
-using GameFramework;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
         /// <summary>
         /// Returns one entry per unit grid, in grid order: the info of a pet of the same quality as

@@ -2,14 +2,12 @@ using System;
 using System.Linq;
 using EasyGame;
 using Game;
-using EasyNetwork;
 using Game.Protocol;
-using GameLogic;
 using Backend;
 
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
 		/// <summary>
 		/// Returns false only when the pet is both on the team, as a battle or help pet, and

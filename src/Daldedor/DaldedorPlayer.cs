@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Timers;
 using Game;
-using GameLogic;
 using EasyGame;
 using Backend;
-using EasyGame.Helper;
-using EasyGame.SDK.YW.JsonObject;
-namespace Daldedor
+namespace Pokemon
 {
-    public partial class DaldedorPlayer : Player
+    public partial class PokemonPlayer : Player
     {
         #region protected
 
@@ -38,7 +35,7 @@ namespace Daldedor
             }
 
             GymTeamInfo gymTeamLi = new GymTeamInfo();
-            gymTeamLi.daldedorList = listTp;
+            gymTeamLi.pokemonList = listTp;
             gymTeamLi.hpState = listbl;
 
             // Each call appends one team entry. It is only safe because line 25 has just replaced
@@ -605,10 +602,10 @@ namespace Daldedor
         /// <summary>
         /// The key and data must be set before LoadData runs, because LoadData reads both.
         /// </summary>
-        public DaldedorPlayer(int id, long pk, Backend.PlayerData data)
+        public PokemonPlayer(int id, long pk, Backend.PlayerData data)
             : base(id, pk)
         {
-            Key = new Backend.PlayerKey(pk);
+            Key = new Game.PlayerKey(pk);
             this.data = data;
             LoadData();
 

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-namespace Daldedor
+namespace Pokemon
 {
     /// <summary>
     /// Holds gym rankings per server: each server owns a chain of rooms, and each player keeps one
     /// rank entry per room in a fixed array of length _roomCount.
     /// </summary>
-    public class Daldedor_GYM
+    public class Pokemon_GYM
     {
         /// <summary>
         /// Every PlayerRank.ranks array is allocated with this length, so room ids above it would
@@ -32,7 +32,7 @@ namespace Daldedor
             List<PlayerGYMRankData> rankDatas = await Game.DatabaseMysql.QueryObjectsAsync<PlayerGYMRankData>(selectRankSql);
             foreach (PlayerGYMRankData rankData in rankDatas)
             {
-                Backend.PlayerKey pk = new Backend.PlayerKey(rankData.sid, rankData.pid);
+                Game.PlayerKey pk = new Game.PlayerKey(rankData.sid, rankData.pid);
                 PlayerInfo info = await PRankServer.GetPlayerInfo(pk);
                 // Add throws on a duplicate key, so two rows for the same sid and pid abort the
                 // load.
@@ -203,7 +203,7 @@ namespace Daldedor
         /// </summary>
         private static async Task CreatePlayerRankData(long playerKey, int i, int value)
         {
-            Backend.PlayerKey pk = new Backend.PlayerKey(playerKey);
+            Game.PlayerKey pk = new Game.PlayerKey(playerKey);
             List<PlayerGYMRankData> ranks = await Game.DatabaseMysql.QueryObjectsAsync<PlayerGYMRankData>("select * from t_gym_ranks where sid=@p0 and pid=@p1;", pk.sid, pk.pid);
             if (ranks.Count != 0)
             {
@@ -223,7 +223,7 @@ namespace Daldedor
         /// </summary>
         private static async Task UpdatePlayerRankValue(long playerKey, int i, int value)
         {
-            Backend.PlayerKey pk = new Backend.PlayerKey(playerKey);
+            Game.PlayerKey pk = new Game.PlayerKey(playerKey);
             string sql = string.Format("update `t_gym_ranks` set `v{0}`=@p2 where `sid`=@p0 and `pid`=@p1;", i);
             await Game.DatabaseMysql.ExecuteSQLAsync(sql, pk.sid, pk.pid, value);
         }

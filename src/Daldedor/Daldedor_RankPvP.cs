@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Daldedor
+namespace Pokemon
 {
     /// <summary>
     /// Row shape of t_player_rankpvp; battles holds the JSON form of RankPvPMember.battles.

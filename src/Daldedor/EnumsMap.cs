@@ -1,4 +1,4 @@
-namespace Daldedor
+namespace Pokemon
 {
     #region EnumTyoe
 

@@ -5,18 +5,10 @@ using System.Xml.XPath;
 using Game.Protocol;
 using EasyGame;
 
-namespace Daldedor
+namespace Pokemon
 {
     public static partial class GameTables
     {
-        public static List<table_道馆名望等级以及收益> 道馆名望等级以及收益;
-        public static List<table_道馆转盘奖励> 道馆转盘奖励;
-        public static List<table_道馆关卡信息> 道馆关卡信息;
-        public static List<table_道馆表> 道馆表;
-		public static Dictionary<int,table_道馆表> TGYMTbl;
-		public static Dictionary<int,table_道馆关卡信息> TGYMStageInfoTbl;
-		public static Dictionary<int,List<TurntableItem>> TGYMRewardTbl;
-
         public static table_道馆关卡信息 GetTGYMStageInfo(int id)
 		{
 			table_道馆关卡信息 tbl;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 
-namespace Daldedor
+namespace Pokemon
 {
     public static partial class GameTables
     {

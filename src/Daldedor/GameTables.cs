@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
-using Daldedor;
+using Pokemon;
 
-namespace Daldedor
+namespace Pokemon
 {
 	public static partial class GameTables
 	{

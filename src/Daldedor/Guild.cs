@@ -4,9 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using DaldedorBackend;
+using PokemonBackend;
 
-namespace Daldedor
+namespace Pokemon
 {
     /// <summary>
     /// 公会
@@ -44,10 +44,10 @@ namespace Daldedor
         /// <param name="nickName"></param>
         /// <param name="player"></param>
         /// <returns></returns>
-        public static string CheckName(string nickName, DaldedorPlayer player)
+        public static string CheckName(string nickName, PokemonPlayer player)
         {
             //昵称长度超出上限，包含屏蔽字都视为异常
-            if (string.IsNullOrEmpty(nickName) || DaldedorPlayer.NameLimit(nickName) || !GameTables.WordFilter.StringTest(nickName))
+            if (string.IsNullOrEmpty(nickName) || PokemonPlayer.NameLimit(nickName) || !GameTables.WordFilter.StringTest(nickName))
             {
                 // A name that is empty, over the length limit or fails the word filter is replaced
                 // by the creating player's own name, so the check never rejects a request.
@@ -79,7 +79,7 @@ namespace Daldedor
             var sidString = String.Join(",", VeldaTec.serverIdList);
             string sql = string.Format("select * from t_guild where sid in({0});", sidString);
 
-            var guilds = await DatabaseMysql.QueryObjectsAsync<DaldedorGuildData>(sql);
+            var guilds = await DatabaseMysql.QueryObjectsAsync<PokemonGuildData>(sql);
             foreach (var dbguild in guilds)
             {
                 // When a guild id appears twice, the first row loaded wins and later rows are
@@ -92,7 +92,7 @@ namespace Daldedor
                 Guild guild = dbguild.ToGuild();
                 guild._members = new List<GuildMember>();
                 //加载会员
-                var list = await DatabaseMysql.QueryObjectsAsync<DaldedorGuildMemberData>
+                var list = await DatabaseMysql.QueryObjectsAsync<PokemonGuildMemberData>
                                     ("select * from t_guild_member where guildId=@p0;", guild.info.id);
                 foreach (var s in list)
                 {
@@ -142,7 +142,7 @@ namespace Daldedor
             // Players with guildId 0 are loaded into TotalMembers too. AddMember can then reuse
             // their record, keeping counters such as contribution, instead of creating a new one.
             sql = string.Format("select * from t_guild_member where guildId=0 and sid in({0});", sidString);
-            var members = await DatabaseMysql.QueryObjectsAsync<DaldedorGuildMemberData>(sql);
+            var members = await DatabaseMysql.QueryObjectsAsync<PokemonGuildMemberData>(sql);
             foreach (var s in members)
             {
                 var pk = new PlayerKey(s.sid, s.pid);
@@ -231,7 +231,7 @@ namespace Daldedor
             member.info.gemBuilding = new List<Item>();
             member.info.guildId = guildId;
             member.playerInfo = playerInfo;
-            member.info.leaveDaldedor = new List<LeaveDaldedorInfo>();
+            member.info.leavePokemon = new List<LeavePokemonInfo>();
             member.info.position = position;
 
             // The record is registered under the player key before any database insert, and
@@ -257,7 +257,7 @@ namespace Daldedor
         /// <summary>
         /// 创建公会
         /// </summary>
-        public static async Task<Guild> CreateGuild(DaldedorPlayer player, int icon, GuildBuildingType buildingType, string name)
+        public static async Task<Guild> CreateGuild(PokemonPlayer player, int icon, GuildBuildingType buildingType, string name)
         {
             var playerInfo = player.Info;
             Guild guild = new Guild();
@@ -290,11 +290,11 @@ namespace Daldedor
             player.SpendDiamonds(GameTables.GetGuildBuildingLv(buildingType, 1).coin, "创建公会");
 
             //更新数据库
-            DaldedorGuildData dbguild = guild.ToTGuildData();
-            Game.VeldaTec.DataStorage.CreateDaldedorGuild(dbguild);
+            PokemonGuildData dbguild = guild.ToTGuildData();
+            Game.VeldaTec.DataStorage.CreatePokemonGuild(dbguild);
             // The leader's record is read back from TotalMembers, which AddMember has just filled
             // in either branch.
-            DaldedorGuildMemberData dbmember = TotalMembers[playerInfo.id].ToTGuildMember();
+            PokemonGuildMemberData dbmember = TotalMembers[playerInfo.id].ToTGuildMember();
             Game.VeldaTec.DataStorage.CreatePolemonGuildMember(dbmember);
 
             // The guild becomes visible to lookups only after both database rows are written.
@@ -302,7 +302,7 @@ namespace Daldedor
             guild._members = new List<GuildMember>();
             guild._members.Add(TotalMembers[playerInfo.id]);
 
-            DaldedorPlayer.OpLog(player, "创建公会", EasyGame.JSON.Serialize(new { guildName = guild.info.name }));
+            PokemonPlayer.OpLog(player, "创建公会", EasyGame.JSON.Serialize(new { guildName = guild.info.name }));
 
             return guild;
         }
@@ -329,7 +329,7 @@ namespace Daldedor
                 }
             }
             Guilds.Remove(guild.info.id);
-            Game.VeldaTec.DataStorage.DissoveDaldedorGuild(guild.info.id);
+            Game.VeldaTec.DataStorage.DissovePokemonGuild(guild.info.id);
         }
 
         /// <summary>
@@ -418,7 +418,7 @@ namespace Daldedor
             }
 
             var dbmember = member.ToTGuildMember();
-            Game.VeldaTec.DataStorage.UpdateDaldedorGuildMember(dbmember);
+            Game.VeldaTec.DataStorage.UpdatePokemonGuildMember(dbmember);
             return member;
         }
 
@@ -521,7 +521,7 @@ namespace Daldedor
         /// 玩家登录
         /// </summary>
         /// <param name="player"></param>
-        public void PlayerLogin(DaldedorPlayer player)
+        public void PlayerLogin(PokemonPlayer player)
         {
             var playerInfo = player.Info;
 
@@ -544,7 +544,7 @@ namespace Daldedor
             member.Save();
             // The building degree ranking is refreshed on login only while that competition is
             // open for the player's server.
-            if (DaldedorPlayer.HasOpenCompetition(player.Key.sid, OpenCompetitionType.BuildingDegree, DateTime.Now))
+            if (PokemonPlayer.HasOpenCompetition(player.Key.sid, OpenCompetitionType.BuildingDegree, DateTime.Now))
                 player.UpdatePlayerOpenCompetionPrgress(OpenCompetitionType.BuildingDegree, TotalBuildingDegree);
         }
 
@@ -552,7 +552,7 @@ namespace Daldedor
         /// 玩家登出
         /// </summary>
         /// <param name="player"></param>
-        public void PlayerLogoff(DaldedorPlayer player)
+        public void PlayerLogoff(PokemonPlayer player)
         {
             var member = GetMember(player.Key);
             if (member == null)
@@ -573,7 +573,7 @@ namespace Daldedor
             try
             {
                 var dbguild = this.ToTGuildData();
-                Game.VeldaTec.DataStorage.UpdateDaldedorGuild(dbguild);
+                Game.VeldaTec.DataStorage.UpdatePokemonGuild(dbguild);
             }
             catch (Exception ex)
             {
@@ -591,7 +591,7 @@ namespace Daldedor
                 // Same guild row write as SaveGuildData. A failure here is logged and members are
                 // still saved.
                 var dbguild = this.ToTGuildData();
-                Game.VeldaTec.DataStorage.UpdateDaldedorGuild(dbguild);
+                Game.VeldaTec.DataStorage.UpdatePokemonGuild(dbguild);
             }
             catch (Exception ex)
             {
@@ -721,9 +721,9 @@ namespace Daldedor
             AddMember(playerInfo, GuildPositionType.Members);
             //更新入会玩家信息
 
-            if (DaldedorPlayer.HasPlayer(playerKey))
+            if (PokemonPlayer.HasPlayer(playerKey))
             {
-                var player = DaldedorPlayer.GetPlayer(playerKey);
+                var player = PokemonPlayer.GetPlayer(playerKey);
                 this.PlayerLogin(player);
                 player.UpdateQuestProgress(QuestCategory.Guild_namount, false, true);
                 player.Connection.OnApproveJoinGuild(this.ToGuildBaseInfo());
@@ -735,7 +735,7 @@ namespace Daldedor
             SaveGuildData();
 
             //临时日志
-            DaldedorPlayer.OpLog(playerKey, "加入公会", EasyGame.JSON.Serialize(new { type = "批准" }), EasyGame.JSON.Serialize(new { guildId = info.id, approver }));
+            PokemonPlayer.OpLog(playerKey, "加入公会", EasyGame.JSON.Serialize(new { type = "批准" }), EasyGame.JSON.Serialize(new { guildId = info.id, approver }));
             return true;
         }
 
@@ -787,9 +787,9 @@ namespace Daldedor
 
                 //助理在线 通知下助理职位变化
                 long targetId = assist.playerInfo.id;
-                if (DaldedorPlayer.HasPlayer(targetId))
+                if (PokemonPlayer.HasPlayer(targetId))
                 {
-                    var targetPlayer = DaldedorPlayer.GetPlayer(targetId);
+                    var targetPlayer = PokemonPlayer.GetPlayer(targetId);
                     targetPlayer.Connection.OnPositionChange(assist.info.position);
                 }
             }
@@ -1072,7 +1072,7 @@ namespace Daldedor
         /// <param name="id"></param>
         /// <param name="playerInfo"></param>
         /// <returns></returns>
-        public GuildBossInfo OpenGuildBoss(DaldedorPlayer player, int id, PlayerInfo playerInfo)
+        public GuildBossInfo OpenGuildBoss(PokemonPlayer player, int id, PlayerInfo playerInfo)
         {
             long playerKey = playerInfo.id;
             var member = GetMember(playerKey);
@@ -1253,12 +1253,12 @@ namespace Daldedor
                 return false;
             }
 
-            List<Item> lootItems = GameTables.GetLootItemsFromTLoot(t.openLoot, DaldedorPlayer.rand);
+            List<Item> lootItems = GameTables.GetLootItemsFromTLoot(t.openLoot, PokemonPlayer.rand);
 
             // Items are encoded as "type;count" joined by "|", e.g. (3,10) and (5,1) give
             // "3;10|5;1".
             var attachment = string.Join("|", lootItems.Select(e => string.Format("{0};{1}", e.type, e.count)));
-            DaldedorPlayer.SendSystemMail(creator, mailContent, tile, attachment);
+            PokemonPlayer.SendSystemMail(creator, mailContent, tile, attachment);
 
             tile = "助攻者奖励";
             // Helpers are taken in the order GetBossInfo just sorted, excluding the creator. Only
@@ -1268,10 +1268,10 @@ namespace Daldedor
             {
                 var top = tops[i];
                 // Each helper rolls loot separately, so helpers can receive different items.
-                lootItems = GameTables.GetLootItemsFromTLoot(t.helpLoot, DaldedorPlayer.rand);
+                lootItems = GameTables.GetLootItemsFromTLoot(t.helpLoot, PokemonPlayer.rand);
                 attachment = string.Join("|", lootItems.Select(e => string.Format("{0};{1}", e.type, e.count)));
                 long pid = top.info.id;
-                DaldedorPlayer.SendSystemMail(pid, mailContent, tile, attachment);
+                PokemonPlayer.SendSystemMail(pid, mailContent, tile, attachment);
             }
 
             // The boss is removed only after all mails are sent, so a failure part way leaves it
@@ -1290,7 +1290,7 @@ namespace Daldedor
         /// <param name="attribute"></param>
         /// <param name="id"></param>
         /// <returns></returns>
-        public LeaveDaldedorInfo LeaveDaldedor(DaldedorPlayer player, long playerKey, int attribute, int id)
+        public LeavePokemonInfo LeavePokemon(PokemonPlayer player, long playerKey, int attribute, int id)
         {
             var member = GetMember(playerKey);
             if (member == null)
@@ -1299,7 +1299,7 @@ namespace Daldedor
             }
 
             //已经留守了
-            var daldedor = member.info.leaveDaldedor.FirstOrDefault(p => p.daldedorId == id);
+            var daldedor = member.info.leavePokemon.FirstOrDefault(p => p.pokemonId == id);
             // Stationing is idempotent: a creature already stationed is returned without charging
             // again.
             if (daldedor != null)
@@ -1339,10 +1339,10 @@ namespace Daldedor
             //扣贡献值
             player.SpendGuildContribution(buildingInfo.cost, "公会寄放宝可梦", false);
 
-            daldedor = new LeaveDaldedorInfo();
-            daldedor.daldedorId = id;
+            daldedor = new LeavePokemonInfo();
+            daldedor.pokemonId = id;
             daldedor.leaveTime = DateTime.Now;
-            member.info.leaveDaldedor.Add(daldedor);
+            member.info.leavePokemon.Add(daldedor);
             member.Save();
             return daldedor;
         }
@@ -1353,7 +1353,7 @@ namespace Daldedor
         /// <param name="playerKey"></param>
         /// <param name="id"></param>
         /// <returns></returns>
-        public LeaveDaldedorInfo TakeBackDaldedor(long playerKey, int id)
+        public LeavePokemonInfo TakeBackPokemon(long playerKey, int id)
         {
             var member = GetMember(playerKey);
             if (member == null)
@@ -1361,15 +1361,15 @@ namespace Daldedor
                 return null;
             }
 
-            int index = member.info.leaveDaldedor.FindIndex(p => p.daldedorId == id);
+            int index = member.info.leavePokemon.FindIndex(p => p.pokemonId == id);
             if (index == -1)
             {
                 return null;
             }
-            var daldedor = member.info.leaveDaldedor[index];
+            var daldedor = member.info.leavePokemon[index];
 
             // Taking a creature back gives no refund of the stationing cost.
-            member.info.leaveDaldedor.RemoveAt(index);
+            member.info.leavePokemon.RemoveAt(index);
             member.Save();
             return daldedor;
         }

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using EasyGame;
-namespace Daldedor
+namespace Pokemon
 {
     public partial class IGameServiceStub : global::EasyGame.StubBase
     {
-        private IGameServiceImpl _handler;
         
         /// <summary>
         /// Each handler reads its arguments in the order the client wrote them. Reordering or
@@ -27,9 +26,9 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                // The session cast is inside the try block. A session that is not a DaldedorPlayer
+                // The session cast is inside the try block. A session that is not a PokemonPlayer
                 // becomes the generic -1 reply rather than escaping the handler.
-                bool __ret = _handler.StartHunt((global::Daldedor.DaldedorPlayer)__session.GetSession(), id, useSuccedaneum);
+                bool __ret = _handler.StartHunt((global::Pokemon.PokemonPlayer)__session.GetSession(), id, useSuccedaneum);
                 // SuccessLog is optional and runs only after the handler returns. It gets the
                 // arguments as an anonymous object keyed by name.
                 SuccessLog?.Invoke(__session.GetSession(), "进入狩猎区", new { id, useSuccedaneum }, __ret);
@@ -82,13 +81,13 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                global::Daldedor.PmInfoData __ret = _handler.Hunt((global::Daldedor.DaldedorPlayer)__session.GetSession(), pmId, itemId);
+                global::Pokemon.PmInfoData __ret = _handler.Hunt((global::Pokemon.PokemonPlayer)__session.GetSession(), pmId, itemId);
                 SuccessLog?.Invoke(__session.GetSession(), "抓捕宝可梦", new { pmId, itemId }, __ret);
                 __output.Write(0);
                 // FormatObjectLazy defers formatting the reply, so an object is built for the log
                 // only when debug output is on.
                 Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
-                global::Daldedor.Daldedor_ProtocolSerializeExtension.Write(__output, __ret);
+                global::Pokemon.Pokemon_ProtocolSerializeExtension.Write(__output, __ret);
             }
             catch (global::EasyGame.ServiceException ___e)
             {
@@ -122,7 +121,7 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                bool __ret = _handler.BuyItem((global::Daldedor.DaldedorPlayer)__session.GetSession(), itemId, itemCount);
+                bool __ret = _handler.BuyItem((global::Pokemon.PokemonPlayer)__session.GetSession(), itemId, itemCount);
                 SuccessLog?.Invoke(__session.GetSession(), "直接购买道具", new { itemId, itemCount }, __ret);
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, __ret);
@@ -160,11 +159,11 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                global::Daldedor.BuyShopItemRet __ret = _handler.BuyTowerShopItem((global::Daldedor.DaldedorPlayer)__session.GetSession(), id, count);
+                global::Pokemon.BuyShopItemRet __ret = _handler.BuyTowerShopItem((global::Pokemon.PokemonPlayer)__session.GetSession(), id, count);
                 SuccessLog?.Invoke(__session.GetSession(), "购买地底商城物品", new { id, count }, __ret);
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
-                global::Daldedor.Daldedor_ProtocolSerializeExtension.Write(__output, __ret);
+                global::Pokemon.Pokemon_ProtocolSerializeExtension.Write(__output, __ret);
             }
             catch (global::EasyGame.ServiceException ___e)
             {
@@ -196,11 +195,11 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                global::Daldedor.FamLvInfo __ret = _handler.EnterFam((global::Daldedor.DaldedorPlayer)__session.GetSession(), lv);
+                global::Pokemon.FamLvInfo __ret = _handler.EnterFam((global::Pokemon.PokemonPlayer)__session.GetSession(), lv);
                 SuccessLog?.Invoke(__session.GetSession(), "进入秘境层", new { lv }, __ret);
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
-                global::Daldedor.Daldedor_ProtocolSerializeExtension.Write(__output, __ret);
+                global::Pokemon.Pokemon_ProtocolSerializeExtension.Write(__output, __ret);
             }
             catch (global::EasyGame.ServiceException ___e)
             {
@@ -231,7 +230,7 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                int __ret = _handler.FamDice((global::Daldedor.DaldedorPlayer)__session.GetSession(), num);
+                int __ret = _handler.FamDice((global::Pokemon.PokemonPlayer)__session.GetSession(), num);
                 SuccessLog?.Invoke(__session.GetSession(), "秘境掷筛子", new { num }, __ret);
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, __ret);
@@ -268,11 +267,11 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                global::Daldedor.BattleEndRet __ret = _handler.FamEventLoot((global::Daldedor.DaldedorPlayer)__session.GetSession(), win, click);
+                global::Pokemon.BattleEndRet __ret = _handler.FamEventLoot((global::Pokemon.PokemonPlayer)__session.GetSession(), win, click);
                 SuccessLog?.Invoke(__session.GetSession(), "秘境事件结束", new { win, click }, __ret);
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
-                global::Daldedor.Daldedor_ProtocolSerializeExtension.Write(__output, __ret);
+                global::Pokemon.Pokemon_ProtocolSerializeExtension.Write(__output, __ret);
             }
             catch (global::EasyGame.ServiceException ___e)
             {
@@ -302,7 +301,7 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                bool __ret = _handler.BuyActivityBattleCount((global::Daldedor.DaldedorPlayer)__session.GetSession());
+                bool __ret = _handler.BuyActivityBattleCount((global::Pokemon.PokemonPlayer)__session.GetSession());
                 SuccessLog?.Invoke(__session.GetSession(), "购买碎片BOSS次数", new { }, __ret);
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, __ret);
@@ -339,11 +338,11 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                global::Daldedor.BattleEndRet __ret = _handler.EndActivityBattle((global::Daldedor.DaldedorPlayer)__session.GetSession(), win, cfgId);
+                global::Pokemon.BattleEndRet __ret = _handler.EndActivityBattle((global::Pokemon.PokemonPlayer)__session.GetSession(), win, cfgId);
                 SuccessLog?.Invoke(__session.GetSession(), "碎片BOSS结算", new { win, cfgId }, __ret);
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
-                global::Daldedor.Daldedor_ProtocolSerializeExtension.Write(__output, __ret);
+                global::Pokemon.Pokemon_ProtocolSerializeExtension.Write(__output, __ret);
             }
             catch (global::EasyGame.ServiceException ___e)
             {
@@ -373,11 +372,11 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                global::Daldedor.BattleEndRet __ret = _handler.SweepFam((global::Daldedor.DaldedorPlayer)__session.GetSession());
+                global::Pokemon.BattleEndRet __ret = _handler.SweepFam((global::Pokemon.PokemonPlayer)__session.GetSession());
                 SuccessLog?.Invoke(__session.GetSession(), "秘境扫荡", new { }, __ret);
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
-                global::Daldedor.Daldedor_ProtocolSerializeExtension.Write(__output, __ret);
+                global::Pokemon.Pokemon_ProtocolSerializeExtension.Write(__output, __ret);
             }
             catch (global::EasyGame.ServiceException ___e)
             {
@@ -408,7 +407,7 @@ namespace Daldedor
             try
             {
                 // On success the reply is just the leading int followed by status 0.
-                _handler.GMHelped((global::Daldedor.DaldedorPlayer)__session.GetSession());
+                _handler.GMHelped((global::Pokemon.PokemonPlayer)__session.GetSession());
                 __output.Write(0);
             }
             catch (global::EasyGame.ServiceException ___e)
@@ -441,7 +440,7 @@ namespace Daldedor
             {
                 // The await continues on whatever context the task completes on. Code after it
                 // must not assume it runs on the dispatcher's thread.
-                List<global::Daldedor.PlayerInfo> __ret = await _handler.GetCommendFriends((global::Daldedor.DaldedorPlayer)__session.GetSession());
+                List<global::Pokemon.PlayerInfo> __ret = await _handler.GetCommendFriends((global::Pokemon.PokemonPlayer)__session.GetSession());
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 // The list is written with the writer's own list overload rather than the protocol
@@ -477,10 +476,10 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                global::Daldedor.FriendCommentRet __ret = await _handler.RefreshCommendFriends((global::Daldedor.DaldedorPlayer)__session.GetSession());
+                global::Pokemon.FriendCommentRet __ret = await _handler.RefreshCommendFriends((global::Pokemon.PokemonPlayer)__session.GetSession());
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
-                global::Daldedor.Daldedor_ProtocolSerializeExtension.Write(__output, __ret);
+                global::Pokemon.Pokemon_ProtocolSerializeExtension.Write(__output, __ret);
             }
             catch (global::EasyGame.ServiceException ___e)
             {
@@ -509,7 +508,7 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                List<global::Daldedor.PlayerInfo> __ret = await _handler.LoadFriendNotices((global::Daldedor.DaldedorPlayer)__session.GetSession());
+                List<global::Pokemon.PlayerInfo> __ret = await _handler.LoadFriendNotices((global::Pokemon.PokemonPlayer)__session.GetSession());
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
@@ -546,7 +545,7 @@ namespace Daldedor
             try
             {
                 // Nothing is returned on success. The reply ends at status 0.
-                _handler.IgnoreFriendNotice((global::Daldedor.DaldedorPlayer)__session.GetSession(), fkey);
+                _handler.IgnoreFriendNotice((global::Pokemon.PokemonPlayer)__session.GetSession(), fkey);
                 __output.Write(0);
             }
             catch (global::EasyGame.ServiceException ___e)
@@ -575,7 +574,7 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                List<global::Daldedor.FriendInfo> __ret = await _handler.LoadFriends((global::Daldedor.DaldedorPlayer)__session.GetSession());
+                List<global::Pokemon.FriendInfo> __ret = await _handler.LoadFriends((global::Pokemon.PokemonPlayer)__session.GetSession());
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
@@ -610,7 +609,7 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                _handler.RemoveFriend((global::Daldedor.DaldedorPlayer)__session.GetSession(), fkey);
+                _handler.RemoveFriend((global::Pokemon.PokemonPlayer)__session.GetSession(), fkey);
                 __output.Write(0);
             }
             catch (global::EasyGame.ServiceException ___e)
@@ -641,7 +640,7 @@ namespace Daldedor
             __output.Write(1);
             try
             {
-                bool __ret = _handler.SetAssist((global::Daldedor.DaldedorPlayer)__session.GetSession(), id);
+                bool __ret = _handler.SetAssist((global::Pokemon.PokemonPlayer)__session.GetSession(), id);
                 __output.Write(0);
                 Log.Debug("Reply({0}) {1}", __session.ID, __ret);
                 __output.Write(__ret);

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 
-namespace Daldedor
+namespace Pokemon
 {
 	class MatchPlayer
 	{

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using DaldedorBackend;
+using PokemonBackend;
 
-namespace Daldedor
+namespace Pokemon
 {
     public class Ranking<T>
     {

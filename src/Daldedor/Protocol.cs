@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 
-namespace Daldedor
+namespace Pokemon
 {
     public class PlayerInfoDataExt : Backend.PlayerInfoData
     {
@@ -325,7 +325,7 @@ namespace Daldedor
             if (states == null)
             {
                 // The upper bound is exclusive, so the seed is between 1 and 0xFFFE.
-                data.seed = DaldedorPlayer.rand.Next(1, 0xFFFF);
+                data.seed = PokemonPlayer.rand.Next(1, 0xFFFF);
                 states = new uint[Mining.row];
                 data.states = states;
                 data.dig = new List<MiningDig>();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Backend;
+using EasyGame;
 using Pokemon;
 using PokemonBackend;
 
@@ -50,7 +51,7 @@ namespace Game
                     // listed may be seeded.
                     if (playerdata == null)
                     {
-                        MiviRen.Log.Error("跨服精灵大赛机器人设置失败:{0}", VeldaTec.Cid);
+                        Log.Error("跨服精灵大赛机器人设置失败:{0}", VeldaTec.Cid);
                         continue;
                     }
 

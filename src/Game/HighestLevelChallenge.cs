@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Backend;
+using EasyGame;
 using Pokemon;
 using PokemonBackend;
 

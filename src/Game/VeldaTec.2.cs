@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using EasyGame;
 using Backend;
-using Util;
 using Pokemon;
 using PokemonBackend;
 
@@ -359,37 +358,6 @@ namespace Game
             }
         }
         #endregion
-
-        /// <summary>
-        /// Does nothing except on Sundays. It is async void, so callers cannot await it, and
-        /// exceptions inside the try are only logged.
-        /// </summary>
-        private async void UpdateMuteWords()
-        {
-            if (DateTime.Now.DayOfWeek == DayOfWeek.Sunday)
-            {
-                // This log stays empty when the response is rejected, so an empty debug line is
-                // written in that case.
-                var log = "";
-                try
-                {
-                    var data = await VeldaTec.CurrentPokemonGame._httpClient.GetStringAsync(MuteWordsUrl);
-                    // An HTML page or an empty body is not taken as the word list, and the
-                    // previous regex string stays in place.
-                    if (!data.Contains("<!DOCTYPE html>") && !string.IsNullOrEmpty(data))
-                    {
-                        VeldaTec.CurrentPokemonGame._forbiddenWordsRegex = data;
-                        log = "获取禁言词汇成功";
-                    }
-
-                }
-                catch (Exception e)
-                {
-                    log = "获取敏感词列表异常:" + e;
-                }
-                Log.Debug(log);
-            }
-        }
 
         void ICmdLine.SetIOS(bool ios)
         {

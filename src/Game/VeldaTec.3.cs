@@ -4,6 +4,8 @@ using Backend;
 using EasyGame;
 using PokemonBackend;
 using Pokemon;
+using PlayerInfo = Pokemon.PlayerInfo;
+using Message = Pokemon.Message;
 
 
 namespace Game

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Game.Protocol;
 using EasyGame.Protocol;
 using Pokemon.Protocol;
-using EasyGame.WordKeyReplace;
+using EasyGame;
 
 
 using Pokemon;
@@ -807,6 +807,12 @@ namespace Game
         public BattleEndRet EndChallenge(PokemonPlayer pokemonPlayer, bool win, int pmid)
         {
             return pokemonPlayer.EndChallenge(win, pmid);
+        }
+
+        public GetMailItemRet GetNoviceReward(PokemonPlayer pokemonPlayer, int num)
+        {
+            // No request id reaches this member and no table holds novice stage rewards.
+            throw new ServiceException(-1, "novice reward is not served");
         }
 
         public MythicalInfo StartChallenge(PokemonPlayer pokemonPlayer, int pmid)

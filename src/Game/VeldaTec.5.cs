@@ -2,13 +2,10 @@
 
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using Backend;
 using EasyGame;
-using EasyGame.Base;
-using GameLogic;
 using Pokemon;
 using PokemonBackend;
 #endregion

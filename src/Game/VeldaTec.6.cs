@@ -419,20 +419,6 @@ namespace Game
 
 
         /// <summary>
-        /// Polls until TaskYield returns true and asks the data storage to refresh its ban list on
-        /// each pass. It skips any pass where storage is not yet set up.
-        /// </summary>
-        private async void UpdateBanList()
-        {
-            while (!await this.TaskYield())
-            {
-                if (DataStorage.R == null) continue;
-
-                DataStorage.R.UpdateBanList();
-            }
-        }
-
-        /// <summary>
         /// Runs the flush context on its own thread. Run blocks that thread until Exit is called in
         /// CloseFlush.
         /// </summary>

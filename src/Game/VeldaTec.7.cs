@@ -259,7 +259,7 @@ INSERT INTO t_operation_log_{0} (sid,pid,operation,args,result,time) VALUES ", n
             }
         }
 
-        public async Task<Backend.User> LoadUser(long playerKey, int uid)
+        public override async Task<Backend.User> LoadUser(long playerKey, int uid)
         {
             EasyGame.Log.Debug("载入玩家");
             if (_shutDown)
@@ -306,80 +306,6 @@ INSERT INTO t_operation_log_{0} (sid,pid,operation,args,result,time) VALUES ", n
             public int sid;
             public int pid;
             public string ext;
-        }
-
-        async Task ConnectDataStorage(string name, string secret, IDataStorageNotify handler, string dbName)
-        {
-            while (true)
-            {
-                var data = await ServiceManager.GetServiceInfo(dbName);
-                if (data.Status != ServiceStatus.Running)
-                {
-                    await Context.Delay(1000);
-                    continue;
-                }
-
-                GameServiceInfo info = EasyGame.JSON.Parse<GameServiceInfo>(data.CustomInfo);
-                try
-                {
-                    EasyGame.Log.Info("Connect to DataStorage({0}:{1}) service...", info.IP, info.Port);
-                    var c = new EasyGame.Communicator(EasyGame.ProtocolFlag.DefaultValue);
-                    var proxy = await c.ConnectAsync<PokemonBackend.IPokemonDataStorageProxy>(info.IP, info.Port, null);
-                    VeldaTec.DataStorage = proxy;
-                    c.OnDisconnect += delegate
-                    {
-                        Log.Info("DataStorage service disconnected");
-                        VeldaTec.DataStorage = null;
-                        Log.Info("trying to reconnect...");
-                        this.ConnectDataStorage(name, secret, handler, dbName);
-                    };
-                    VeldaTec.DataStorage.SetNotifyHandler(handler);
-                    VeldaTec.DataStorage.Register(name, secret);
-                    Log.Info("DataStorage service connected.");
-                    return;
-                }
-                catch (Exception ex)
-                {
-                    Log.Error("DataStorage connect failed: {0}\ncall stack:{1}", ex.Message, ex.StackTrace);
-                }
-            }
-        }
-
-        async Task ConnectCrossServerDataStorage(string name, string secret, IPokemonCrossServerNotify handler, string dbName)
-        {
-            while (true)
-            {
-                var data = await ServiceManager.GetServiceInfo(dbName);
-                if (data.Status != ServiceStatus.Running)
-                {
-                    await Context.Delay(1000);
-                    continue;
-                }
-
-                GameServiceInfo info = EasyGame.JSON.Parse<GameServiceInfo>(data.CustomInfo);
-                try
-                {
-                    EasyGame.Log.Info("Connect to CrossServerDataStorage({0}:{1}) service...", info.IP, info.Port);
-                    var c = new EasyGame.Communicator(EasyGame.ProtocolFlag.DefaultValue);
-                    var proxy = await c.ConnectAsync<PokemonBackend.IPokemonCrossServerDataStorageProxy>(info.IP, info.Port, null);
-                    VeldaTec.CrossServerDataStorage = proxy;
-                    c.OnDisconnect += delegate
-                    {
-                        Log.Info("CrossServerDataStorage service disconnected");
-                        CrossServerDataStorage = null;
-                        Log.Info("trying to reconnect...");
-                        this.ConnectCrossServerDataStorage(name, secret, handler, dbName);
-                    };
-                    CrossServerDataStorage.SetNotifyHandler(handler);
-                    CrossServerDataStorage.Register(name, secret);
-                    Log.Info("CrossServerDataStorage service connected.");
-                    return;
-                }
-                catch (Exception ex)
-                {
-                    Log.Error("CrossServerDataStorage connect failed: {0}\ncall stack:{1}", ex.Message, ex.StackTrace);
-                }
-            }
         }
     }
 }

@@ -1,5 +1,4 @@
 using EasyGame;
-using GameFramework;
 using Backend;
 using Pokemon;
 using PokemonBackend;
@@ -15,7 +14,16 @@ namespace Game
     {
         protected override async Task SetServerImpl(string agentPrefix, string dbName, string sids)
         {
-            base.SetServerImpl(agentPrefix, dbName, sids);
+            this.agentPrefix = agentPrefix;
+
+            // The sid list is a comma-separated string of integers; empty entries are skipped and
+            // a non-number throws from int.Parse.
+            var sidList = from i in sids.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) select int.Parse(i);
+            // Each sid n becomes "sn", e.g. "1,2" gives "s1;s2".
+            serivcePath = string.Join(";", from i in sidList select "s" + i);
+            serverIdList = sidList.ToArray();
+            serverIds = string.Join(",",sidList);
+            Log.Info("SerivcePath: {0}\nagentPrefix:{1}", serivcePath, agentPrefix);
             var services = await ServiceManager.GetServicesInfo(agentPrefix);
             foreach (var si in services)
             {
@@ -44,7 +52,7 @@ namespace Game
             BeginFlush();
             WordTreasure.LoadWordTreasureData();
             await FirstLoadActivities(DateTime.Now);
-            UpdateAcitivites();
+            UpdateActivities();
             await SystemActivity.Load();
             HuntingGround.LoadHunt();
             // Initialised before Update starts so the first tick compares against startup time
@@ -255,7 +263,7 @@ namespace Game
                                 }
                                 // Not awaited, so a failure in the batch is not caught by the
                                 // surrounding catch.
-                                VeldaTec.DatabaseMysql.ExecuteSQLAsync(sb.ToString());
+                                DatabaseMysql.ExecuteSQLAsync(sb.ToString());
                             }
                         }
                         catch (Exception ex)

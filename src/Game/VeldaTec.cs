@@ -5,9 +5,7 @@ using System.Threading.Tasks;
 using Backend;
 using EasyGame;
 using Game;
-using GameFramework;
 using Pokemon;
-using Server;
 
 namespace Game {
     partial class VeldaTec : GameServiceBase, ICmdLine, IDataStorageNotify, PokemonBackend.IPokemonCrossServerNotify, IGameServiceImpl {
@@ -17,7 +15,6 @@ namespace Game {
         public static bool _isIOS = false;
         public static DateTime previous = DateTime.Now;
         public static int Cid;
-        public static DateTime? robotLastUpTime;
         private static ServiceContext _flushCtx;
         private static string opLogFolder;
         private static string opLogFile;
@@ -31,18 +28,6 @@ namespace Game {
         //模块日志开启状态
         public static bool _LoginLog = false;
 
-
-        private async void UploadMonitorData() {
-            await UploadProfiles();
-            // Reporting needs a manager; without one the count is only written to the log.
-            if (Context.ManagerAvailable) {
-                // The first sample slot holds the online count described as item
-                // Monitor_ToalOnline.
-                samples[0].Value = PokemonPlayer.AvaliableCount;
-                if (Context.Manager == null) Log.Warning("Online Count: {0}", samples[0].Value);
-                else Orleans.InvokeOneway(Context.Manager, f => f.ReportMonitorData(Context.Name, samples));
-            }
-        }
 
         public override void Close() {
             base.Close();
@@ -120,14 +105,8 @@ namespace Game {
             }
         }
 
-        protected override async Task<User> LoadUser(int uid, long playerKey) {
-            var player = await PokemonPlayer.EnterAsync(playerKey);
-            if (player == null) return null;
-            return player;
-        }
-
         //DataStorage Code Start
-        protected override async Task ConnectDataStorage(string name, string secret, IDataStorageNotify handler, string dbName = "DataStorage") {
+        protected override async Task ConnectDataStorage(string name, string secret, object handler, string dbName = "DataStorage") {
             await base.ConnectDataStorage(name, secret, handler, dbName);
             DataStorage = new PokemonBackend.IPokemonDataStorageProxy(DataStorageProxy);
             // The MySQL connection string is built from the data storage settings, so the database
@@ -213,85 +192,6 @@ namespace Game {
         public static string serverIds;
         public static int[] serverIdList;
         public static string AccountConnString;
-        private async void Update() {
-            var now = DateTime.UtcNow;
-            var span = now.TimeOfDay;
-            // Inside the daily shutdown window players are kicked once; _shutDown is reset only
-            // after the window ends, so later ticks in the window only log.
-            if ((span >= VeldaTec.DataStorage._autoShutSeverRange.ShutTime_a) && (span <= VeldaTec.DataStorage._autoShutSeverRange.ShutTime_b))
-            {
-                if (VeldaTec._shutDown)
-                {
-                    Log.Debug("服务器正在关闭！");
-                }
-                else
-                {
-                    // Kick(0, 0) is called with zero sid and pid.
-                    await ((ICmdLine)this).Kick(0, 0);
-                }
-            }
-            else
-            {
-                VeldaTec._shutDown = false;
-                UploadMonitorData();
-                // The previous tick time is passed in before it is overwritten at the end of this
-                // branch, so the slot and day comparisons see the last tick.
-                UpdateOnlinePlayerCount(previous, now);
-                UpdateRankPvP();
-                await UpdateWarMonth(previous, now);
-                UpdateFlush();
-                UpdateCrossServerGuildWar();
-                // Only robots whose Info is set and whose level is 12 to 17 count toward
-                // triggering the upload.
-                IEnumerable<PokemonPlayer> lvRobots = from p in PokemonPlayer.GetLvRobots() where p.Info != null && p.Info.level >= 12 && p.Info.level <= 17 select p;
-                // Compares the arena start time against the current time as ToShortTimeString
-                // text, so the table value must match that format, and the upload fires only on a
-                // tick inside that minute.
-                if (GameTables.Constant.CrossArenaBeginTime == now.ToShortTimeString() && lvRobots.Count() > 0)
-                {
-                    UpLvRobots(now);
-                }
-                // Runs once per calendar day, on the first tick whose day of month differs from
-                // the previous tick.
-                if (now.Day != previous.Day)
-                {
-                    UpdateAllServerEvent();
-                    UpdateAllServerWarOpenInfo();
-                    word_zone_bag.CrossServerWordBag.IsRequestBag = false;
-                    Log.Info("CrossServerWordBag.IsRequestBag reset false");
-                }
-                // previous is not updated during the shutdown window, so the first tick after it
-                // compares against the last tick before it.
-                previous = now;
-            }
-        }
-
-        private async void UpdateRankPvP()
-        {
-            // The refresh check uses the previous tick's time of day, not the current one.
-            if (GameTables.Constant.ArenaRefresh.Contains(previous.TimeOfDay.ToShortTimeString()))
-            {
-                for (int i = 0; i < serverIdList.Length; i++)
-                {
-                    await DatabaseMysql.ExecuteSQLAsync("update t_player_pvp set rank=0 ;", serverIdList[i]);
-                }
-            }
-        }
-
-        private async void UpLvRobots(DateTime now)
-        {
-            // This query reads p.Info without a null check.
-            var playerKeys = from p in PokemonPlayer.GetLvRobots() where p.Info.level >= 12 && p.Info.level <= 17 select p.Info.Id;
-            if (playerKeys.Count() > 0)
-            {
-                await CrossServerDataStorage.UpLvRobots(playerKeys.ToList(), now);
-            }
-            else
-            {
-                Log.Warning("{0}区没有可以上传的19级以上机器人", ProxyConfig.UriAgentPrefix);
-            }
-        }
-
         void ICmdLine.CheckTable() {
             GameTables.CheckTable();
         }
@@ -437,18 +337,6 @@ namespace Game {
         void ICmdLine.SetServer(string agentPrefix, string dbName, string sids) {
             SetServerImpl(agentPrefix, dbName, sids);
         }
-        private void SetServerImpl(string agentPrefix, string dbName, string sids) {
-            this.agentPrefix = agentPrefix;
-
-            // The sid list is a comma-separated string of integers; empty entries are skipped and
-            // a non-number throws from int.Parse.
-            var sidList = from i in sids.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) select int.Parse(i);
-            // Each sid n becomes "sn", e.g. "1,2" gives "s1;s2".
-            serivcePath = string.Join(";", from i in sidList select "s" + i);
-            serverIdList = sidList.ToArray();
-            serverIds = string.Join(",",sidList);
-            Log.Info("SerivcePath: {0}\nagentPrefix:{1}", serivcePath, agentPrefix);
-        }
 
         async Task ICmdLine.Launch(string agentPrefix, string dbName, string sids) {
             this.agentPrefix = agentPrefix;
@@ -536,7 +424,7 @@ namespace Game {
                 Log.Error("sid:{0} 不在log服中!", sid);
                 return;
             }
-            Backend.PlayerKey key = new Backend.PlayerKey((short)sid, pid);
+            Game.PlayerKey key = new Game.PlayerKey((short)sid, pid);
             if (PokemonPlayer.HasPlayer(key)) {
                 PokemonPlayer player = PokemonPlayer.GetPlayer(key);
                 await player.Recharge(new Backend.OrderItem(id, money, adddiamond));

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using EasyGame.Module.GameServer;
 using PokemonBackend;
 using EasyGame;
 using Pokemon;

@@ -1,5 +1,4 @@
 using EasyGame;
-using EasyGame.Game.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,8 @@
 namespace Pokemon {
-    using EasyGame.Serialize;
     using EasyGame;
     using System;
     using System.Collections.Generic;
-    using EasyGame.Serialize.Expression;
     public partial class IGameServiceStub : StubBase {
-        private IGameServiceImpl _handler;
 
         /// <summary>
         /// Every handler in this class writes its reply in one fixed order: a leading 1, then

@@ -10,11 +10,6 @@ namespace Pokemon
     /// </summary>
     public partial class IGameServiceStub : StubBase
     {
-        /// <summary>
-        /// Every handler below forwards to this object; the stub itself only decodes arguments,
-        /// frames the reply and records logs and timing.
-        /// </summary>
-        private IGameServiceImpl _handler;
 
 		// 领取49元豪礼
         private void GetDailyRechargeGiftReward_272(ISession __session, BinaryStreamReader __reader)

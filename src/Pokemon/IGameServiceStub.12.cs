@@ -12,7 +12,6 @@ namespace Pokemon
     /// order, so a new handler must keep the steps in the same sequence. The number after each
     /// method name is that method's request id.
     /// </summary>
-    private IGameServiceImpl _handler;
 
     /// <summary>
     /// Returns the ranked-battle member list. It is read-only, so it has no SuccessLog or
@@ -195,7 +194,7 @@ namespace Pokemon
         UpgradeHomeRet upgradeHomeRet = this._handler.UpgradeHome((PokemonPlayer) __session.GetSession());
         // The delegate is copied to a local before the null check. If the field is cleared between
         // the check and the call, the call still goes to the copy instead of throwing.
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         // SuccessLog runs after the handler has applied its change but before the 0 is written. If
         // the hook throws, the change stays in place while the client receives error -1.
         if (successLog != null)
@@ -256,7 +255,7 @@ namespace Pokemon
       try
       {
         UpMakeFurnitureRet makeFurnitureRet = this._handler.MakeFurniture((PokemonPlayer) __session.GetSession(), id);
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "制作家具", (object) new
           {
@@ -319,7 +318,7 @@ namespace Pokemon
       try
       {
         UpMakeFurnitureRet furnitureRet = this._handler.UpgradeFurniture((PokemonPlayer) __session.GetSession(), id);
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "家具升级", (object) new
           {
@@ -382,7 +381,7 @@ namespace Pokemon
       try
       {
         GashaponRet gashaponRet = this._handler.FGashapon((PokemonPlayer) __session.GetSession(), itemids);
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "家园寻宝搜神", (object) new
           {
@@ -441,7 +440,7 @@ namespace Pokemon
       try
       {
         GetMailItemRet getMailItemRet = this._handler.FSearch((PokemonPlayer) __session.GetSession());
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "家园搜素", (object) new
           {}, (object) getMailItemRet);
@@ -553,7 +552,7 @@ namespace Pokemon
       try
       {
         UpMakeArtifactRet upMakeArtifactRet = this._handler.MakeArtifact((PokemonPlayer) __session.GetSession(), id);
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "制作神器", (object) new
           {
@@ -621,7 +620,7 @@ namespace Pokemon
       try
       {
         UpMakeArtifactRet artifactRet = this._handler.UpgradeArtifactLv((PokemonPlayer) __session.GetSession(), id, items);
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "神器升级", (object) new
           {
@@ -688,7 +687,7 @@ namespace Pokemon
       try
       {
         UpMakeArtifactRet artifactRet = this._handler.UpgradeArtifactStar((PokemonPlayer) __session.GetSession(), id);
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "神器升星", (object) new
           {
@@ -750,7 +749,7 @@ namespace Pokemon
       try
       {
         UpMakeFurnitureRet furnitureRet = this._handler.RecycleFurniture((PokemonPlayer) __session.GetSession(), id);
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "家具回收", (object) new
           {
@@ -815,7 +814,7 @@ namespace Pokemon
       try
       {
         bool flag = this._handler.EquipArtifact((PokemonPlayer) __session.GetSession(), pmId, artifactId);
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "装备神器", (object) new
           {
@@ -883,7 +882,7 @@ namespace Pokemon
       try
       {
         ArtifactInfoData artifactInfoData = this._handler.ResetArtifact((PokemonPlayer) __session.GetSession(), artifactId, useItem);
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "神器重置", (object) new
           {
@@ -948,7 +947,7 @@ namespace Pokemon
       try
       {
         UpMakeArtifactRet artifactRet = this._handler.RecycleArtifact((PokemonPlayer) __session.GetSession(), id);
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "神器回收", (object) new
           {
@@ -1058,7 +1057,7 @@ namespace Pokemon
       try
       {
         bool flag = this._handler.Unlockgrid((PokemonPlayer) __session.GetSession());
-        Action<object, string, object, object> successLog = this.SuccessLog;
+        var successLog = this.SuccessLog;
         if (successLog != null)
           successLog((object) __session.GetSession(), "孵蛋格子解锁", (object) new
           {}, (object) flag);

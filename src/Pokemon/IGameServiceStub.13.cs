@@ -6,7 +6,6 @@ namespace Pokemon {
     using Pokemon;
     public partial class IGameServiceStub: StubBase
     {
-        private IGameServiceImpl _handler;
 
         #region 接口包装函数
 

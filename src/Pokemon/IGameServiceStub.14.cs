@@ -7,11 +7,6 @@ namespace Pokemon
 
     public partial class IGameServiceStub : global::EasyGame.StubBase
     {
-        /// <summary>
-        /// Every request in this file is delegated to this handler, which is never checked for null
-        /// here. If it were null, each call would end in the generic -1 error reply.
-        /// </summary>
-        private IGameServiceImpl _handler;
 
         /// <summary>
         /// This handler is async void, so the dispatcher gets control back at the first await, not

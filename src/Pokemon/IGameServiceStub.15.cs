@@ -5,16 +5,9 @@ namespace Pokemon
     using System;
     using System.Collections.Generic;
     using EasyGame;
-    using EasyGame.Serializer;
 
     public partial class IGameServiceStub : EasyGame.StubBase
     {
-        /// <summary>
-        /// Every handler below passes the same session cast to PokemonPlayer into this object. Each
-        /// request-specific rule, such as gym ids, indices or name checks, is enforced there and
-        /// not in these stubs.
-        /// </summary>
-        private IGameServiceImpl _handler;
         /// <summary>
         /// Reads one int index and returns the handler's GetYuandanRewardRet. The index is passed
         /// through unchecked, and any range check belongs to the handler.

@@ -7,7 +7,6 @@ namespace Pokemon
 {
 	public partial class IGameServiceStub : StubBase
 	{
-		private IGameServiceImpl _handler;
 
 		private void RebornPokemons_703( ISession __session, BinaryStreamReader __reader )
 		{

@@ -7,7 +7,6 @@ namespace Pokemon
 
     public partial class IGameServiceStub : StubBase
     {
-        IGameServiceImpl _handler;
 
         /// <summary>
         /// Handles SetThroneTeam. The fields are read in the order the client writes them: id,
@@ -364,50 +363,6 @@ namespace Pokemon
                 WriteErrorReply(__writer, -1, "generic service error.");
             }
             PerfStatistic.AddItem("IGameService.GetElfCenterReward", (int)sw.End());
-            __session.Connection.Write(__writer.Buffer, __writer.Position);
-        }
-
-        /// <summary>
-        /// This is the only async handler here. Because it is async void, the caller does not wait
-        /// for it, and the reply is written later on the continuation after the await.
-        /// </summary>
-        async void GetTreasureBattleStart_754(EasyGame.ISession __session, EasyGame.BinaryStreamReader __reader)
-        {
-            // The recorded time for this call includes the whole awaited wait, not just CPU work.
-            var sw = TimeCounter.BeginNew();
-            var __writer = new BinaryStreamWriter();
-            int index;
-            __reader.Read(out index);
-            Log.Debug("Request({0}): GetTreasureBattleStart index={1}", __session.ID, index);
-            // generate function return begin
-            __writer.Write(1);
-            // generate function return end
-            try
-            {
-                // Exceptions from the awaited task are rethrown at this await, so they are still
-                // caught below. Anything thrown outside the try would escape the async void method
-                // instead.
-                var __res = await _handler.GetTreasureBattleStart((Pokemon.PokemonPlayer)__session.GetSession(), index);
-                // generate normal reply begin
-                __writer.Write(0);
-                // generate normal reply end
-                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__res));
-                // write normal return value.
-                __writer.Write(__res);
-            }
-            catch (EasyGame.ServiceException __e)
-            {
-                Log.Debug("	Request({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
-                WriteErrorReply(__writer, __e.ErrCode, __e.Message);
-            }
-            catch (Exception __e)
-            {
-                Log.Error("	Request({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
-                WriteErrorReply(__writer, -1, "generic service error.");
-            }
-            PerfStatistic.AddItem("IGameService.GetTreasureBattleStart", (int)sw.End());
-            // The connection write happens after the await. By then the session's connection may
-            // be in a different state from when the request arrived.
             __session.Connection.Write(__writer.Buffer, __writer.Position);
         }
 

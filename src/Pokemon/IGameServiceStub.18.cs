@@ -10,11 +10,6 @@ namespace Pokemon
 {
     public partial class IGameServiceStub : StubBase
     {
-        /// <summary>
-        /// Every request handler below forwards to this instance and passes the session's
-        /// PokemonPlayer as the first argument, followed by the decoded request fields.
-        /// </summary>
-        private IGameServiceImpl _handler;
 
         /// <summary>
         /// This is the only awaited handler. Because it is async void, it returns to its caller at

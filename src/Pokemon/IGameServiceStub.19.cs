@@ -7,7 +7,6 @@ namespace Pokemon
 	/// </summary>
 	public partial class IGameServiceStub : StubBase
 	{
-		private IGameServiceImpl _handler;
 		private void InitDonate_795( ISession __session, BinaryStreamReader __reader )
 		{
 			TimeCounter tc = TimeCounter.BeginNew();
@@ -41,50 +40,6 @@ namespace Pokemon
 			__session.Connection.Write( __writer.Buffer, __writer.Position );
 		}
 
-		private async void DonateOther_796( ISession __session, BinaryStreamReader __reader )
-		{
-			TimeCounter tc = TimeCounter.BeginNew();
-			BinaryStreamWriter __writer = new BinaryStreamWriter();
-			int itemId;
-			DonateType type;
-			int num;
-			bool replaceRecipe;
-			(__reader).Read( out itemId );
-			Pokemon_ProtocolSerializeExtension.Read( __reader, out type );
-			(__reader).Read( out num );
-			(__reader).Read( out replaceRecipe );
-
-			{
-				Log.Debug( "Request({0}): DonateOther itemId={1}, type={2}, num={3}, replaceRecipe={4} ", 
-					__session.ID, itemId, Log.FormatObjectLazy( type ), num, replaceRecipe );
-				(__writer).Write( (int)1 );
-				
-				try
-				{
-					var __result = await _handler.DonateOther( (PokemonPlayer)__session.GetSession(), itemId, type, num, replaceRecipe );
-					(__writer).Write( (int)0 );
-					Log.Debug( "Reply({0}) {1}", __session.ID, Log.FormatObjectLazy( __result ) );
-					Pokemon_ProtocolSerializeExtension.Write( __writer, __result );
-				}
-				catch ( ServiceException e )
-				{
-					Log.Debug( "	Request({0}) error:{1} message:{2}", __session.ID, e.ErrCode, e.Message );
-					WriteErrorReply( __writer, e.ErrCode, e.Message );
-				}
-				catch ( System.Exception e )
-				{
-					#if DEBUG
-					Log.Error( "	Request({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace );
-					#else
-					Log.Error( "	Request({0}) internal error: {1}", __session.ID, e.Message );
-					#endif
-					WriteErrorReply( __writer, -1, "generic service error." );
-					ExceptionLog?.Invoke( __session.GetSession(), "请求捐赠", new object[] { itemId, type, num, replaceRecipe }, e );
-				}
-				PerfStatistic.AddItem( "IGameService.DonateOther", (int)(tc.End()) );
-				__session.Connection.Write( __writer.Buffer, __writer.Position );
-			}
-		}
 		private void ReplenishSign_797( ISession __session, BinaryStreamReader __reader )
 		{
 			TimeCounter tc = TimeCounter.BeginNew();
@@ -116,43 +71,7 @@ namespace Pokemon
 			__session.Connection.Write( __writer.Buffer, __writer.Position );
 		}
 
-		private async void EndEngageWith_927( ISession __session, BinaryStreamReader __reader )
-		{
-			TimeCounter tc = TimeCounter.BeginNew();
-			BinaryStreamWriter __writer = new BinaryStreamWriter();
-			bool win;
-			Game.PlayerKey rival = default( Game.PlayerKey );
-			(__reader).Read( out win );
-			Game.Game_ProtocolSerializeExtension.Read( __reader, ref rival );
-			Log.Debug( "Request({0}): EndEngageWith win={1}, rival={2}", __session.ID, win, Log.FormatObjectLazy( rival ) );
-			(__writer).Write( (int)1 );
-			try
-			{
-				var __result = await _handler.EndEngageWith( (PokemonPlayer)__session.GetSession(), win, rival );
-				SuccessLog?.Invoke( __session.GetSession(), "结束与对手切磋", new { win, rival }, __result );
-				(__writer).Write( (int)0 );
-				Log.Debug( "Reply({0}) {1}", __session.ID, Log.FormatObjectLazy( __result ) );
-				Pokemon_ProtocolSerializeExtension.Write( __writer, __result );
-			}
-			catch ( ServiceException e )
-			{
-				Log.Debug( "	Request({0}) error:{1} message:{2}", __session.ID, e.ErrCode, e.Message );
-				WriteErrorReply( __writer, e.ErrCode, e.Message );
-			}
-			catch ( System.Exception e )
-			{
-				#if DEBUG
-				Log.Error( "	Request({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace );
-				#else
-				Log.Error( "	Request({0}) internal error: {1}", __session.ID, e.Message );
-				#endif
-				WriteErrorReply( __writer, -1, "generic service error." );
-				ExceptionLog?.Invoke( __session.GetSession(), "结束与对手切磋", new object[] { win, rival }, e );
-			}
-			PerfStatistic.AddItem( "IGameService.EndEngageWith", (int)(tc.End()) );
-			__session.Connection.Write( __writer.Buffer, __writer.Position );
-		}
-		private async void ApplyAddFriend_938( ISession __session, BinaryStreamReader __reader )
+		private async void ApplyAddFriend_101( ISession __session, BinaryStreamReader __reader )
 		{
 			TimeCounter tc = TimeCounter.BeginNew();
 			BinaryStreamWriter __writer = new BinaryStreamWriter();
@@ -184,7 +103,7 @@ namespace Pokemon
 			PerfStatistic.AddItem( "IGameService.ApplyAddFriend", (int)(tc.End()) );
 			__session.Connection.Write( __writer.Buffer, __writer.Position );
 		}
-		private async void ApointAddFriend_939( ISession __session, BinaryStreamReader __reader )
+		private async void ApointAddFriend_103( ISession __session, BinaryStreamReader __reader )
 		{
 			TimeCounter tc = TimeCounter.BeginNew();
 			BinaryStreamWriter __writer = new BinaryStreamWriter();
@@ -216,7 +135,7 @@ namespace Pokemon
 			PerfStatistic.AddItem( "IGameService.ApointAddFriend", (int)(tc.End()) );
 			__session.Connection.Write( __writer.Buffer, __writer.Position );
 		}
-		private async void QueryPlayerDetail_945( ISession __session, BinaryStreamReader __reader )
+		private async void QueryPlayerDetail_110( ISession __session, BinaryStreamReader __reader )
 		{
 			TimeCounter tc = TimeCounter.BeginNew();
 			BinaryStreamWriter __writer = new BinaryStreamWriter();
@@ -248,7 +167,7 @@ namespace Pokemon
 			PerfStatistic.AddItem( "IGameService.QueryPlayerDetail", (int)(tc.End()) );
 			__session.Connection.Write( __writer.Buffer, __writer.Position );
 		}
-		private async void ApproveJoinGuild_950( ISession __session, BinaryStreamReader __reader )
+		private async void ApproveJoinGuild_133( ISession __session, BinaryStreamReader __reader )
 		{
 			TimeCounter tc = TimeCounter.BeginNew();
 			BinaryStreamWriter __writer = new BinaryStreamWriter();
@@ -282,7 +201,7 @@ namespace Pokemon
 			PerfStatistic.AddItem( "IGameService.ApproveJoinGuild", (int)(tc.End()) );
 			__session.Connection.Write( __writer.Buffer, __writer.Position );
 		}
-		private async void GetGuildBossRank_768( ISession __session, BinaryStreamReader __reader )
+		private async void GetGuildBossRank_150( ISession __session, BinaryStreamReader __reader )
 		{
 			TimeCounter tc = TimeCounter.BeginNew();
 			BinaryStreamWriter __writer = new BinaryStreamWriter();
@@ -316,7 +235,7 @@ namespace Pokemon
 			PerfStatistic.AddItem( "IGameService.GetGuildBossRank", (int)(tc.End()) );
 			__session.Connection.Write( __writer.Buffer, __writer.Position );
 		}
-		private async void SignEnemy_775( ISession __session, BinaryStreamReader __reader )
+		private async void SignEnemy_210( ISession __session, BinaryStreamReader __reader )
 		{
 			TimeCounter tc = TimeCounter.BeginNew();
 			BinaryStreamWriter __writer = new BinaryStreamWriter();

@@ -1,5 +1,4 @@
 using EasyGame;
-using EasyGame.Exps;
 using System.Net.Sockets;
 
 namespace Pokemon

@@ -6,12 +6,6 @@ namespace Pokemon
 {
     public partial class IGameServiceStub : EasyGame.StubBase
     {
-        /// <summary>
-        /// This holds the game logic that every stub method forwards to after decoding its
-        /// arguments. Every handler call goes through this field, so it must be set before any
-        /// request is dispatched.
-        /// </summary>
-        private IGameServiceImpl _handler;
 
         /// <summary>
         /// Login reads no arguments and works only from the session, so whatever the client sends

@@ -1,11 +1,6 @@
 namespace Pokemon {
     public partial class IGameServiceStub : global::EasyGame.StubBase {
         /// <summary>
-        /// Business logic for every request is delegated to this handler. The stub only decodes
-        /// arguments, frames the reply and records logs and timings.
-        /// </summary>
-        private IGameServiceImpl @_handler;
-        /// <summary>
         /// Handles the request to collect all mail rewards. There are no arguments to read. The
         /// reply is the leading 1, then either 0 and the serialized GetMailItemRet, or an error
         /// reply. The timing is recorded and the reply is sent on every path that reaches the end.

@@ -11,11 +11,6 @@ namespace Pokemon
     // StubGen2 auto generated, DO NOT MODIFY IT !!
     public partial class IGameServiceStub : StubBase 
     {
-		/// <summary>
-		/// Every handler below calls this without a null check, so it must be set before any
-		/// request is dispatched.
-		/// </summary>
-		private IGameServiceImpl _handler; 
 
 		/// <summary>
 		/// Reply layout shared by every handler: the leading 1, then either 0 followed by the

@@ -9,11 +9,6 @@ namespace Pokemon
 {
     public partial class IGameServiceStub : StubBase
     {
-        /// <summary>
-        /// Game logic that every request method in this part of the class calls. The reply bytes
-        /// are written only after the handler call returns or throws.
-        /// </summary>
-        IGameServiceImpl _handler;
 
         void EndOnhookLegendary_55(ISession __session, BinaryStreamReader __reader)
         {

@@ -5,7 +5,6 @@ namespace Pokemon
 {
 public partial class IGameServiceStub : StubBase
 {
-private IGameServiceImpl _handler;
 
 /// <summary>
 /// Handles one assist-friend request. The request body is a single PlayerKey. Every handler in this

@@ -9,57 +9,6 @@ namespace Pokemon
     public partial class IGameServiceStub : StubBase
     {
         /// <summary>
-        /// Every request here runs through this handler. The stubs only decode the arguments, call
-        /// it with the session's player and encode the outcome.
-        /// </summary>
-        IGameServiceImpl _handler;
-        /// <summary>
-        /// 同意加入公会
-        /// </summary>
-        async void ApproveJoinGuild_133(ISession __session, BinaryStreamReader __reader)
-        {
-            // Must be read first and in the same layout the client wrote it, because it is the
-            // only argument in the request body.
-            List<Pokemon.PlayerInfo> ___r;
-            __reader.Read(out ___r);
-            Log.Debug("Request({0}): ApproveJoinGuild players={1}", __session.ID, Log.FormatObjectLazy(___r));
-            BinaryStreamWriter __writer = new BinaryStreamWriter();
-            // Written before the try so that every reply starts with this value, whether it ends
-            // in success or in an error.
-            __writer.Write(1);
-            try
-            {
-                // The session object is cast to the player type each time it is used. A session
-                // holding any other type fails the cast, and that failure is caught below as a
-                // generic error.
-                await _handler.ApproveJoinGuild((Pokemon.PokemonPlayer)__session.GetSession(), ___r);
-                // Runs after the handler has finished but before the success status is written. If
-                // this callback throws, the client gets an error reply even though the approval
-                // has already been applied.
-                SuccessLog?.Invoke((Pokemon.PokemonPlayer)__session.GetSession(), "同意加入公会", new { players = ___r }, null);
-                // The status is written only after the handler returns. A handler that throws
-                // therefore never leaves a success marker in the buffer.
-                __writer.Write(0);
-            }
-            catch (EasyGame.ServiceException e)
-            {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, e.ErrCode, e.Message);
-                WriteErrorReply(__writer, e.ErrCode, e.Message);
-            }
-            catch (Exception e)
-            {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
-                WriteErrorReply(__writer, -1, "generic service error.");
-                // The arguments are passed positionally here, unlike the named object given to the
-                // success log.
-                ExceptionLog?.Invoke((Pokemon.PokemonPlayer)__session.GetSession(), "同意加入公会", new object[] { ___r }, e);
-            }
-
-            // Sends only the first Position bytes of the buffer. The buffer may be larger than the
-            // reply.
-            __session.Connection.Write(__writer.Buffer, __writer.Position);
-        }
-        /// <summary>
         /// 退出公会
         /// </summary>
         void QuitGuild_134(ISession __session, BinaryStreamReader __reader)
@@ -608,41 +557,6 @@ namespace Pokemon
             }
 
             EasyGame.PerfStatistic.AddItem("IGameService.EndGuildBoss", __timer.End());
-            __session.Connection.Write(__writer.Buffer, __writer.Position);
-        }
-        /// <summary>
-        /// 请求BOSS榜
-        /// </summary>
-        async void GetGuildBossRank_150(ISession __session, BinaryStreamReader __reader)
-        {
-            int ___id;
-            __reader.Read(out ___id);
-            Log.Debug("Request({0}): GetGuildBossRank id={1}", __session.ID, ___id);
-            BinaryStreamWriter __writer = new BinaryStreamWriter();
-            __writer.Write(1);
-            try
-            {
-                // Awaited inside the try, so a fault in the returned task is caught by the
-                // handlers below like any synchronous exception.
-                Game.Rank<Pokemon.GuildBossInfo> ___result = await _handler.GetGuildBossRank((Pokemon.PokemonPlayer)__session.GetSession(), ___id);
-                __writer.Write(0);
-                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(___result));
-                // The rank serializes itself through its own Write method instead of a writer
-                // overload. A null result would throw here, after the success status has already
-                // been written.
-                ___result.Write(__writer);
-            }
-            catch (EasyGame.ServiceException e)
-            {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, e.ErrCode, e.Message);
-                WriteErrorReply(__writer, e.ErrCode, e.Message);
-            }
-            catch (Exception e)
-            {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
-                WriteErrorReply(__writer, -1, "generic service error.");
-            }
-
             __session.Connection.Write(__writer.Buffer, __writer.Position);
         }
         /// <summary>

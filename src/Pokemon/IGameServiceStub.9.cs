@@ -15,7 +15,6 @@ public partial class IGameServiceStub : StubBase
     /// request. Every method here follows the same order: decode the arguments, write the leading
     /// 1, call the handler, write 0 and the payload or an error reply, record timing, then send.
     /// </summary>
-    private IGameServiceImpl _handler;
 
 
 
@@ -726,46 +725,6 @@ public partial class IGameServiceStub : StubBase
             WriteErrorReply( __output, -1, "generic service error." );
         }
         PerfStatistic.AddItem( "IGameService.GetChristmasEve", (int)__timer.End() );
-        __session.Connection.Write( __output.Buffer, __output.Position );
-    }
-
-    /// <summary>
-    /// The async void rules above apply here too. The int result is written only after the awaited
-    /// handler completes.
-    /// </summary>
-    private async void SignEnemy_210( ISession __session, BinaryStreamReader __reader )
-    {
-        TimeCounter __timer = TimeCounter.BeginNew();
-        BinaryStreamWriter __output = new BinaryStreamWriter();
-        // PlayerKey starts at its default and is filled by the protocol reader through ref, so a
-        // value the reader does not set stays at the default.
-        Game.PlayerKey pk = default(Game.PlayerKey);
-        Game.Game_ProtocolSerializeExtension.Read( __reader, ref pk );
-
-        Log.Debug( "Request({0}): SignEnemy pk={1}", __session.ID, Log.FormatObjectLazy( pk ) );
-
-        // 调用服务实现代码
-
-        // called service implementation method
-        __output.Write( 1 );
-        try
-        {
-            System.Int32 __ret = await _handler.SignEnemy( (PokemonPlayer)__session.GetSession(), pk );
-            __output.Write( 0 );
-            Log.Debug( "Reply({0}) {1}", __session.ID, __ret );
-            __output.Write( __ret );
-        }
-        catch( ServiceException __e )
-        {
-            Log.Debug( "\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message );
-            WriteErrorReply( __output, __e.ErrCode, __e.Message );
-         }
-        catch( Exception __e )
-        {
-            Log.Error( "\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace );
-            WriteErrorReply( __output, -1, "generic service error." );
-        }
-        PerfStatistic.AddItem( "IGameService.SignEnemy", (int)__timer.End() );
         __session.Connection.Write( __output.Buffer, __output.Position );
     }
 

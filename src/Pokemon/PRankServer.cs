@@ -698,7 +698,7 @@ namespace Pokemon
         /// </summary>
         /// <param name="playerKeys"></param>
         /// <param name="pvpInfo"></param>
-        public static void UpdatePvPRobot(Backend.PlayerKey playerKeys, PvpInfo pvpInfo)
+        public static void UpdatePvPRobot(Game.PlayerKey playerKeys, PvpInfo pvpInfo)
         {
             var sid = playerKeys.sid;
             long playerKey = (long)playerKeys;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Game;
-using EasyGame.Data.Proto;
 using EasyGame;
-using EasyGame.Data;
 using System.Collections;
 
 namespace Pokemon

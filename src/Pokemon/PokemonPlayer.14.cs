@@ -1,5 +1,4 @@
 using EasyGame;
-using PRankBackend;
 using Game;
 using Pokemon;
 using PokemonBackend;

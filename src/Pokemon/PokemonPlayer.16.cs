@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EasyGame;
-using EasyGame.Core.Net;
 using Game;
 using Game.Protocol;
 
@@ -11,16 +10,6 @@ namespace Pokemon
 {
 	public partial class PokemonPlayer : Game.Player
 	{
-		public PvpInfo _pvpInfo;
-		public PvpInfo _petPvpInfo;
-		private TeamConfig _team; // 阵容
-		private List<NewEquipInfo> _newEquips; // 背包信息
-		public QuestProgress _questProgress; // 任务系统
-		public BeastQuestProgress _beastQuestProgress;
-
-        private List<PlayerRankData> _pvpMatchList;
-        public static System.Random rand;
-
 		public bool LockNewEquip(int id)
 		{
 			NewEquipInfo equip = _newEquips.FirstOrDefault(e=>e.id==id);

@@ -16,7 +16,7 @@ namespace Pokemon
             var pvpinfo = PetPvPInfo();
             PRankServer._PetPvpRanks.RankList = PRankServer._petPvpInfos.Select(e =>
             {
-                var pk = new Backend.PlayerKey(e.Key);
+                var pk = new Game.PlayerKey(e.Key);
                 var item = new PokemonBackend.PetPvpInfoData();
                 item.sid = pk.sid;
                 item.pid = pk.pid;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Game;
 using EasyGame;
 using Game.Protocol;
-using GameFramework.Config;
 using System.Text.RegularExpressions;
 using Server.Protocol;
 

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EasyGame;
-using EasyGame.Collections;
 using Game;
-using GameFramework;
 using Game.Protocol;
 using Pokemon;
 using Pokemon.Protocol;
@@ -16,7 +14,7 @@ namespace Pokemon
     /// Server-side player session that holds the player's state in memory and mirrors it into
     /// data.info and data.extra for storage.
     /// </summary>
-    public class PokemonPlayer : Game.Player
+    public partial class PokemonPlayer : Game.Player
     {
         /// <summary>
         /// Login routine. It repairs missing or outdated player data, applies the daily reset,

@@ -481,22 +481,6 @@ namespace Pokemon
             ret.ranks = rankList;
             return ret;
         }
-        public async Task<List<MapPlayer>> GetMapPlayers()
-        {
-            List<PlayerRankData> ranklist = PRankServer.GetRankList(Key.sid, Info.id, RankType.pilevel, GameTables.Constant.ShowLevelForm);
-            List<MapPlayer> mapPlayers = new List<MapPlayer>();
-            foreach (PlayerRankData current in ranklist)
-            {
-                PlayerInfo info = current.info;
-                mapPlayers.Add(new MapPlayer
-                                  {
-                                      info = info,
-                                      pm = await this.QueryFirstPetInfo(new PlayerKey(Key.sid, info.id)),
-                                      region = current.Section
-                                  });
-            }
-            return mapPlayers;
-        }
         public GetMailItemRet GetFunctionOpenReward()
         {
             var fOpenId = Ext.fOpenId;

@@ -369,7 +369,7 @@ namespace Pokemon
                         return new ThroneRet();
                     }
                     oldRankInfo.rank = nowInfo.rank;
-                    oldRankInfo.id = new Backend.PlayerKey(0,0);
+                    oldRankInfo.id = new Game.PlayerKey(0,0);
                     nowInfo.rank = rank;
 
                     ls.Add(nowInfo);

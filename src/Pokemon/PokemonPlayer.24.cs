@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
-using EasyGame.Helper;
 using Game;
 using PokemonBackend;
 using System.Threading.Tasks;
@@ -329,7 +328,7 @@ namespace Pokemon
 
         public static List<SystemNotice> SystemNotices = new List<SystemNotice>();
 
-        public async Task<BattleEndRet> EndEngageWith(Game.PlayerKey rival, bool win)
+        public async Task<BattleEndRet> EndEngageWith(bool win, Game.PlayerKey rival)
         {
             if (PmsUnchecked("EndEngageWith")) { return null; }
             var info = await PRankServer.GetPlayerInfo(rival);

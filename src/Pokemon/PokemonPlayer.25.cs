@@ -1,6 +1,4 @@
 using EasyGame;
-using EasyGame.Collections;
-using EasyGame.Entry;
 using Game;
 using PokemonBackend;
 using Server.Protocol;
@@ -14,12 +12,12 @@ namespace Pokemon
 {
 	public partial class PokemonPlayer : Player
 	{
-		private async Task<List<PlayerInfo>> LoadFriendNotices()
+		public async Task<List<PlayerInfo>> LoadFriendNotices()
 		{
 			// Always replaces the list, so a reload never keeps entries from an earlier load; with
 			// no Info or no stored notices the result is empty, not null.
 			this._friendNotices = new List<PlayerInfo>();
-			bool flag = base.Info == null;
+			bool flag = this.Info == null;
 			List<PlayerInfo> friendNotices;
 			if (flag)
 			{
@@ -170,8 +168,8 @@ namespace Pokemon
 												fplayer._friendNotices.Add(this.Info);
 												IGameNotifyProxy.OnNewApplyFriendNotice(fplayer.Connection);
 												this._questProgress.wApplyFriend++;
-												base.UpdateQuestProgress(QuestCategory.Record, false, true);
-												base.UpdateQuestProgress(true);
+												this.UpdateQuestProgress(QuestCategory.Record, false, true);
+												this.UpdateQuestProgress(true);
 												// The stored notice is keyed by the recipient (fkey)
 												// first and the sender (this player) second,
 												// matching how LoadFriendNotices reads fsid/fpid as
@@ -203,8 +201,8 @@ namespace Pokemon
 											else
 											{
 												this._questProgress.wApplyFriend++;
-												base.UpdateQuestProgress(QuestCategory.Record, false, true);
-												base.UpdateQuestProgress(true);
+												this.UpdateQuestProgress(QuestCategory.Record, false, true);
+												this.UpdateQuestProgress(true);
 												VeldaTec.DataStorage.AddFriendNotice(new FriendNoticeData(fkey.sid, fkey.pid, this.Key.sid, this.Key.pid, DateTime.Now));
 												result = true;
 											}
@@ -270,7 +268,7 @@ namespace Pokemon
 							{
 								// The target's list gets this player's entry; friendAdded is then
 								// reused for this player's own entry about the target.
-								friendAdded = new FriendInfo(base.Info, base.GetAssistPmData());
+								friendAdded = new FriendInfo(this.Info, this.GetAssistPmData());
 								fplayer._friends.Add(friendAdded);
 								friendAdded = new FriendInfo(fplayer.Info, fplayer.GetAssistPmData());
 							}
@@ -331,7 +329,7 @@ namespace Pokemon
 						// _friendNotices since it was found.
 						this._friendNotices.RemoveAt(fnoticeIndex);
 						VeldaTec.DataStorage.DeleteFriendNotice((long)base.Key, hashKey);
-						base.CheckNewTitle(TitleType.Friends, true);
+						this.CheckNewTitle(TitleType.Friends, true);
 						// Only an online target is notified and has titles checked; an offline one
 						// gets the relation from storage at next load.
 						bool flag8 = fplayer != null;
@@ -347,12 +345,12 @@ namespace Pokemon
 			return result;
 		}
 
-		private async Task<List<FriendInfo>> LoadFriends()
+		public async Task<List<FriendInfo>> LoadFriends()
 		{
 			// Rebuilt from storage on every call; an offline friend's assist pet is built from the
 			// TEAM, UNITS and NEWEQUIPS extras, so all three must be requested.
 			this._friends = new List<FriendInfo>();
-			bool flag = base.Info == null;
+			bool flag = this.Info == null;
 			List<FriendInfo> friends;
 			if (flag)
 			{
@@ -415,7 +413,7 @@ namespace Pokemon
 					}
 					// Titles are only checked when at least one relation was stored; an empty
 					// friend list skips the check.
-					base.CheckNewTitle(TitleType.Friends, true);
+					this.CheckNewTitle(TitleType.Friends, true);
 					friends = this._friends;
 				}
 			}
@@ -438,7 +436,7 @@ namespace Pokemon
 				pinfo.level + GameTables.Constant.friendAddLv
 			});
 			this._commendFriends = (from e in list
-			select e.ToPayerInfo((long)new Backend.PlayerKey(e.sid, e.pid))).ToList<PlayerInfo>();
+			select e.ToPayerInfo((long)new Game.PlayerKey(e.sid, e.pid))).ToList<PlayerInfo>();
 			return this._commendFriends;
 		}
 	}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EasyGame;
-using EasyGame.Collection;
 
 using Game;
 using Pokemon.Protocol;

@@ -1,6 +1,4 @@
 using EasyGame;
-using EasyGame.Collections;
-using EasyGame.XMLSerializer;
 using Game;
 using Pokemon.Protocol;
 using System;
@@ -16,7 +14,7 @@ namespace Pokemon
         /// 1元礼包
         /// </summary>
         /// <param name="type">0为领取状态改变 1为1元宝石增加</param>
-        public Pokemon.Protocol.GetMailItemRet GetOneYuanRecharge(int type = 0)
+        public GetMailItemRet GetOneYuanRecharge(int type = 0)
         {
             // Every handler returns null when the activity is not running on this server, so
             // callers must treat null as "nothing happened".
@@ -75,7 +73,7 @@ namespace Pokemon
         /// 财神兔
         /// </summary>
         /// <param name="id"></param>
-        public Pokemon.Protocol.BuyShopItemRet GetMammonRabbitGift(int id)
+        public BuyShopItemRet GetMammonRabbitGift(int id)
         {
             if (!HasActivity(Key.sid, ActivityType.Activity_MammonagainstRabbit))
             {
@@ -119,7 +117,7 @@ namespace Pokemon
             var gets = new GetMailItemRet();
             gets.items.Add(getItem);
 
-            var ret = new Pokemon.Protocol.BuyShopItemRet();
+            var ret = new BuyShopItemRet();
             ret.costs = costs;
             ret.gets = gets;
             return ret;
@@ -128,7 +126,7 @@ namespace Pokemon
         /// 集字活动
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.BuyShopItemRet GetCollentReward(int id)
+        public BuyShopItemRet GetCollentReward(int id)
         {
             if (!HasActivity(Key.sid, ActivityType.Activity_CollectWords))
                 return null;
@@ -213,7 +211,7 @@ namespace Pokemon
         /// 领取七天累登录礼包
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.GetMailItemRet GetFesLoginReward(int days)
+        public GetMailItemRet GetFesLoginReward(int days)
         {
             if (!HasActivity(Key.sid, ActivityType.Activity_CaptureLogin))
                 return null;
@@ -432,7 +430,7 @@ namespace Pokemon
         /// 获取每日签到奖励
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.GetMailItemRet GetSignReward()
+        public GetMailItemRet GetSignReward()
         {
             // signState is the once-per-day flag held in quest progress.
             if (_questProgress.signState != 0)
@@ -483,7 +481,7 @@ namespace Pokemon
         /// 补签
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.GetMailItemRet ReplenishSign()
+        public GetMailItemRet ReplenishSign()
         {
             var signData = Ext.sign;
             var now = DateTime.Now;
@@ -569,9 +567,9 @@ namespace Pokemon
         /// 中秋集字活动
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.BuyShopItemRet GetCollentMidReward(int id)
+        public BuyShopItemRet GetCollentMidReward(int id)
         {
-            if (!HasActivity(Key.sid, Pokemon.Protocol.ActivityType.Activity_ActivityMidfestival))
+            if (!HasActivity(Key.sid, ActivityType.Activity_ActivityMidfestival))
             {
                 Log.Debug("活动没有开启");
                 return null;
@@ -633,7 +631,7 @@ namespace Pokemon
         /// <returns></returns>
         public Pokemon.Protocol.GetMoonCakeRet GetCakeReward(int index)
         {
-            if (!HasActivity(Key.sid, Pokemon.Protocol.ActivityType.Activity_EatMoonCake))
+            if (!HasActivity(Key.sid, ActivityType.Activity_EatMoonCake))
             {
                 Log.Debug("活动未开启");
                 return null;
@@ -709,9 +707,9 @@ namespace Pokemon
         /// 喂养
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.Yuanyuan FeetPmYuan(Item item)
+        public Pokemon.Yuanyuan FeetPmYuan(Item item)
         {
-            if (!HasActivity(Key.sid, Pokemon.Protocol.ActivityType.Activity_YuanYuanMoonCake))
+            if (!HasActivity(Key.sid, ActivityType.Activity_YuanYuanMoonCake))
             {
                 return null;
             }
@@ -758,9 +756,9 @@ namespace Pokemon
         /// 领取奖励
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.GetMailItemRet GetTYuanReward(int index)
+        public GetMailItemRet GetTYuanReward(int index)
         {
-            if (!HasActivity(Key.sid, Pokemon.Protocol.ActivityType.Activity_YuanYuanMoonCake))
+            if (!HasActivity(Key.sid, ActivityType.Activity_YuanYuanMoonCake))
             {
                 return null;
             }
@@ -794,9 +792,9 @@ namespace Pokemon
         /// 领取至尊首充
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.GetMailItemRet GetNewSumRecharge(int index)
+        public GetMailItemRet GetNewSumRecharge(int index)
         {
-            if (!HasActivity(Key.sid, Pokemon.Protocol.ActivityType.Activity_NewSumRecharge))
+            if (!HasActivity(Key.sid, ActivityType.Activity_NewSumRecharge))
             {
                 return null;
             }
@@ -835,9 +833,9 @@ namespace Pokemon
         /// 领取每天充值
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.GetMailItemRet GetEveryDayRecharge(int id)
+        public GetMailItemRet GetEveryDayRecharge(int id)
         {
-            if (!HasActivity(Key.sid, Pokemon.Protocol.ActivityType.Activity_EveryDayHuoRecharge))
+            if (!HasActivity(Key.sid, ActivityType.Activity_EveryDayHuoRecharge))
             {
                 return null;
             }
@@ -885,11 +883,11 @@ namespace Pokemon
         /// </summary>
         /// <param name="index"></param>
         /// <returns></returns>
-        public Pokemon.Protocol.GetSumRechargeRet GetAppointmentGift(int index)
+        public GetSumRechargeRet GetAppointmentGift(int index)
         {
             if (index < 0 || index > 1)
                 return null;
-            if (!HasActivity(Key.sid, Pokemon.Protocol.ActivityType.Activity_Appointment))
+            if (!HasActivity(Key.sid, ActivityType.Activity_Appointment))
                 return null;
             var data = GameTables.GetTAppointment(Key.sid);
             if (data == null)
@@ -933,9 +931,9 @@ namespace Pokemon
         /// 每日定时领奖
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.GetMailItemRet GetTimingGift(int id)
+        public GetMailItemRet GetTimingGift(int id)
         {
-            if (!HasActivity(Key.sid, Pokemon.Protocol.ActivityType.Activity_TimingGift))
+            if (!HasActivity(Key.sid, ActivityType.Activity_TimingGift))
             {
                 return null;
             }
@@ -969,7 +967,7 @@ namespace Pokemon
         /// 转幸运转盘
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.LuckZhuanPanRet DrawLuckZhuanPan()
+        public LuckZhuanPanRet DrawLuckZhuanPan()
         {
             if (!HasActivity(Key.sid, ActivityType.Actovoty_LuckyWheel))
                 return null;
@@ -1023,7 +1021,7 @@ namespace Pokemon
         /// 提高幸运转盘
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.LuckZhuanPanRet UpgradeLuckZhuanPan()
+        public LuckZhuanPanRet UpgradeLuckZhuanPan()
         {
             if (!HasActivity(Key.sid, ActivityType.Actovoty_LuckyWheel))
                 return null;
@@ -1065,7 +1063,7 @@ namespace Pokemon
         /// 购买幸运转盘
         /// </summary>
         /// <returns></returns>
-        public Pokemon.Protocol.LuckZhuanPanRet BuyLuckZhuanPan(int index)
+        public LuckZhuanPanRet BuyLuckZhuanPan(int index)
         {
             if (!HasActivity(Key.sid, ActivityType.Actovoty_LuckyWheel))
                 return null;

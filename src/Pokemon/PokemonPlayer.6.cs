@@ -44,15 +44,6 @@ namespace Pokemon
             UpdateEventInfo(true);
         }
 
-        enum YuandanRewardQuestType
-        {
-            购买体力 = 1,
-            金币消耗,
-            钻石消耗,
-            抽卡次数,
-            酵素使用,
-            十连抽次数
-        }
         private void UpdateYuandanRewardProgress(YuandanRewardQuestType type, int count, bool notify = true)
         {
             if (!HasActivity(Key.sid, ActivityType.YuandanReward)) return;

@@ -191,13 +191,6 @@ namespace Pokemon
             engageWith = rival;
             return true;
         }
-        public async Task<BattleEndRet> EndEngageWith(bool win, PlayerKey rival)
-        {
-            if (PmsUnchecked("EndEngageWith"))
-                return null;
-            var ret = new BattleEndRet();
-            return ret;
-        }
         #endregion //战斗
 
         #region 秘境

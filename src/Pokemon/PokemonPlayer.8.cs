@@ -6,9 +6,7 @@ using System.Threading.Tasks;
 using EasyGame;
 using Pokemon;
 using Game;
-using EasyNetwork.Serialize;
 using Pokemon.Protocol;
-using EasyNetwork;
 using PokemonBackend;
 using System.Xml.XPath;
 
@@ -18,31 +16,6 @@ namespace Pokemon
 
     public partial class PokemonPlayer : Game.Player
     {
-        public ActivityInfo _activityInfo;
-
-        private List<Quest> _beastQuest;
-
-        /// <summary>
-        /// 精灵大赛匹配到的玩家对战数据记录
-        /// </summary>
-        private Game.PlayerKey ElfContestBattleRecode;
-
-        /// <summary>
-        /// 神兽任务活动推荐好友，保存为空
-        /// </summary>
-        private List<PlayerInfo> _commendFriends;
-
-        public BattleProgress _battleProgress;
-
-        private List<PlayerInfo> _friendNotices;
-
-        public BeastQuestProgress _beastQuestProgress;
-
-        /// <summary>
-        /// 精灵大赛玩家匹配列表
-        /// </summary>
-        private List<PlayerDetail> ElfContestMatchPlayer;
-
         /// <summary>
         /// 结束战斗地铁战斗
         /// </summary>

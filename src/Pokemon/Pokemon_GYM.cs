@@ -8,7 +8,7 @@ namespace Pokemon
 {
 public partial class IGameServiceStub : StubBase
 {
-    public async void EndRankPvPWith(ISession __session, BinaryStreamReader __reader)
+    private async void EndRankPvPWith_405(ISession __session, BinaryStreamReader __reader)
     {
         // Every handler writes the status int 1 before calling its handler. It then writes 0 and
         // the result on success, or an error reply through WriteErrorReply on failure. The reply
@@ -50,7 +50,7 @@ public partial class IGameServiceStub : StubBase
 
         __session.Connection.Write(__writer.Buffer, __writer.Position);
     }
-    public async void GetTreasureBattleStart(ISession __session, BinaryStreamReader __reader)
+    private async void GetTreasureBattleStart_754(ISession __session, BinaryStreamReader __reader)
     {
         TimeCounter __tc = TimeCounter.BeginNew();
         BinaryStreamWriter __writer = new BinaryStreamWriter();
@@ -86,7 +86,7 @@ public partial class IGameServiceStub : StubBase
 
         __session.Connection.Write(__writer.Buffer, __writer.Position);
     }
-    public async void DonateOther(ISession __session, BinaryStreamReader __reader)
+    private async void DonateOther_796(ISession __session, BinaryStreamReader __reader)
     {
         TimeCounter __tc = TimeCounter.BeginNew();
         BinaryStreamWriter __writer = new BinaryStreamWriter();

@@ -46,7 +46,7 @@ namespace Pokemon
             var memberDatas = await DatabaseMysql.QueryObjectsAsync<RankPvPData>(sql);
             foreach (var memberData in memberDatas)
             {
-                var playerKey = new Backend.PlayerKey(memberData.sid, memberData.pid);
+                var playerKey = new Game.PlayerKey(memberData.sid, memberData.pid);
                 var member = new RankPvPMember()
                 {
                     data = memberData,
@@ -240,7 +240,7 @@ namespace Pokemon
                 if (member.data.honor == 0) continue;
                 var tHonorLv = GameTables.GetTRankHonorLvByHonor(member.data.honor);
                 if (tHonorLv == null || string.IsNullOrEmpty(tHonorLv.data.DayReward)) continue;
-                Backend.PlayerKey playerKey = new Backend.PlayerKey(member.data.sid, member.data.pid);
+                Game.PlayerKey playerKey = new Game.PlayerKey(member.data.sid, member.data.pid);
                 var mailContent = string.Format(content, tHonorLv.data.dec);
                 PokemonPlayer.SendSystemMail(playerKey, title, mailContent, tHonorLv.data.DayReward);
             }
@@ -256,7 +256,7 @@ namespace Pokemon
                 if (member.data.honor == 0) continue;
                 var tHonorLv = GameTables.GetTRankHonorLvByHonor(member.data.honor);
                 if (tHonorLv == null || string.IsNullOrEmpty(tHonorLv.data.WeekReward)) continue;
-                Backend.PlayerKey playerKey = new Backend.PlayerKey(member.data.sid, member.data.pid);
+                Game.PlayerKey playerKey = new Game.PlayerKey(member.data.sid, member.data.pid);
                 var mailContent = string.Format(content, tHonorLv.data.dec);
                 PokemonPlayer.SendSystemMail(playerKey, title, mailContent, tHonorLv.data.WeekReward);
             }
@@ -336,7 +336,7 @@ namespace Pokemon
         /// A loss ends it with the grade that matches the current wins, or the last grade if none
         /// matches.
         /// </summary>
-        public static async Task<RankPvPMemberInfo> Classification(Backend.PlayerKey Key, bool win)
+        public static async Task<RankPvPMemberInfo> Classification(Game.PlayerKey Key, bool win)
         {
             var ts = DateTime.Now.TimeOfDay;
             if (ts < GameTables.Constant.RankOpeningHours || ts > GameTables.Constant.RankClosingHoursReal)

@@ -1,0 +1,57 @@
+using System;
+
+namespace Game
+{
+    /// <summary>
+    /// A player's server id and player id. As a long, sid is in the high 32 bits and pid in the
+    /// low 32 bits, so sid 3 and pid 7 give 0x0000000300000007; a negative pid (a robot) keeps the
+    /// sid bits, and 0 means no player.
+    /// </summary>
+    public struct PlayerKey : IEquatable<PlayerKey>
+    {
+        public int sid;
+        public int pid;
+
+        public PlayerKey(int sid, int pid)
+        {
+            this.sid = sid;
+            this.pid = pid;
+        }
+
+        public PlayerKey(long key)
+        {
+            sid = (int)(key >> 32);
+            pid = (int)key;
+        }
+
+        public static implicit operator long(PlayerKey key)
+        {
+            return ((long)key.sid << 32) | (uint)key.pid;
+        }
+
+        public static implicit operator PlayerKey(long key)
+        {
+            return new PlayerKey(key);
+        }
+
+        public bool Equals(PlayerKey other)
+        {
+            return sid == other.sid && pid == other.pid;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is PlayerKey && Equals((PlayerKey)obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return ((long)this).GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return sid + ":" + pid;
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using EasyGame;
+
+namespace Pokemon
+{
+    /// <summary>
+    /// Serialization helpers that the IGameService stubs and IGameNotifyProxy call for every
+    /// protocol value. Protocol types are plain classes; BinaryStreamWriter/BinaryStreamReader
+    /// write and read them field by field, so what the server writes here a client reads back
+    /// with the same calls.
+    /// </summary>
+    public static class Pokemon_ProtocolSerializeExtension
+    {
+        /// <summary>
+        /// Called once by the stub's constructor before any dispatcher is registered. The writer
+        /// and reader find each type's layout themselves, so there is nothing to register.
+        /// </summary>
+        public static void init()
+        {
+        }
+
+        public static void Write<T>(BinaryStreamWriter writer, T value)
+        {
+            writer.Write<T>(value);
+        }
+
+        public static void Read<T>(BinaryStreamReader reader, out T value)
+        {
+            reader.Read<T>(out value);
+        }
+    }
+}
+
+namespace Game
+{
+    /// <summary>
+    /// Serialization helpers for the Game types (PlayerKey) that the stubs read from requests.
+    /// </summary>
+    public static class Game_ProtocolSerializeExtension
+    {
+        public static void Read<T>(BinaryStreamReader reader, ref T value)
+        {
+            reader.Read<T>(out value);
+        }
+
+        public static void Read(BinaryStreamReader reader, out PlayerKey value)
+        {
+            reader.Read<PlayerKey>(out value);
+        }
+    }
+}

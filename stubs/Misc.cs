@@ -1,0 +1,31 @@
+// Stand-in for small EasyGame framework types the game names: GameRand (the battle random
+// source), int2 (a pair of ints) and LogType (the kinds of guild journal entry).
+using System;
+
+namespace EasyGame.Protocol
+{
+    public class GameRand : Random
+    {
+    }
+}
+
+namespace EasyGame
+{
+    public struct int2
+    {
+        public int x;
+        public int y;
+    }
+
+    public enum LogType
+    {
+        OnJoinGuild,
+        OnQuitGuild,
+        OnDissoveGuild,
+        OnKickOut,
+        OnDischarge,
+        OnTransfer,
+        OnAppointment,
+        科技建设,
+    }
+}
