@@ -54,7 +54,8 @@ namespace Game
                 }
                 catch (Exception e)
                 {
-                    Log.Error("command {0} failed: {1}", words[0], (e.InnerException ?? e).Message);
+                    e = e.InnerException ?? e;
+                    Log.Error("command {0} failed: {1}\n{2}", words[0], e.Message, e.StackTrace);
                 }
                 done.SetResult(true);
             }, null);

@@ -115,7 +115,7 @@ namespace EasyGame
             if (value != null) Put(value);
         }
 
-        public void Write<T>(List<T> value) { WriteValue(typeof(List<T>), value); }
+        public void Write<T>(IList<T> value) { WriteValue(typeof(List<T>), value); }
 
         public void Write<T>(T value) { WriteValue(typeof(T) == typeof(object) && value != null ? value.GetType() : typeof(T), value); }
 

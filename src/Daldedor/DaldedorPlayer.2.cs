@@ -36,7 +36,7 @@ namespace Pokemon
             // query already sees the cooldown.
             ext.lastCommend = DateTime.Now;
             UpdateExts(true);
-            ret.commends = await RecommendFriends();
+            ret.commends = await LoadCommendFriends();
             ret.lastCommend = ext.lastCommend;
             return ret;
         }
@@ -324,7 +324,7 @@ namespace Pokemon
 
             // The message is multicast to every player in _players, not only guild members.
             IGameNotifyProxy.OnMessage(
-                User.Multicast(_players.Values.Select(p => p.ID).ToList()),
+                Backend.User.Multicast(_players.Values.Select(p => p.ID).ToList()),
                 8,
                 msg);
             return true;

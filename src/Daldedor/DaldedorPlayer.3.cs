@@ -46,7 +46,7 @@ namespace Pokemon
                                 science = Guild.GetMemberGuildScience(member);
                             }
                         }
-                        units.ForEach(e => e.CalcuBattleCount(0,0,team.roles, team.titles, team.badges, vipLevel, team, null, science, team.artifacts));
+                        units.ForEach(e => e.CalcuBattleCount(0,0,team.roles, team.titles, team.badges, vipLevel, team, null, science, team.artifacts, _battleProgress.gymInfo != null ? _battleProgress.gymInfo.info.honorLevel : 1));
                         units.Sort((PmInfo l, PmInfo r) =>
                             {
                                 return r.battleCount - l.battleCount;
@@ -549,7 +549,7 @@ namespace Pokemon
                 }
             }
             if (HasActivity(Key.sid, ActivityType.sevendays))
-                UpdateSevendaysRewardProgress(SevendaysType.gashapon, gashapon.count);
+                UpdateSevendaysRewardProgress(SevendaysType.抽卡, gashapon.count);
 
             if (fee != null)
             {

@@ -42,11 +42,11 @@ namespace Pokemon
 
             var detail = new PlayerDetail();
             var playerInfo = data.info.ToPayerInfo(pid);
-            var team = data.extra[PokemonPlayer.TEAM].Parse<TeamConfig>();
-            var pms = data.extra[PokemonPlayer.UNITS].Parse<List<PetData>>();
-            var artifact = data.extra[PokemonPlayer.NEWEQUIPS].Parse<List<NewEquipInfo>>();
+            var team = JSON.Parse<TeamConfig>(data.extra[PokemonPlayer.TEAM]);
+            var pms = JSON.Parse<List<PetData>>(data.extra[PokemonPlayer.UNITS]);
+            var artifact = JSON.Parse<List<NewEquipInfo>>(data.extra[PokemonPlayer.NEWEQUIPS]);
             // BATTLEPROGRESS is read here but is not among the keys requested above.
-            var extraBattleProgress = data.extra[PokemonPlayer.BATTLEPROGRESS].Parse<BattleProgress>();
+            var extraBattleProgress = JSON.Parse<BattleProgress>(data.extra[PokemonPlayer.BATTLEPROGRESS]);
             detail.playerInfo = playerInfo;
             detail.team = team;
             detail.battlePms = PokemonPlayer.GetBattlePms(pms, team, artifact);
@@ -55,7 +55,7 @@ namespace Pokemon
             // Home is optional; an empty value leaves detail.home unset.
             if (!String.IsNullOrEmpty(extraHome))
             {
-                var myHome = extraHome.Parse<MyHomeInfo>();
+                var myHome = JSON.Parse<MyHomeInfo>(extraHome);
                 detail.home = myHome.HomeInfo;
             }
 

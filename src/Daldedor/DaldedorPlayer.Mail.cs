@@ -31,7 +31,7 @@ namespace Pokemon
                     // A mail with no item string gets a null item list, not an empty one.
                     if (!String.IsNullOrEmpty(mail.items))
                     {
-                        items = mail.items.ToItemList();
+                        items = mail.items.ToItemList(GameTables.itemSeparator1, GameTables.itemSeparator2);
                     }
                     _mails.Add(new MailItem(mail.id, mail.sender, mail.title, mail.detail, items, mail.time));
                 }

@@ -52,9 +52,9 @@ namespace Pokemon
                     if (data2 == null)
                         return;
 
-                    var pms = data2.extra[UNITS].Parse<List<PetData>>();
+                    var pms = JSON.Parse<List<PetData>>(data2.extra[UNITS]);
                     // NEWEQUIPS is read here but only UNITS is requested.
-                    var artifacts = data2.extra[NEWEQUIPS].Parse<List<NewEquipInfo>>();
+                    var artifacts = JSON.Parse<List<NewEquipInfo>>(data2.extra[NEWEQUIPS]);
 
                     for (int i = 0; i < _pms.Count; i++)
                     {

@@ -14,10 +14,10 @@ namespace Pokemon
         public List<PmInfoData> SweepQueryPokemonInfo(int id, List<int> canUseList)
         {
             // ** 塔防的宠物
-            var perferPms = this._unit.pms.Where(p => p.Data.id != id && canUseList.Contains(p.Data.type)).ToList();
+            var perferPms = this._pms.Where(p => p.Data.id != id && canUseList.Contains(p.Data.type)).ToList();
             // The second argument is not used; the lambda only adds the team pets whose type is in
             // canUseList.
-            Action<List<PmInfo>, List<PmInfoData>> action = (p, t) =>
+            Action<List<PmInfo>, List<int>> action = (p, t) =>
             {
                 for (int i = 0; i < p.Count; i++)
                 {
@@ -29,8 +29,8 @@ namespace Pokemon
                 }
             };
 
-            action(this._battlePms, this._team.pms);
-            action(this._helpPms, this._team.helps);
+            action(this.GetBattlePms().ToList(), this._team.pms);
+            action(this.GetBattlePms(this._team.helps).ToList(), this._team.helps);
 
             var pms = new List<PmInfoData>();
 

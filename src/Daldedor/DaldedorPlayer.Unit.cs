@@ -42,16 +42,15 @@ namespace Pokemon
                 return null;
             }
 
-            var pms = datas.extra[UNITS].Parse<List<PetData>>();
-            var artifacts = datas.extra[NEWEQUIPS].Parse<List<NewEquipInfo>>();
+            var pms = JSON.Parse<List<PetData>>(datas.extra[UNITS]);
+            var artifacts = JSON.Parse<List<NewEquipInfo>>(datas.extra[NEWEQUIPS]);
 
             
             var pmInfoData = pms.FirstOrDefault(e => e.id == id);
             if(pmInfoData == null)
                 return null;
-            // A pet whose artifact id matches no stored equip passes null to ToPet.
-            var artfact = artifacts.FirstOrDefault(a => a.id == pmInfoData.artifact);
-            return pmInfoData.ToPet(key, artfact);
+            // The pet's carried items are linked from the stored equips, as for battle pets.
+            return GetBattlePmsInfo(new List<PetData> { pmInfoData }, artifacts)[0];
         }
 
         /// <summary>
@@ -90,8 +89,8 @@ namespace Pokemon
                 return null;
             }
 
-            var pms = datas.extra[UNITS].Parse<List<PetData>>();
-            var artifacts = datas.extra[NEWEQUIPS].Parse<List<NewEquipInfo>>();
+            var pms = JSON.Parse<List<PetData>>(datas.extra[UNITS]);
+            var artifacts = JSON.Parse<List<NewEquipInfo>>(datas.extra[NEWEQUIPS]);
 
             // Each offline pet gets a fresh PmInfo, and Update applies the stored equipment before
             // its info is taken.

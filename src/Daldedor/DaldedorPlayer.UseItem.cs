@@ -18,10 +18,10 @@ namespace Pokemon
         {
             // 找到可以使用该道具的宠物 并标注对应的pos
             // ** 喂养宠物
-            var usePm = this._unit.pms.FirstOrDefault(p => p.Data.id == id);
+            var usePm = this._pms.FirstOrDefault(p => p.Data.id == id);
             // If id is not found, usePm is null and reading its Type throws.
-            var perferPms = this._unit.pms.Where(p => p.Type.quality == usePm.Type.quality && p.Data.id != id).ToList();
-            Action<List<PmInfo>, List<PmInfoData>> action = (p, t) =>
+            var perferPms = this._pms.Where(p => p.Type.quality == usePm.Type.quality && p.Data.id != id).ToList();
+            Action<List<PmInfo>, List<int>> action = (p, t) =>
             {
                 for (int i = 0; i < p.Count; i++)
                 {
@@ -35,13 +35,13 @@ namespace Pokemon
 
             // Battle and help pets are added on top of the unit list, so the same pet can appear
             // twice; FirstOrDefault takes the first match.
-            action(this._battlePms, this._team.pms);
-            action(this._helpPms, this._team.helps);
+            action(this.GetBattlePms().ToList(), this._team.pms);
+            action(this.GetBattlePms(this._team.helps).ToList(), this._team.helps);
 
             var pms = new List<PmInfoData>();
-            for (int i = 0; i < _unit.grids.Count; i++)
+            for (int i = 0; i < _team.gridConfig.Count; i++)
             {
-                var p = perferPms.FirstOrDefault(pm => pm.Data.id == _unit.grids[i].pm);
+                var p = perferPms.FirstOrDefault(pm => pm.Data.id == _team.gridConfig[i].id);
                 pms.Add(p == null ? null : p.Info);
             }
 
@@ -58,9 +58,9 @@ namespace Pokemon
             // ** 喂养宠物
             var usePm = GetElfById(pmids[0]);
             var type = usePm.Type.quality;
-            var perferPms = this._unit.pms.Where(p => p.Type.quality == type && !pmids.Contains(p.Data.id)).ToList();
+            var perferPms = this._pms.Where(p => p.Type.quality == type && !pmids.Contains(p.Data.id)).ToList();
 
-            Action<List<PmInfo>, List<PmInfoData>> action = (p, t) =>
+            Action<List<PmInfo>, List<int>> action = (p, t) =>
             {
                 for (int i = 0; i < p.Count; i++)
                 {
@@ -72,13 +72,13 @@ namespace Pokemon
                 }
             };
 
-            action(this._battlePms, this._team.pms);
-            action(this._helpPms, this._team.helps);
+            action(this.GetBattlePms().ToList(), this._team.pms);
+            action(this.GetBattlePms(this._team.helps).ToList(), this._team.helps);
 
             var pms = new List<PmInfoData>();
-            for (int i = 0; i < _unit.grids.Count; i++)
+            for (int i = 0; i < _team.gridConfig.Count; i++)
             {
-                var p = perferPms.FirstOrDefault(pm => pm.Data.id == _unit.grids[i].pm);
+                var p = perferPms.FirstOrDefault(pm => pm.Data.id == _team.gridConfig[i].id);
                 pms.Add(p == null ? null : p.Info);
             }
 

@@ -16,7 +16,7 @@ namespace Pokemon
 		public bool CanUsePm(int id)
 		{
             //! 宠物在上阵宠物中
-            if ((_team.pms.Contains(id) || _team.helps.Contains(id)) && _unit.pms.FirstOrDefault(p => p.Data.id == id) != null)
+            if ((_team.pms.Contains(id) || _team.helps.Contains(id)) && _pms.FirstOrDefault(p => p.Data.id == id) != null)
             {
                 return false;
             }

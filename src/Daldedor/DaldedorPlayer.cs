@@ -576,7 +576,7 @@ namespace Pokemon
         /// <summary>
         /// 邮件
         /// </summary>
-        List<MailItem> _mails = new List<MailItem>();
+        public List<MailItem> _mails = new List<MailItem>();
 
         EquipAttributeAdd homeAttribute = new EquipAttributeAdd();
         Mining _mining = new Mining();

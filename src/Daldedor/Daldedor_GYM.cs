@@ -253,6 +253,8 @@ namespace Pokemon
                 if (roomData != null)
                 {
                     room.data = roomData;
+                    if (!string.IsNullOrEmpty(roomData.levels))
+                        room.levels = EasyGame.JSON.Parse<List<int>>(roomData.levels);
                 }
                 else
                 {

@@ -35,6 +35,24 @@ namespace Pokemon
         public List<AssistInfo> matched = new List<AssistInfo>();
 
         /// <summary>
+        /// 报名: starts the member in the area at its first grade with a fresh season record.
+        /// </summary>
+        public void Init(int dan, int area, PlayerInfo info)
+        {
+            pInfo = info;
+            battles = new List<int>();
+            data.sid = info.sid;
+            data.pid = info.pid;
+            data.area = area;
+            data.dan = dan;
+            data.victory = 0;
+            data.victoryCount = 0;
+            data.battle = 0;
+            data.honor = 0;
+            data.time = DateTime.Now;
+        }
+
+        /// <summary>
         /// Serializes battles into data before writing, so the row mirrors the list; the update
         /// assumes the row already exists.
         /// </summary>

@@ -166,7 +166,7 @@ namespace Pokemon
         /// 80, 110) form a block, so inserting members between markers must keep values inside
         /// their block.
         /// </summary>
-        GashaponStart = 15,
+        开扭蛋协议 = 15,
 
         普通抽取 = 16,
 
@@ -226,7 +226,7 @@ namespace Pokemon
         /// <summary>
         /// The hunt zones are 71 to 73, one above this marker per zone tier.
         /// </summary>
-        HuntStart = 70,
+        进入狩猎场 = 70,
 
         进入初级狩猎区 = 71,
 
@@ -414,7 +414,9 @@ namespace Pokemon
 
         公会碎片祈愿 = 188,
 
-        补签 = 189
+        补签 = 189,
+
+        神兽商店兑换获得 = 190
     }
 
     /// <summary>

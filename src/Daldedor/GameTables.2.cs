@@ -51,7 +51,7 @@ namespace Pokemon
 			// matches and null is returned.
 			var num = rand.Next(0,sum);
 			int value = 0;
-			for(var i=0,max=items.Count;i<max;i++)
+			for(int i=0,max=items.Count;i<max;i++)
 			{
 				var e = items[i];
 				value += e.weight;

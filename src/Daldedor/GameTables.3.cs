@@ -11,8 +11,8 @@ namespace Pokemon
         public static bool InvalidResource(int type)
         {
             var ct = GetItemType(type);
-            // MAX marks a type that falls in no known id range.
-            if (ct == TID_ID分段表.MAX)
+            // -1, GetItemType's unknown value, marks a type that falls in no known id range.
+            if (ct == (TID_ID分段表)(-1))
                 return true;
             switch (ct)
             {

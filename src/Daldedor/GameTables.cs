@@ -10,7 +10,7 @@ namespace Pokemon
 	{
 		#region 精灵
 
-		public static table_宝可梦 GetTElf(int id, Random rand)
+		public static table_宝可梦 GetTElf(int id, Random rand = null)
 		{
 			table_宝可梦 classData;
 			// An id of -1 asks for a uniformly random creature from the whole table instead of a

@@ -266,8 +266,8 @@ namespace Pokemon
             guild.info.pid = (int)player.Key.pid;
             guild.info.sid = player.Key.sid;
             guild.info.level = GameTables.Constant.guildOriginalLevel;
-            guild.info.buildingList = GameTables.GetGuildOriginalBuildingList();
-            guild.info.gScience = new GuildScience();
+            guild.info.buildingList = GameTables.InitGuildBuilding(buildingType);
+            guild.info.gScience = new GuildScienceInfo();
             guild.info.gScience.gSciences = new List<ScienceInfo>();
             guild.info.icon = icon;
             guild.info.applicationList = new List<PlayerInfo>();
@@ -284,11 +284,6 @@ namespace Pokemon
             }
             guild.info.createTime = DateTime.Now;
 
-
-            // Diamonds are charged before the guild exists in the database or in Guilds. The price
-            // is the level 1 cost of the chosen building.
-            player.SpendDiamonds(GameTables.GetGuildBuildingLv(buildingType, 1).coin, "创建公会");
-
             //更新数据库
             PokemonGuildData dbguild = guild.ToTGuildData();
             Game.VeldaTec.DataStorage.CreatePokemonGuild(dbguild);
@@ -302,7 +297,7 @@ namespace Pokemon
             guild._members = new List<GuildMember>();
             guild._members.Add(TotalMembers[playerInfo.id]);
 
-            PokemonPlayer.OpLog(player, "创建公会", EasyGame.JSON.Serialize(new { guildName = guild.info.name }));
+            player.OpLog("创建公会", EasyGame.JSON.Serialize(new { guildName = guild.info.name }), "");
 
             return guild;
         }
@@ -1184,6 +1179,55 @@ namespace Pokemon
 
             //返回
             return boss;
+        }
+
+        /// <summary>
+        /// 结束公会boss
+        /// attack holds the share of each boss part's HP (100 = all of it) the fight took, at most
+        /// what is left. A part starts at 100 when a fight first reaches it. The attacker's value
+        /// in the attack ranking grows by the damage.
+        /// </summary>
+        /// <param name="playerKey"></param>
+        /// <param name="pk">boss开启者</param>
+        /// <param name="id"></param>
+        /// <param name="attack"></param>
+        /// <returns></returns>
+        public GuildBossInfo EndGuildBoss(long playerKey, PlayerKey pk, int id, List<double> attack)
+        {
+            var member = GetMember(playerKey);
+            if (member == null)
+            {
+                return null;
+            }
+
+            var boss = GetBossInfo(pk, id);
+            if (boss == null)
+            {
+                return null;
+            }
+
+            //进入时已加入攻击排行榜
+            var data = boss.attackRank.FirstOrDefault(r => r.info.id == playerKey);
+            if (data == null)
+            {
+                return null;
+            }
+
+            double damage = 0;
+            for (int i = 0, imax = attack.Count; i < imax; i++)
+            {
+                if (i == boss.bossHpPercent.Count)
+                {
+                    boss.bossHpPercent.Add(100);
+                }
+                double hit = Math.Min(attack[i], boss.bossHpPercent[i]);
+                boss.bossHpPercent[i] -= hit;
+                damage += hit;
+            }
+            data.value += (int)damage;
+
+            SaveGuildData();
+            return GetBossInfo(pk, id);
         }
 
         /// <summary>

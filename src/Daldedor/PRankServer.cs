@@ -102,6 +102,13 @@ namespace Pokemon
             return o1.rank.CompareTo(o2.rank);
         }
 
+        public static int Comparer3(PlayerRankData o1, PlayerRankData o2)
+        {
+            // Higher value ranks first; equal values keep their previous rank order.
+            int v = o2.value.CompareTo(o1.value);
+            return v != 0 ? v : o1.rank.CompareTo(o2.rank);
+        }
+
         public static int Comparer4(AssistInfo o1, AssistInfo o2)
         {
             int v = o2.assists.CompareTo(o1.assists);

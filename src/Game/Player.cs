@@ -13,6 +13,9 @@ namespace Game
 
         public PlayerKey Key { get; protected set; }
 
+        /// <summary>The player as stored: info and the extra blobs by key.</summary>
+        public Backend.PlayerData data;
+
         public int SID { get { return Key.sid; } }
 
         public int PID { get { return Key.pid; } }

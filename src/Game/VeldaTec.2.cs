@@ -156,7 +156,7 @@ namespace Game
                     win = 0
                 };
                 // The bot is registered with the ranking before it is stored in the database.
-                PRankServer.AddPvPRobot(robot.info.ToPayerInfo(robot.id), pvpInfo);
+                PRankServer.UpdatePvPRobot(robot.id, pvpInfo);
 
                 DataStorage.CreatePlayer(robot.id, robot.info, robot.extra);
             }
@@ -493,12 +493,12 @@ namespace Game
                     foreach (PokemonPlayer player in PokemonPlayer._players.Values)
                     {
                         //是否符合等级要求
-                        if (item.minLevel > player.Level)
+                        if (item.minLevel > player.Info.level)
                             continue;
                         //是否在玩家邮箱里。
-                        if (player._data.mail.Exists(e => e.mail.id == dataMail.id))
+                        if (player._mails.Exists(e => e.id == dataMail.id))
                             continue;
-                        player._data.mail.Add(new MailItem_Extra() { mail = item, hasRead = false, hasAdd = false });
+                        player._mails.Add(item);
 
                         if (--count == 0)
                             return;

@@ -338,7 +338,7 @@ namespace Game
             // need no extra step.
             for (int j = 0, c = endActivities.Count; j < c; j++)
             {
-                switch (endActivities[j].type)
+                switch ((ActivityType)endActivities[j].type)
                 {
                     case ActivityType.PokemonTreasure:
                         // The sid stored on the activity row is used here, while the other cases

@@ -53,7 +53,7 @@ namespace Game
             // stops a negative pid from sign-extending over the sid bits. For example, sid 3 and
             // pid 7 give 0x0000000300000007.
             var id = ((long)sid << 32) | (uint)pid;
-            var itemlist = items.ToItemList();
+            var itemlist = items.ToItemList(GameTables.itemSeparator1, GameTables.itemSeparator2);
             // Online players also get a new-mail notice; offline players only get the stored mail,
             // and unknown ids are logged and skipped.
             if (PokemonPlayer.HasPlayer(id))
@@ -152,7 +152,7 @@ namespace Game
             }
         }
 
-        async Task UpdatePlayerRestoreData(PokemonPlayer player)
+        public static async Task CreatePlayerPoint(PokemonPlayer player)
         {
             if (player == null || player.Info == null)
             {
@@ -181,7 +181,7 @@ namespace Game
         /// <param name="type">回退项:low 是回退到最低 数值为恢复备份中的信息 包括相应的列</param>
         /// <param name="callbackName">备份名 当callback为false时生效</param>
         /// <param name="callback">为false时立即备份并加上callbackName</param>
-        async Task CallBackPlayerData(RestoreDB db, String type,String callbackName,bool callback)//字段 任意组合
+        async Task RestorePlayerPoint(RestoreDB db, String type,String callbackName,bool callback = false)//字段 任意组合
         {
             if (String.IsNullOrEmpty(type))
             {

@@ -15,6 +15,8 @@ namespace Game {
         public static bool _isIOS = false;
         public static DateTime previous = DateTime.Now;
         public static int Cid;
+        // ID of the last cross-server mail to everyone that OnNewMail fetched.
+        private static long LastCrossMailCut;
         private static ServiceContext _flushCtx;
         private static string opLogFolder;
         private static string opLogFile;
@@ -347,15 +349,15 @@ namespace Game {
 
             serivcePath = string.Join(";", from i in sidList select "s" + i);
 
-            await UpdateSeverTableInfo(dbName);
+            await ConnectDataStorage(Name, "hello", this, dbName);
 
-            await Flush();
+            Flush();
 
             Log.Info("完成清理工作!");
         }
 
         async void ICmdLine.SetCrossServer(string dbName, int cid) {
-            await UpdateSeverTableInfo(dbName);
+            await ConnectCrossServerDataStorage(Name, "hello", this, dbName);
             robotLastUpTime = null;
             Cid = cid;
         }
@@ -401,12 +403,12 @@ namespace Game {
             // GM mail expires 30 days after creation.
             mail.expiredTime = mail.createTime.AddDays(30);
             mail.from = "[客服]";
-            mail.items = new List<int>();
+            mail.items = new List<Item>();
             string[] allItem = items.Split('&');
             foreach (string item in allItem) {
                 // Items are "id;count" pairs joined by '&', e.g. "1001;5&1002;1" gives two items.
                 int[] spiItems = item.Split(';').Select(i => int.Parse(i)).ToArray();
-                mail.items.Add(Pokemon.GameTables.MakeItem(spiItems[0], spiItems[1], 0));
+                mail.items.Add(new Item(spiItems[0], spiItems[1]));
             }
             mail.message = GameTables.Constant.GMMailMessage.Replace("{value}", items);
             mail.title = GameTables.Constant.GMMailTitle.Replace("{value}", items);

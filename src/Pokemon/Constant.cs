@@ -259,6 +259,7 @@ namespace Pokemon
         public int towerCountAddPrice = 5;
         public int guildApplicationMaxCount = 100;
         public int guildCreatePrice = 500;
+        public int guildOriginalLevel = 1; // 公会初始等级
         public int guildGoldCount = 3;
         public int guildGoldCost = 10000;
         public int guildGoldDegree = 5;
@@ -306,6 +307,10 @@ namespace Pokemon
         public int FamHpReduce = 20;
         public int WeatherRef = 5;
         public int mailCDKeyGift = 0;
+        public int MailExpire = 30; // 邮件过期天数
+        public int MailUpdateInterval = 60; // 邮件刷新间隔(秒)
+        public string GMMailTitle = "{value}"; // GM邮件标题, {value}为物品串
+        public string GMMailMessage = "{value}"; // GM邮件内容, {value}为物品串
         public float PlayerDownExpPre = 0.25f;
         public int PlayItemRecoCost = 600;
         public int PlayItemRecoCostExp = 300;

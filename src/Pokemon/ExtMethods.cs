@@ -416,6 +416,31 @@ namespace Pokemon
             return gm;
         }
 
+        public static PokemonGuildMemberData ToTGuildMember(this GuildMember data)
+        {
+            var info = data.info;
+            var gm = new PokemonGuildMemberData()
+            {
+                sid = data.playerInfo.id.sid,
+                pid = data.playerInfo.id.pid,
+                bootyBuilding = JSON.Serialize(info.bootyBuilding),
+                bossCount = info.bossCount,
+                contributionValue = info.contributionValue,
+                dailyContributionValue = info.dailyContributionValue,
+                goldBuilding = JSON.Serialize(info.goldBuilding),
+                gemBuilding = JSON.Serialize(info.gemBuilding),
+                guildId = info.guildId,
+                leavePokemon = JSON.Serialize(info.leavePokemon),
+                maxContributionValue = info.maxContributionValue,
+                position = (int)info.position,
+                shopBuyCount = info.shopBuyCount,
+                mScience = JSON.Serialize(info.mScience),
+                time = info.time,
+                isRefreshDonate = info.isRefreshDonate
+            };
+            return gm;
+        }
+
         public static PlayerRank ToPlayerRank(this PokemonBackend.PlayerRankData data)
         {
             var pr = new PlayerRank();

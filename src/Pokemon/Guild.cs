@@ -123,6 +123,18 @@ namespace Pokemon
         /// </summary>
         public int sid;
         /// <summary>
+        /// 创建者id
+        /// </summary>
+        public int pid;
+        /// <summary>
+        /// 等级
+        /// </summary>
+        public int level;
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime createTime;
+        /// <summary>
         /// 图标
         /// </summary>
         public int icon;

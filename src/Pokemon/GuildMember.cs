@@ -30,6 +30,14 @@ namespace Pokemon
         }
 
         /// <summary>
+        /// 保存会员数据
+        /// </summary>
+        public void Save()
+        {
+            Game.VeldaTec.DataStorage.UpdatePokemonGuildMember(this.ToTGuildMember());
+        }
+
+        /// <summary>
         /// 隔天清理
         /// </summary>
         public void ClearDataWhenNewDay()

@@ -139,6 +139,40 @@ namespace Pokemon
         }
 
         /// <summary>
+        /// Like UpdateRankValue, but a player without an entry of a value board's type is first put
+        /// on the board of its server (consumption also on the combined server 0 board).
+        /// </summary>
+        public static void SetRankValue(PlayerInfo info, RankType rankType, int value)
+        {
+            int type = (int)rankType;
+            if (rankType != RankType.PVP && rankType != RankType.PetPVP && type >= 0 && type < (int)RankType.SevenRegister + 4)
+            {
+                var pr = AllocPlayerRank(info);
+                if (pr.ranks[type] is null)
+                {
+                    pr.ranks[type] = new PlayerRankData(info, 0);
+                    Alloc(info.sid).Rankings[rankType].RankList.Add(pr.ranks[type]);
+                    if (rankType == RankType.CONSUMPTION)
+                        Alloc(0).Rankings[rankType].RankList.Add(pr.ranks[type]);
+                }
+            }
+            UpdateRankValue(info.id, rankType, value);
+        }
+
+        /// <summary>
+        /// The player's rank entries, created empty on first use.
+        /// </summary>
+        static PlayerRank AllocPlayerRank(PlayerInfo info)
+        {
+            if (!_allServersPlayerRanks.TryGetValue(info.id, out PlayerRank pr))
+            {
+                pr = new PlayerRank() { info = info, ranks = new PlayerRankData[(int)RankType.SevenRegister + 4] };
+                _allServersPlayerRanks.Add(info.id, pr);
+            }
+            return pr;
+        }
+
+        /// <summary>
         /// Throws if the server was never allocated, because this reads RankList directly instead
         /// of calling Alloc.
         /// </summary>
@@ -294,6 +328,37 @@ namespace Pokemon
                 var r2PetPvpInfoData = GetPokemonPetPvPInfo(match.info.id).ToTPetPvPInfoData(match.info.id);
                 SwapPetPvPRank(r1PetPvpInfoData, r2PetPvpInfoData);
             }
+        }
+        static void SwapPvPRank(PlayerRankData r1, PlayerRankData r2)
+        {
+            // Same swap as SwapPetPvPRank, on the career PvP board of r1's server.
+            var lst = Pokemon.PRankServer.Alloc(r1.info.sid).Rankings[RankType.PVP].RankList;
+            long key1 = r1.playerkey;
+            long key2 = r2.playerkey;
+            var index = lst.FindIndex(e => e.info.id == key1);
+            if (index == -1)
+            {
+                EasyGame.Log.Error("竞技场未发现排名1的玩家:sid:{0} pid:{1}", r1.info.sid, r1.info.pid);
+                return;
+            }
+            var index1 = lst.FindIndex(e => e.info.id == key2);
+            if (index1 == -1)
+            {
+                EasyGame.Log.Error("竞技场未发现的排名2玩家:sid:{0} pid:{1}", r2.info.sid, r2.info.pid);
+                return;
+            }
+
+            int temp = r1.rank;
+            r1.rank = r2.rank;
+            r2.rank = temp;
+            var e = lst[index];
+            lst[index] = lst[index1];
+            lst[index1] = e;
+            _pvpInfos[key1].rank = r1.rank;
+            _pvpInfos[key2].rank = r2.rank;
+
+            Game.VeldaTec.DataStorage.UpdatePlayerRankValue(key1, (int)RankType.PVP + 1, r1.rank);//数据库必须要加1
+            Game.VeldaTec.DataStorage.UpdatePlayerRankValue(key2, (int)RankType.PVP + 1, r2.rank);//数据库必须要加1
         }
         static void SwapPetPvPRank(PokemonBackend.PvpInfoData r1, PokemonBackend.PvpInfoData r2)
         {
@@ -750,6 +815,40 @@ namespace Pokemon
             return pvpInfo;
         }
 
+        //新玩家的pvp信息
+        public static PvpInfo CreatePvPInfo(PlayerInfo info)
+        {
+            return CreatePvPInfo(info, RankType.PVP, _pvpInfos);
+        }
+
+        //新玩家的精灵pvp信息
+        public static PvpInfo CreatePetPvPInfo(PlayerInfo info)
+        {
+            return CreatePvPInfo(info, RankType.PetPVP, _petPvpInfos);
+        }
+
+        /// <summary>
+        /// The player takes the last place of the arena's board on its server and starts with the
+        /// day's attempts of its VIP tier. The place is stored; the record itself is stored by the
+        /// caller.
+        /// </summary>
+        static PvpInfo CreatePvPInfo(PlayerInfo info, RankType rankType, Dictionary<long, PvpInfo> pvpInfos)
+        {
+            long playerKey = info.id;
+            var ranking = Alloc(info.sid).Rankings[rankType];
+            var pvpInfo = new PvpInfo();
+            pvpInfo.rank = ranking.RankList.Count + 1;
+            pvpInfo.remainCount = GameTables.GetVipBenifit(info.vipExp).pvpBuyCount;
+            pvpInfo.lastChangeTime = DateTime.Now;
+
+            var rankData = new PlayerRankData(info, 0, pvpInfo.rank);
+            ranking.RankList.Add(rankData);
+            AllocPlayerRank(info).ranks[(int)rankType] = rankData;
+            pvpInfos[playerKey] = pvpInfo;
+            Game.VeldaTec.DataStorage.UpdatePlayerRankValue(playerKey, (int)rankType + 1, pvpInfo.rank);//数据库必须要加1
+            return pvpInfo;
+        }
+
         /// <summary>
         /// Lookup order is the in-memory ranks, then the database, then a placeholder. The
         /// placeholder carries level -1 so callers can tell an unknown player apart.
@@ -826,16 +925,14 @@ namespace Pokemon
             PlayerRankData tmpPlayerInfo = null;
             var prank = Pokemon.PRankServer.Alloc(sid);
             var raknking = prank.Rankings[RankType.SevenRegister];
-            Ranking<PlayerRankData> ranking = new Ranking<PlayerRankData>(raknking.type);
+            Ranking<PlayerRankData> ranking = new Ranking<PlayerRankData>(raknking.Type);
 
-            foreach (var i in PlayerManager.PlayerDictionary)
+            foreach (var i in PokemonPlayer._players)
             {
                 var playerKeys = new Game.PlayerKey(i.Key);
                 if (sid != playerKeys.sid) continue;
-                // Only players present in PlayerManager.PlayerDictionary for this server get the
-                // event-ended bit (262144) and a zeroed value.
-                i.Value.dataPlayer.flagData = (i.Value.dataPlayer.flagData | 262144);//标记活动结束
-                if (!PRankServer._allServersPlayerRanks.TryGetValue(i.Value.info.id, out PlayerRank pr)) continue;
+                // Only players online on this server get a zeroed value.
+                if (!PRankServer._allServersPlayerRanks.TryGetValue(i.Value.Info.id, out PlayerRank pr)) continue;
 
                 tmpPlayerInfo = pr.ranks[(int)RankType.SevenRegister];
 
@@ -847,12 +944,12 @@ namespace Pokemon
                 if (value <= 0) continue;
                 if (value >= 200000 && tmpPlayerInfo.rank > maxRank) continue;  //大于20w充值，取前10名,
 
-                ranking.Insert(tmpPlayerInfo);
+                ranking.RankList.Add(tmpPlayerInfo);
 
             }
-            ranking.Changed = true;
-            raknking = ranking;
-            raknking.Sort(RankType.SevenRegister);
+            ranking.Dirty = true;
+            prank.Rankings[RankType.SevenRegister] = ranking;
+            prank.Sort(RankType.SevenRegister);
         }
 
         /// <summary>
@@ -914,10 +1011,10 @@ namespace Pokemon
                     var prank = Pokemon.PRankServer.Alloc(sid);
 
                     var prankes = prank.Rankings[RankType.CONSUMPTION];
-                    var pdata = prankes.FindRankValue(tmpPlayerInfo.playerkey);
+                    var pdata = prankes.RankList.Find(r => r.playerkey == tmpPlayerInfo.playerkey);
                     if (pdata is not null)
                     {
-                        pdata.Value.value = 0;
+                        pdata.value = 0;
                         prankes.Dirty = true;
                         // The stored type is CONSUMPTION + 1.
                         Game.VeldaTec.DataStorage.UpdatePlayerRankValue(tmpPlayerInfo.playerkey, (int)RankType.CONSUMPTION + 1, 0);//数据库必须要加1
@@ -928,7 +1025,6 @@ namespace Pokemon
                     EasyGame.Log.Error(e.Message);
                     EasyGame.Log.Error(e.StackTrace);
                 }
-                PokemonPlayer.laborService.ClearTask(2500, ClearConsumption);
             }
 
         }
@@ -968,10 +1064,10 @@ namespace Pokemon
                     tmpPlayerInfo.value = 0;
 
                     var prankes = Pokemon.PRankServer.Alloc(sid).Rankings[type];
-                    var pdata = prankes.FindRankValue(tmpPlayerInfo.playerkey);
+                    var pdata = prankes.RankList.Find(r => r.playerkey == tmpPlayerInfo.playerkey);
                     if (pdata is not null)
                     {
-                        pdata.Value.value = 0;
+                        pdata.value = 0;
                         prankes.Dirty = true;
                         Game.VeldaTec.DataStorage.UpdatePlayerRankValue(tmpPlayerInfo.playerkey, (int)type + 1, 0);//数据库必须要加1
                     }

@@ -812,7 +812,7 @@ namespace Pokemon
             // attribute check tests attributeIds, the parsed list.
             if (tArtifact.attributeId != null || tArtifact.elfIds != null)
             {
-                table_宝可梦 tPet = GameTables.GetTElf(petInfoData.type);
+                table_宝可梦 tPet = GameTables.GetTElf(petInfoData.type, rand);
                 if (tPet == null)
                 {
                     EasyGame.Log.Warning("神器装备，未知的宠物类型:type:{0}", petInfoData.type);
@@ -1032,7 +1032,7 @@ namespace Pokemon
             // the last login time, and a skipped fetch returns null, not an empty list.
             if (!login)
             {
-                long lastLoginTime = Util.GetUnixTime(Key.LastLoginArg.Time);
+                long lastLoginTime = Util.GetUnixTime(_loginTime);
                 long offLine = DateTime.UtcNow.ToUnixTimestamp() - lastLoginTime;
                 if (offLine < GameTables.Constant.MailUpdateInterval)
                     return null;

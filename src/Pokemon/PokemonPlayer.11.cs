@@ -17,7 +17,7 @@ namespace Pokemon
         /// <returns></returns>
         public GetMailItemRet GetElfTaskReward(int taskId, List<int> pmids)
         {
-            table_精灵中心捕捉任务 elfTask = GameTables.精灵中心捕捉任务.FirstOrDefault(e => e.taskID == taskId);
+            table_精灵中心捕捉任务 elfTask = GameTables.精灵中心捕捉任务.FirstOrDefault(e => e.taskId == taskId);
             if (elfTask == null)
             {
                 Log.Error("精灵中心捕捉任务无该任务信息:{0}", taskId);
@@ -63,7 +63,7 @@ namespace Pokemon
 
                 for (int i = 0, max = pmids.Count; i < max; i++)
                 {
-                    var pid = _pms.FindIndex(e => e.gid == pmids[i]);
+                    var pid = _pms.FindIndex(e => e.ID == pmids[i]);
                     if (pid == -1)
                     {
                         Log.Warning("没有这个宝可梦");
@@ -92,7 +92,7 @@ namespace Pokemon
             // later entries.
             for (int i = 0, max = pmids.Count; i < max; i++)
             {
-                int idx = _pms.FindIndex(e => e.gid == pmids[i]);
+                int idx = _pms.FindIndex(e => e.ID == pmids[i]);
                 var pmInfoData = _pms[idx].Data;
                 // Zero in an old equip slot means empty. Each non-zero carried item is returned to
                 // the player before the pet is removed, so it is not lost with the pet.

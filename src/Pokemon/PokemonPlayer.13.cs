@@ -320,7 +320,7 @@ namespace Pokemon
         /// spDef, 5 speed. The bonus is that stat scaled by the quality's helpElfPre, truncated to
         /// int. For example, atk 1000 at 0.15 gives 150.
         /// </summary>
-        public void UpdateHelpPokemonStats(bool notify)
+        public void UpdateHelpPokemonStats(bool notify = true)
         {
 			PokemonStats stats = new PokemonStats();
 

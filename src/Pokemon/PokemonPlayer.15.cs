@@ -34,7 +34,7 @@ namespace Pokemon
                 }
                 // Gems are checked before being spent, so a failed check leaves the player
                 // unchanged.
-                SpendGem(next.buy,"解锁孵化格子","解锁孵化格子", 1, OperationType.解锁孵化格子,MakeGet(curId));
+                SpendGem(next.buy,"解锁孵化格子","解锁孵化格子", 1, OperationType.解锁孵化格子,MakeGet(curId, 1));
             }
             // A new grid starts empty; its start time is reset when an egg is placed in it.
             var pmIncubationgrid = new PmIncubationgrid { current = null, start = DateTime.Now };
@@ -1039,11 +1039,11 @@ namespace Pokemon
         public void InitSpecialPet(int type)
         {
             // The new pet goes into save slot 0, replacing whatever was there.
-            var petId = Info.AddPet(type, "原始种子宠", this, false, PetSkin.defaultState, false, true).Info.Data.id;
+            var petId = AddPet(type, 0, "原始种子宠", false, true).Data.id;
             var petIds = _team.saves;
             petIds[0] = petId;
             _team.saves = petIds;
-            UpdateSaveConfig(false);
+            UpdateTeam(false);
         }
         #endregion
     }

@@ -81,11 +81,7 @@ namespace Pokemon
 
         public async Task<PmInfoData> GetPvpPmRival(long key, int id)
         {
-            var ret = await PRankServer.GetPetPvpInfo(key);
-            TPetPvPInfoData data;
-            if (ret == null || !ret.TryGetValue(key, out data))
-                return null;
-            return ExtMethods.ToPmInfo(id, data.elves, data.skills);
+            return await GetPmInfoData(key, id);
         }
 
         public async Task<List<PvpCompetitorInfo>> GetPvPCompetitor(PvpType type)
@@ -134,8 +130,8 @@ namespace Pokemon
         {
             if (!force)
             {
-                if (!CheckGem(Constant.pvpRefreshPrice)) return null;
-                SpendGem(Constant.pvpRefreshPrice, string.Format("普通{0}刷新", type), string.Format("普通{0}刷新", type), 1, OperationType.普通竞技场刷新, MakeGet(0, 1));
+                if (!CheckGem(GameTables.Constant.pvpRefreshPrice)) return null;
+                SpendGem(GameTables.Constant.pvpRefreshPrice, string.Format("普通{0}刷新", type), string.Format("普通{0}刷新", type), 1, OperationType.普通竞技场刷新, MakeGet(0, 1));
             }
 
             RankType rank;
@@ -250,7 +246,7 @@ namespace Pokemon
                 _questProgress.dailyPvPWin++;
                 pvpInfo.win++;
                 pvpInfo.consecutiveWin++;
-                pvpInfo.score += Constant.pvpWinScore;
+                pvpInfo.score += GameTables.Constant.pvpWinScore;
                 if (pvpInfo.rank > rival.rank)
                 {
                     PRankServer.SwapPvPRank((long)this.Key, rival, pvpType);
@@ -297,11 +293,11 @@ namespace Pokemon
         {
             var pvpinfo = PvPInfo();
             var petpvpinfo = PetPvPInfo();
-            var price = Constant.pvpCountBasePrice;
+            var price = GameTables.Constant.pvpCountBasePrice;
             if (type == PvpType.Ptcg1v1)
-                price += Constant.pvpCountAddPrice * pvpinfo.dailyBuyCount;
+                price += GameTables.Constant.pvpCountAddPrice * pvpinfo.dailyBuyCount;
             else
-                price += Constant.pvpCountAddPrice * petpvpinfo.dailyBuyCount;
+                price += GameTables.Constant.pvpCountAddPrice * petpvpinfo.dailyBuyCount;
             if (!CheckGem(price)) //没有足够的砖石
                 return false;
             SpendGem(price, string.Format("购买{0}次数", type), string.Format("{0}次数", type), 1, OperationType.购买普通竞技场次数, MakeGet(pvpinfo.dailyBuyCount, 1));

@@ -113,7 +113,7 @@ namespace Pokemon
                 if (!string.IsNullOrEmpty(order.orderid))
                 {
                     int rechargeId = tRecharge != null ? tRecharge.id : 0;
-                    this.OpLog(OpLog.充值.ToString(), JSON.Serialize(new
+                    this.OpLog("充值", JSON.Serialize(new
                     {
                         price = (int)tRecharge.price,
                         gem = gem,
@@ -712,7 +712,7 @@ namespace Pokemon
             data.State |= (1 << index);
             UpdateEventInfo(true);
 
-            this.OpLog(OpLog.领取累冲精灵奖励.ToString(), index.ToString(), null);
+            this.OpLog("领取累冲精灵奖励", index.ToString(), null);
             return ret;
         }
 

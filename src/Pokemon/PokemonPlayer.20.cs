@@ -87,9 +87,9 @@ namespace Pokemon
             Log.Debug("Hunt:catch,num:{0},proAdd:{1},baseCatchProb:{2},catchProb:{3}", num, proAdd, qualityData.catchProb,
                 catchProb);
 
-            // onlyAdd and careActive false add the creature without the extra steps of the usual
-            // gain path; Update persists it after the high-quality notice has been sent.
-            var pmInfo = AddPet(pmId, 0, "狩猎区抓怪", careActive: false, onlyAdd: true, itemid: itemId);
+            // The ball that caught the creature is kept as its ballId; Update refreshes it after
+            // the high-quality notice has been sent.
+            var pmInfo = AddPet(pmId, 0, "狩猎区抓怪", false, true, itemId);
             var value = pmData;
             GetHighQualityPet(SystemNoticeType.系统通知_捕获宝可梦, value.id, value, Info.name, value.name);
             pmInfo.Update();
@@ -278,7 +278,7 @@ namespace Pokemon
                 var all = EasyGame.JSON.Parse<List<PetData>>(data.units);
                 var equips = EasyGame.JSON.Parse<List<NewEquipInfo>>(data.newEquips);
                 var battleProgress=EasyGame.JSON.Parse<BattleProgress>(data.battleProgress);
-                var throne=GetThroneDB(data.throne);
+                var throne=EasyGame.JSON.Parse<ThroneDB>(data.throne);
 
                 resp.playerInfo = playerinfo;
                 resp.team = teamCfg;

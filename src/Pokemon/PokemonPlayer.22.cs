@@ -303,7 +303,7 @@ namespace Pokemon
                 {
                     for (int j = 0; j < old.pmsId.Count; j++)
                     {
-                        var on = _pms.FirstOrDefault(e => e.id == old.pmsId[j]);
+                        var on = _pms.FirstOrDefault(e => e.ID == old.pmsId[j]);
                         if (on == null)
                         {
                             IsDirt = true;

@@ -15,7 +15,7 @@ namespace Pokemon
         /// </summary>
         /// <param name="info"></param>
         /// <param name="extra"></param>
-        public override void Update(bool info, params string[] extra)
+        public override void Update(bool info = false, params string[] extra)
         {
             if (_updateCache == null)
             {

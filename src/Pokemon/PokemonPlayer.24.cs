@@ -103,7 +103,7 @@ namespace Pokemon
 
             SpendMoney(costGold, "碎片兑换", OperationType.碎片兑换, MakeGet(pet, 1));
             SpendItem(needItem1.type, needItem1.count, "碎片兑换", OperationType.碎片兑换, MakeGet(pet, 1), true);
-            var added = AddPet(pet, 0, "碎片兑换", synthesis: true);
+            var added = AddPet(pet, 0, "碎片兑换");
             BuyShopItemRet buyItemRet = new BuyShopItemRet();
             buyItemRet.costs = new List<Item>();
             buyItemRet.costs.Add(needItem1);

@@ -112,7 +112,7 @@ namespace Pokemon
 
                 #region CalcExp
 
-                CalcPlayerExp(now);
+                CalcPlayerExp(now, true);
 
                 #endregion CalcExp
 
@@ -391,7 +391,7 @@ namespace Pokemon
 
             Item cost = GameTables.Constant.TreasureClearConsume.ToItem(GameTables.itemSeparator1);
             cost.count = cost.count * multiple;
-            SpendGem(cost.count, "资源战冷却时间清除", "2", 1, OperationType.资源站冷却时间清除消耗);
+            SpendGem(cost.count, "资源战冷却时间清除", "2", 1, OperationType.资源站冷却时间清除消耗, MakeGet(teamId, 1));
 
             team.lastHarry -= TimeSpan.FromDays(1);
 
@@ -502,7 +502,7 @@ namespace Pokemon
                     }
                     data.team.Clear();
 
-                    var pms = await GetPvpPmRivals(player,team.pmsId);
+                    var pms = await GetInfo(player, team.pmsId);
                     data.team.AddRange(pms.Select(e => new Item(e.id, e.type)));
                     theirBattle.battlePms = pms;
                     data.ProtectSeconds = GameTables.Constant.playerTreasureWait;

@@ -858,7 +858,7 @@ namespace Pokemon
             GetMailItemRet _ret = new GetMailItemRet();
             GetReward(ref _ret, new Item(petId, 1), "领取元旦精灵");
             ret.get = _ret;
-            this.ConsumeLog((int)pmdb.ChannelFlows.元旦精灵, (int)pmdb.CurrencyType.充值货币,
+            this.ConsumeLog((int)OperationType.领取元旦精灵, (int)DiamondStatistical.Diamond,
                 sr.Recharge, MakeGet(petId, 1));
             return ret;
         }
@@ -871,7 +871,7 @@ namespace Pokemon
             if (id < 0 || id >= GameTables.ZhongShengPets.Count)
                 return null;
             int petId = GameTables.ZhongShengPets[id];
-            table_宝可梦 elf = GameTables.GetTElf(petId);
+            table_宝可梦 elf = GameTables.GetTElf(petId, rand);
             if (elf == null)
                 return null;
 

@@ -172,7 +172,16 @@ namespace Pokemon
             通路杰尼龟神兽次数,
             通路火球鼠神兽次数,
             通路神兽捕获次数,
-            十连抽次数
+            十连抽次数,
+            enterHunt,
+            Dungon,
+            rankPvP,
+            refreshShopCount,
+            买钻够狂,
+            列车预热,
+            完成特殊副本,
+            竞技场胜利,
+            道馆名望
         }
 
         /// <summary>

@@ -278,7 +278,7 @@ namespace Pokemon
                     Log.Error("FamDice:not enough:{0};{1}", price.type, price.count);
                     return 0;
                 }
-                this.SpendAnything(price.type, price.count, "定点骰子", "定点骰子", 1, OperationType.定点骰子, this.MakeGet(famInfo.buyCount, 1));
+                this.SpendAnything(price.type, price.count, "定点骰子", "定点骰子", 1, OperationType.定点骰子, MakeGet(famInfo.buyCount, 1));
                 famInfo.buyCount++;
             }
 
@@ -491,7 +491,7 @@ namespace Pokemon
             price.count += add.count * acb.aBBC;
             if (!this.CheckAnything(price.type, price.count))
                 return false;
-            this.SpendAnything(price.type, price.count, "购买活动副本", "活动副本", 1, OperationType.购买活动副本, this.MakeGet(acb.aBBC, 1));
+            this.SpendAnything(price.type, price.count, "购买活动副本", "活动副本", 1, OperationType.购买活动副本, MakeGet(acb.aBBC, 1));
 
             acb.aBUC++;
             acb.aBBC++;

@@ -335,7 +335,7 @@ namespace Pokemon
                 return null;
             }
 
-            SpendAnything(shop.price.type, shop.price.count, "神兽兑换商店消耗", consumeType: OperationType.神兽任务兑换商店);
+            SpendAnything(shop.price.type, shop.price.count, "神兽兑换商店消耗", "神兽兑换商店", 1, OperationType.神兽任务兑换商店, MakeGet(id, 1));
             UpdatePlayerInfo(true);
             Item item = info.items[id - 1];
             GetReward(ref ret, item, "神兽任务商店购买");
@@ -835,7 +835,7 @@ namespace Pokemon
             //如果没有好友申请，切换到推荐好友逻辑
             if (_commendFriends == null)
             {
-                await RecommendFriends();
+                await LoadCommendFriends();
             }
 
             return _commendFriends;

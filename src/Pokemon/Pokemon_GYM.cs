@@ -172,6 +172,8 @@ public class GYMRoomData
 	public int id;
     public int psid;//占领玩家的sid
     public int ppid;//占领玩家的pid
+    public int rank;//占领玩家的排名
+    public string levels;//JSON of GYMRoom.levels
 }
 
 /// <summary>
@@ -188,6 +190,11 @@ public partial class GYMRoom
 	/// 玩家的排名
 	/// </summary>
     public List<PlayerRankData> ranks = new List<PlayerRankData>();
+
+    /// <summary>
+    /// 道馆等级记录
+    /// </summary>
+    public List<int> levels = new List<int>();
 		
 	/// <summary>
 	/// Set to true whenever ranks is replaced or grown, so that the next Sort call re-sorts; Sort
@@ -243,6 +250,10 @@ public partial class GYMRoom
         }
     }
 
+    // Out of the build: nothing calls ResetRoom, and it leans on names that exist nowhere in this
+    // code (serviceConfig, roomCount_down, Utils.GetRobotPlayerRank, Pokemon_GYM._owerBSeat,
+    // DataList.gymRanks, a Pokemon_GYM instance). Daily room resets are Pokemon_GYM.GYMRoomReset.
+#if false
     /// <summary>
     /// 刷新道馆房间
     /// </summary>
@@ -318,5 +329,6 @@ public partial class GYMRoom
         DataList.gymRanks.GetOrAdd(buildId).GetOrAdd(index, i => new Pokemon_GYM(buildId, index)).ResetRoom(ref room);
 
     }
+#endif
 }
 }

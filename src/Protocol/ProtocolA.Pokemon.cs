@@ -31,6 +31,14 @@ namespace Pokemon
         {
             get { return type; }
         }
+
+        /// <summary>
+        /// An item as the constants table writes it, "type;count" (Constant.LoadCSV calls this).
+        /// </summary>
+        public static Item Parse(string str)
+        {
+            return ExtMethods.ToItem(str, GameTables.itemSeparator1);
+        }
     }
 
     #region 活动

@@ -506,15 +506,15 @@ namespace Pokemon
 namespace Game
 {
     /// <summary>
-    /// A mail written by the GM command SendMail, stored as JSON.
+    /// A mail written by the GM command SendMail. It is stored as JSON and read back as the
+    /// MailItem it extends, so from, message and createTime are that mail's sender, detail and
+    /// createAt.
     /// </summary>
-    public class PlayerMailInfo
+    public class PlayerMailInfo : Pokemon.MailItem
     {
-        public string from;
-        public string title;
-        public string message;
-        public List<int> items;
-        public DateTime createTime;
+        public string from { get { return sender; } set { sender = value; } }
+        public string message { get { return detail; } set { detail = value; } }
+        public DateTime createTime { get { return createAt; } set { createAt = value; } }
         public DateTime expiredTime;
     }
 }
