@@ -280,7 +280,6 @@ namespace Pokemon.Protocol
     public enum QuestCategory
     {
         Daily = 1,
-        daily = Daily,
         DAILY = Daily,
         QC_DAILY = Daily,
         每日 = Daily,
@@ -291,7 +290,6 @@ namespace Pokemon.Protocol
         Mission = 4,
         Chapter = Mission,
         Weekly = 5,
-        weekly = Weekly,
         week = Weekly,
         Week = Weekly,
         QC_WEEKLY = Weekly,
@@ -324,6 +322,9 @@ namespace Pokemon.Protocol
         积累任务 = 28,
         精灵收集 = 29,
         指定队伍挑战推图 = 30,
+        // The species caught today / this week (PokemonPlayer.GetNewPet), not a quest list.
+        daily = 31,
+        weekly = 32,
     }
 
     /// <summary>

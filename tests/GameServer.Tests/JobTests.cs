@@ -1,0 +1,125 @@
+using System.Collections.Generic;
+using System.Linq;
+using EasyGame;
+using Pokemon;
+using Xunit;
+
+namespace GameServer.Tests
+{
+    /// <summary>The jobs a client and an administrator run against the started server.</summary>
+    [Collection("server")]
+    public class JobTests
+    {
+        const int Login = 1, CreateRole = 2, GetMails = 17, RefreshShop = 80, BuyShopItem = 81, StartHunt = 84,
+            CreateGuild = 130, QuitGuild = 134, GetGuildList = 144;
+        const int StarterCreature = 1001;
+
+        readonly ServerFixture server;
+
+        public JobTests(ServerFixture server)
+        {
+            this.server = server;
+        }
+
+        GameClient NewPlayer(out int pid)
+        {
+            int id = pid = server.NewPid();
+            var client = new GameClient(server.Port, id, new Game.PlayerKey(1, id));
+            Assert.Equal(0, client.SignIn);
+            client.Call(CreateRole, w => { w.Write("p" + id); w.Write(1); w.Write(StarterCreature); });
+            return client;
+        }
+
+        [Fact]
+        public void StartUpLoadsTablesAndConnectsStorageWithoutError()
+        {
+            Assert.Contains("Listening", server.Logged());
+            Assert.DoesNotContain("[Error]", server.StartLog);
+            Assert.NotNull(Game.VeldaTec.DataStorage);
+        }
+
+        [Fact]
+        public void CreateRoleThenLoginReturnsThePlayerWithItsCreatureAndTeam()
+        {
+            int pid = server.NewPid();
+            using (var client = new GameClient(server.Port, pid, new Game.PlayerKey(1, pid)))
+            {
+                LoginResult created;
+                client.Call(CreateRole, w => { w.Write("p" + pid); w.Write(1); w.Write(StarterCreature); }).Read(out created);
+                LoginResult login;
+                client.Call(Login).Read(out login);
+                Assert.Equal("p" + pid, login.playerInfo.name);
+                var creature = Assert.Single(login.pmList);
+                Assert.Equal(StarterCreature, creature.type);
+                Assert.Contains(creature.id, login.team.follows);
+                Assert.Equal(created.playerInfo.id, login.playerInfo.id);
+            }
+        }
+
+        [Fact]
+        public void SignInOnAServerThisServiceDoesNotHostIsRefused()
+        {
+            using (var client = new GameClient(server.Port, 7, new Game.PlayerKey(99, 7)))
+                Assert.Equal(-1, client.SignIn);
+        }
+
+        [Fact]
+        public void MailSentByTheSendMailCommandReachesGetMails()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                server.Command("SendMail 1 " + pid + " 12001;2");
+                // GetMails fetches at most once a MailUpdateInterval (1 s in the shipped constants).
+                System.Threading.Thread.Sleep(1100);
+                List<MailItem> mails;
+                client.Call(GetMails).Read(out mails);
+                var item = Assert.Single(Assert.Single(mails).items);
+                Assert.Equal(12001, item.type);
+                Assert.Equal(2, item.count);
+            }
+        }
+
+        [Fact]
+        public void ShopIsRefreshedAndItsGoodBought()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                ShopInfo shop;
+                client.Call(RefreshShop, w => w.Write(1)).Read(out shop);
+                Assert.NotEmpty(shop.items);
+                BuyShopItemResult bought;
+                client.Call(BuyShopItem, w => { w.Write(1); w.Write(1); w.Write(1); }).Read(out bought);
+                Assert.NotEmpty(bought.costs);
+            }
+        }
+
+        [Fact]
+        public void GuildIsCreatedListedAndQuit()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                GuildBaseInfo guild;
+                client.Call(CreateGuild, w => { w.Write(1); w.Write(1); w.Write("g" + pid); }).Read(out guild);
+                List<GuildBaseInfo> guilds;
+                client.Call(GetGuildList).Read(out guilds);
+                Assert.Contains(guilds, g => g.id == guild.id);
+                client.Call(QuitGuild);
+            }
+        }
+
+        [Fact]
+        public void HuntRequestReachesTheGameThroughTheOneStub()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                int error;
+                client.Call(StartHunt, w => { w.Write(1); w.Write(false); }, out error);
+                Assert.True(error == 0 || error > 0, "the request ended in a game rule, not an internal error");
+            }
+        }
+    }
+}
