@@ -1,8 +1,6 @@
 // Stand-in for the EasyGame framework's CSV table reader, which no registry serves. The first row
-// names the columns; each later row becomes one T whose public field/property of a column's name
-// gets that cell (numbers, bool, enums, arrays/lists split on '|' or ';', or any type with a
-// static Parse(string)); an empty cell keeps the member's default. Quoted cells ("a,b") are read
-// as in RFC 4180.
+// names the columns; each later row becomes one T, a cell going to the member of its column's name
+// (lists split on '|' or ';', other types through a static Parse(string)); empty cells stay default.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,11 +1,8 @@
 // Stand-in for the EasyGame framework's service host GameServiceBase, which no registry serves: it
 // accepts clients over TCP, signs them in through LoadUser and hands each request to the stub that
 // registered its id, all on the service's one ServiceContext.
-//
-// Wire format (little-endian): every message is a frame, an int32 payload length and the payload.
-// The first frame from a client signs it in (the sign-in service is not rebuilt): int uid, long
-// playerKey; the answer is one frame, int 0, or int -1 and a string message (then the connection
-// closes). Every later frame is a request: int requestId and the arguments as the stub reads them.
+// Frames are an int32 length and the payload. The first one signs in (int uid, long playerKey) and
+// is answered int 0, or int -1 and a message; every later one is int requestId and the arguments.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,17 +49,9 @@ namespace EasyGame
         }
 
         /// <summary>The user that signs in with playerKey on session uid (null: no such user).</summary>
-        public virtual Task<Backend.User> LoadUser(long playerKey, int uid)
-        {
-            return Task.FromResult(new Backend.User(uid));
-        }
+        public abstract Task<Backend.User> LoadUser(long playerKey, int uid);
 
-        protected virtual Task SetServerImpl(string agentPrefix, string dbName, string sids)
-        {
-            this.agentPrefix = agentPrefix;
-            Log.Info("{0}: server agent {1}, data storage {2}, server ids {3}", Name, agentPrefix, dbName, sids);
-            return Task.CompletedTask;
-        }
+        protected abstract Task SetServerImpl(string agentPrefix, string dbName, string sids);
 
         /// <summary>
         /// The data storage runs in this process (stubs/DataStorage), so connecting names it:

@@ -1,5 +1,5 @@
 // Stand-in for small EasyGame framework types the game names: GameRand (the battle random
-// source), int2 (a pair of ints) and LogType (the kinds of guild journal entry).
+// source), int2 (the type of Constant.test) and LogType (the kinds of guild journal entry).
 using System;
 
 namespace EasyGame.Protocol
@@ -13,8 +13,6 @@ namespace EasyGame
 {
     public struct int2
     {
-        public int x;
-        public int y;
     }
 
     public enum LogType

@@ -51,8 +51,6 @@ namespace EasyGame
             if (!queue.IsAddingCompleted) queue.Add((d, state));
         }
 
-        public override SynchronizationContext CreateCopy() { return this; }
-
         /// <summary>Runs d on the loop and waits for it.</summary>
         public override void Send(SendOrPostCallback d, object state)
         {

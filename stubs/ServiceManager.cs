@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace EasyGame
 {
-    public enum ServiceStatus { Running, Busy }
+    public enum ServiceStatus { Busy }
 
     /// <summary>A service as the manager lists it; CustomInfo is its JSON settings.</summary>
     public class ServiceInfo

@@ -62,7 +62,7 @@ namespace Pokemon
             _friends.RemoveAll(f => f.sid == (int)fkey.sid && f.pid == (long)fkey.pid);
 
             var team = _team;
-            // Zero in both sid and pid means no assist friend, and FriendAssist stops then.
+            // Zero in both sid and pid means no assist friend. FriendAssist stops when pid is 0.
             if (team.assistFriend.sid == fkey.sid && team.assistFriend.pid == fkey.pid)
             {
                 team.assistFriend.sid = 0;

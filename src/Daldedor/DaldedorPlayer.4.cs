@@ -1,6 +1,5 @@
 using EasyGame;
 using Game;
-using Game.Protocol;
 using Backend;
 
 namespace Pokemon

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using EasyGame;
 using Game;
-using Game.Protocol;
 using Backend;
 
 namespace Pokemon

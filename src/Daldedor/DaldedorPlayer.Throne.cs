@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 using Game;
-using Game.Protocol;
 using Backend;
 using PokemonBackend;
 

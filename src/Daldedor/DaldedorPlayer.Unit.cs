@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 using Game;
-using Game.Protocol;
 using Backend;
 
 namespace Pokemon

@@ -4,8 +4,7 @@ namespace Game
 {
     /// <summary>
     /// A player's server id and player id. As a long, sid is in the high 32 bits and pid in the
-    /// low 32 bits, so sid 3 and pid 7 give 0x0000000300000007; a negative pid (a robot) keeps the
-    /// sid bits, and 0 means no player.
+    /// low 32 bits; 0 means no player.
     /// </summary>
     public struct PlayerKey : IEquatable<PlayerKey>
     {
@@ -27,11 +26,6 @@ namespace Game
         public static implicit operator long(PlayerKey key)
         {
             return ((long)key.sid << 32) | (uint)key.pid;
-        }
-
-        public static implicit operator PlayerKey(long key)
-        {
-            return new PlayerKey(key);
         }
 
         public bool Equals(PlayerKey other)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Game.Protocol;
 using EasyGame.Protocol;
 using Pokemon.Protocol;
 using EasyGame;

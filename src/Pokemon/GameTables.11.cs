@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using EasyGame;
 using Pokemon.Protocol;
-using Server.Protocol;
-using Game.Protocol;
 using System.Linq;
 
 namespace Pokemon

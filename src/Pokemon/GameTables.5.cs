@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
-using Message = Pokemon.Protocol.Message;
-using Item = Game.Protocol.BagType;
-using TReward = Game.Protocol.BagType[];
 using TEvent = System.Int32;
 
 namespace Pokemon

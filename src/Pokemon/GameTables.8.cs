@@ -2,7 +2,6 @@ using EasyGame;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Item = Game.Protocol.PlayerPackageSyncRsp.Item;
 
 
 namespace Pokemon

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using EasyGame;
 using Game;
-using Game.Protocol;
 using Pokemon.Protocol;
 using System.Threading.Tasks;
 

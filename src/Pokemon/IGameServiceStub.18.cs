@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using EasyGame;
 using Game;
 using Pokemon.Protocol;
-using Game.Protocol;
-using Server.Protocol;
 
 namespace Pokemon
 {

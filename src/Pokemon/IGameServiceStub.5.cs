@@ -4,9 +4,7 @@ namespace Pokemon
     using System.Collections.Generic;
 
     using EasyGame;
-    using Game.Protocol;
     using Pokemon.Protocol;
-    using Server.Protocol;
 
     // StubGen2 auto generated, DO NOT MODIFY IT !!
     public partial class IGameServiceStub : StubBase 

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using EasyGame;
 using Pokemon;
 using Pokemon.Protocol;
-using Server.Protocol;
-using Game.Protocol;
 
 public partial class IGameServiceStub : StubBase
 {

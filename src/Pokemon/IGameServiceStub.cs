@@ -2,7 +2,6 @@ namespace Pokemon
 {
   using EasyGame;
   using Pokemon.Protocol;
-  using Server.Protocol;
 
   public partial class IGameServiceStub : StubBase
   {

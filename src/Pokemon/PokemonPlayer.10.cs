@@ -1,4 +1,3 @@
-using Game.Protocol;
 using System;
 using System.Collections.Generic;
 using System.Linq;

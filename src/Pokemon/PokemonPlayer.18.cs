@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Game;
 using EasyGame;
-using Game.Protocol;
 using System.Text.RegularExpressions;
-using Server.Protocol;
 
 namespace Pokemon
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EasyGame;
 using Game;
-using Game.Protocol;
 using Pokemon;
 using Pokemon.Protocol;
 

@@ -5,10 +5,7 @@ using System.Threading.Tasks;
 using EasyGame;
 using Game;
 using Pokemon.Protocol;
-using PokemonServerMessageResult = PokemonBackend.ServerMessageResult;
 using PokemonBackend;
-using ServerGet = PokemonBackend.Get;
-using ServerCost = PokemonBackend.Cost;
 
 namespace Pokemon
 {

@@ -1,7 +1,6 @@
 using EasyGame;
 using Game;
 using PokemonBackend;
-using Server.Protocol;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
-using Game;
 
 namespace Pokemon
 {
     /// <summary>
-    /// Members of PokemonPlayer that its callers (the requests of VeldaTec, the cross-server and
-    /// friend code) name but that no piece of the class holds.
+    /// PokemonPlayer members that VeldaTec's requests, the cross-server and the friend code call.
     /// </summary>
     public partial class PokemonPlayer : Game.Player
     {
@@ -92,9 +90,8 @@ namespace Pokemon
 
         #region 友情助战
         /// <summary>
-        /// The online side of FriendAssist: this player was helped by helper, and gets the help
-        /// count, the friend points, the friend rank and the help notice, as the offline branch
-        /// writes them to storage.
+        /// The online side of FriendAssist: this player, helped by helper, gets what the offline
+        /// branch stores (help count, friend points, friend rank, help notice).
         /// </summary>
         public void AssistFriend(PlayerInfo helper)
         {
@@ -144,9 +141,8 @@ namespace Pokemon
 
         #region 宝可梦培养
         /// <summary>
-        /// Rerolls the IVs of creature id that are not in locked (0 to 5: atk, def, hp, spAtk,
-        /// spDef, speed). type 0 pays Constant.IVCostItem, any other type Constant.IVCostDiamond.
-        /// The roll is only held in _freshIv until SaveFreshIv; the result is returned.
+        /// Rerolls the IVs of creature id not in locked (0-5: atk, def, hp, spAtk, spDef, speed),
+        /// for IVCostItem (type 0) or IVCostDiamond; the roll waits in _freshIv for SaveFreshIv.
         /// </summary>
         public PokemonStats FreshIv(int id, int type, List<int> locked)
         {
@@ -379,11 +375,9 @@ namespace Pokemon
         }
 
         /// <summary>
-        /// Raises the star of creature id by one. The star row of the current star gives the
-        /// costs (costItem, price), the creature level needed (levelLimit) and how many creatures
-        /// are used up (costElf); from star 1 on, the species' starUpCost entry of that star is
-        /// paid too. The creatures in pmIds must be of a type the species lists in starPokemon
-        /// (its own type when it lists none) and free to be given up.
+        /// Raises the star of creature id by one: the current star's row gives the costs, the level
+        /// needed and how many creatures (pmIds, of a starPokemon type) are used up; from star 1
+        /// on, the species' starUpCost of that star is paid too.
         /// </summary>
         public bool UpgradePmStar(int id, List<int> pmIds)
         {
@@ -527,10 +521,8 @@ namespace Pokemon
         }
 
         /// <summary>
-        /// Gives back what went into creature pmID and returns it to its starting state (level,
-        /// star, intimacy, stage, super-evolution advance and efforts), keeping its kind. type 0
-        /// costs RebirthDiamondPerStar diamonds per star and returns all (GameTables.RebornPokemon),
-        /// type 1 costs RebirthGoldPerStar gold per star and returns RebirthGoldPercent of it.
+        /// Returns creature pmID to its starting state and gives back what went into it
+        /// (GameTables.RebornPokemon); type 0 costs diamonds, type 1 gold, per star.
         /// </summary>
         public BuyShopItemRet RebornPokemon(int pmID, int type)
         {
@@ -597,10 +589,8 @@ namespace Pokemon
         }
 
         /// <summary>
-        /// Gives up the creatures ids for ElfRecycleScale of what went into them: experience pool
-        /// (GetPmCallback), gold, sprite coins of their stars and the love item of their intimacy.
-        /// Every id must be a creature free to be given up, else nothing happens and null is
-        /// returned. Returns the items gained, merged by type.
+        /// Gives up the creatures ids for ElfRecycleScale of what went into them (experience pool,
+        /// gold, sprite coins, love items); null, and nothing done, when one can't be given up.
         /// </summary>
         public List<Item> CallbackPokemons(List<int> ids)
         {

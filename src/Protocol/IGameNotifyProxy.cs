@@ -5,16 +5,13 @@ namespace Pokemon
     using EasyGame;
 
     /// <summary>
-    /// Server pushes of IGameService. Each push is one frame on the player's connection (or on a
-    /// multicast connection): int 2 (notify packet), int notify id (see NotifyId), then the
-    /// arguments in order, written like the request stubs write their replies. A player that is
-    /// not connected has no connection; its pushes are dropped.
+    /// Server pushes of IGameService. Each push is one frame on the player's (or a multicast)
+    /// connection: int 2 (notify packet), int notify id, then the arguments in order.
     /// </summary>
     public static class IGameNotifyProxy
     {
         /// <summary>
-        /// Notify ids, the numbers the client's protocol table binds to each push. Renumbering one
-        /// sends its push to the wrong client handler.
+        /// The id each push is sent under.
         /// </summary>
         enum NotifyId
         {

@@ -7,7 +7,6 @@ namespace Game
     /// </summary>
     public enum ActivityState
     {
-        Ready = 0,
         OnGoing = 1,
         Ended = 2,
     }
@@ -62,25 +61,5 @@ namespace Game
         public int level;
         public int fightValue;
         public string pmids;
-    }
-}
-
-namespace Game.Protocol
-{
-    /// <summary>
-    /// The item under its protocol name; the game builds and sends Pokemon.Item.
-    /// </summary>
-    public class BagType : Pokemon.Item
-    {
-    }
-
-    public class PlayerPackageSyncRsp
-    {
-        /// <summary>
-        /// The item under its package-sync name; the game builds and sends Pokemon.Item.
-        /// </summary>
-        public class Item : Pokemon.Item
-        {
-        }
     }
 }

@@ -941,12 +941,10 @@ namespace Pokemon
     }
 
     /// <summary>
-    /// A friend: the friend's player info, the pet lent for assists, and the intimacy.
+    /// A friend: the friend's player info and the pet lent for assists.
     /// </summary>
     public class FriendInfo : PlayerInfo
     {
-        public int intimacy;
-        public Extension ext;
         public PmInfoData assist;
 
         public FriendInfo()
@@ -1321,7 +1319,6 @@ namespace Pokemon
     /// </summary>
     public class CDKey
     {
-        public string code;
         public int serial;
         public int type;
     }
@@ -1346,8 +1343,7 @@ namespace Pokemon
 
 namespace Pokemon.Protocol
 {
-    // Replies that the code names only as Pokemon.Protocol.X (PokemonPlayer.5.cs); everywhere
-    // else they are found through the project's global using of this namespace.
+    // Replies that PokemonPlayer.5.cs names as Pokemon.Protocol.X.
 
     public class GetFirstGrouponRet
     {

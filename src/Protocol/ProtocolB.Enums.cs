@@ -357,14 +357,6 @@ namespace Pokemon
     }
 
     /// <summary>
-    /// Skin state of a creature.
-    /// </summary>
-    public enum PetSkin
-    {
-        defaultState = 0,
-    }
-
-    /// <summary>
     /// Pending database write of a loaded row; NOTE = stored, nothing to write.
     /// </summary>
     public enum MySqlOperationCode

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Game
 {
@@ -44,10 +43,7 @@ namespace Pokemon
         /// Name of the player's guild.
         /// </summary>
         public string gname;
-        public string city;
-        public int visual;
         public int rank;
-        public int power;
         public int taskLevel;
 
         public int sid { get { return id.sid; } }
@@ -86,7 +82,6 @@ namespace Pokemon
         public List<int> follows = new List<int>();
         public List<int> helps = new List<int>();
         public List<int> saves = new List<int>();
-        public PmMember[] members;
         public int currentRole;
         public List<int> roles = new List<int>();
         public List<int> titles = new List<int>();
@@ -105,11 +100,6 @@ namespace Pokemon
         /// </summary>
         public int assist;
         public Game.PlayerKey assistFriend;
-    }
-
-    public class PmMember
-    {
-        public int id;
     }
 
     /// <summary>

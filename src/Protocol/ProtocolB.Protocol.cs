@@ -1,6 +1,5 @@
-// Types the code names as Pokemon.Protocol.X (QuestCategory, Nature, SignInfo, Message) while
-// other files in namespace Pokemon or Game name them without that using: the directive below
-// makes Pokemon.Protocol visible in every file of the project.
+// Some files name QuestCategory, Nature and SignInfo as Pokemon.Protocol.X, others bare without
+// a using of that namespace.
 global using Pokemon.Protocol;
 
 using System.Collections.Generic;
@@ -16,16 +15,4 @@ namespace Pokemon.Protocol
         public List<Item> rewards;
         public int signed;
     }
-
-    /// <summary>
-    /// The chat message under its protocol name; the game builds and sends Pokemon.Message.
-    /// </summary>
-    public class Message : Pokemon.Message
-    {
-    }
-}
-
-// Several request and player files import Server.Protocol; none of its types is used.
-namespace Server.Protocol
-{
 }

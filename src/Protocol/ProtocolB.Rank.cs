@@ -12,7 +12,6 @@ namespace Pokemon
         public PlayerInfo info;
         public int value;
         public int rank;
-        public int Section;
         public List<int> points = new List<int>();
 
         public PlayerRankData()
@@ -33,8 +32,6 @@ namespace Pokemon
         }
 
         public long playerkey { get { return info == null ? 0 : (long)info.id; } }
-
-        public int pid { get { return info == null ? 0 : info.id.pid; } }
 
         /// <summary>
         /// A copy of points, so the caller can extend it without changing this entry.

@@ -45,16 +45,6 @@ namespace Pokemon
     }
 
     /// <summary>
-    /// A mail in a player's box with its read and claimed flags.
-    /// </summary>
-    public class MailItem_Extra
-    {
-        public MailItem mail;
-        public bool hasRead;
-        public bool hasAdd;
-    }
-
-    /// <summary>
     /// 聊天消息: channel or guild id, sender, text and time; type 1 marks a guild donation.
     /// </summary>
     public class Message
@@ -106,8 +96,6 @@ namespace Pokemon
     {
         public PlayerInfo info;
         public List<PmInfoData> follow;
-        public PmInfoData pm;
-        public int region;
     }
 
     /// <summary>

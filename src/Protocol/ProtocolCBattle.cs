@@ -3,9 +3,7 @@ using Game;
 namespace Pokemon
 {
     /// <summary>
-    /// A battle a player has started on the server and not yet ended. The player's _battle holds
-    /// it between the start and the end request, so an end request only counts for the kind of
-    /// battle that was started, and a reconnect can end it.
+    /// A battle a player has started and not yet ended (the player's _battle).
     /// </summary>
     public class Battle
     {

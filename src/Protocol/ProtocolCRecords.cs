@@ -13,7 +13,7 @@ namespace Pokemon
     }
 
     /// <summary>
-    /// 系统公告, as the data storage delivers it and the login reply carries it.
+    /// 系统公告 as the login reply carries it.
     /// </summary>
     public class SystemNotice
     {

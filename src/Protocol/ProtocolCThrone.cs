@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyGame;
 using Pokemon;
-using PokemonBackend;
 
 namespace Game
 {
     /// <summary>
-    /// 巅峰王座. Every row of 竞技场精灵大师机器人 is one seat: its attribute is the throne id (tid)
-    /// and its rank the place on that throne. A seat with key 0 is still held by the table's robot.
-    /// Seats are kept per server id in t_throne, or, while _isThroneCrossSever is set, once for
-    /// the whole cross-server group in the cross-server storage, which tells the other servers of
-    /// the group through OnThroneChangeNotify.
+    /// 巅峰王座. Every row of 竞技场精灵大师机器人 is one seat (attribute = throne id, rank); a seat
+    /// with key 0 is held by the table's robot. Seats are kept per server in t_throne, or, while
+    /// _isThroneCrossSever is set, in the cross-server storage.
     /// </summary>
     public class Throne
     {
@@ -28,11 +25,10 @@ namespace Game
         static Dictionary<int, List<ThroneInfo>> _wangs = new Dictionary<int, List<ThroneInfo>>();
 
         /// <summary>
-        /// One t_throne row: the seat (sid, tid, rank) and its ThroneInfo as JSON.
+        /// A t_throne row: the seat (tid, rank) and its ThroneInfo as JSON.
         /// </summary>
         public class ThroneRow
         {
-            public int sid;
             public int tid;
             public int rank;
             public string data;

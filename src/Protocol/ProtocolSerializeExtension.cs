@@ -4,15 +4,12 @@ namespace Pokemon
 {
     /// <summary>
     /// Serialization helpers that the IGameService stubs and IGameNotifyProxy call for every
-    /// protocol value. Protocol types are plain classes; BinaryStreamWriter/BinaryStreamReader
-    /// write and read them field by field, so what the server writes here a client reads back
-    /// with the same calls.
+    /// protocol value; BinaryStreamWriter/BinaryStreamReader write and read it field by field.
     /// </summary>
     public static class Pokemon_ProtocolSerializeExtension
     {
         /// <summary>
-        /// Called once by the stub's constructor before any dispatcher is registered. The writer
-        /// and reader find each type's layout themselves, so there is nothing to register.
+        /// Nothing to register: the writer and reader find each type's layout themselves.
         /// </summary>
         public static void init()
         {

@@ -44,9 +44,7 @@ namespace Backend
         public int sid;
         public int pid;
         public int platform;
-        public string paysdk;
         public string orderid;
-        public string customorder;
         public int goodsid;
         public int money;
         public int adddiamond;
@@ -77,7 +75,6 @@ namespace Backend
     /// <summary>A row of t_mute_words.</summary>
     public class MuteWordData
     {
-        public int id;
         public string keyword;
         public int time;
         public int state;
@@ -87,8 +84,6 @@ namespace Backend
     public class MailData
     {
         public int id;
-        public int sid;
-        public int pid;
         public string sender;
         public string title;
         public string detail;

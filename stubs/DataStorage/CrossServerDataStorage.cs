@@ -2,7 +2,6 @@
 // (PokemonBackend.IPokemonCrossServerDataStorageProxy): a plain stand-in that keeps the elf
 // contest, the throne seats and the chat messages in memory, and reads the cross-server mails
 // (t_cross_mail) and the players from the same MariaDB database as the data storage.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

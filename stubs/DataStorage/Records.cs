@@ -230,7 +230,6 @@ namespace PokemonBackend
     {
         public int ID;
         public int id;
-        public int cid;
         public int sid;
         public int pid;
         public string title;
@@ -239,11 +238,6 @@ namespace PokemonBackend
         public int minLevel;
         public DateTime time;
     }
-
-    // Named by the using aliases of PokemonPlayer.20.cs; no member of them is used.
-    public class Get { }
-    public class Cost { }
-    public class ServerMessageResult { }
 }
 
 namespace Pokemon

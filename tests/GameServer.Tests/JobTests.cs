@@ -64,6 +64,37 @@ namespace GameServer.Tests
         }
 
         [Fact]
+        public void CreateRoleOnARoleThatExistsKeepsTheFirstOne()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                LoginResult again;
+                client.Call(CreateRole, w => { w.Write("other" + pid); w.Write(1); w.Write(StarterCreature); }).Read(out again);
+                Assert.Equal("p" + pid, again.playerInfo.name);
+                Assert.Single(again.pmList);
+            }
+        }
+
+        [Fact]
+        public void BanCommandShowsOnLoginUntilReleased()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                server.Command("Ban 1 " + pid + " cheating");
+                LoginResult banned;
+                client.Call(Login).Read(out banned);
+                Assert.Equal(2, banned.banType);
+                Assert.Equal("cheating", banned.banReason);
+                server.Command("ReleaseBan 1 " + pid);
+                LoginResult released;
+                client.Call(Login).Read(out released);
+                Assert.Equal(0, released.banType);
+            }
+        }
+
+        [Fact]
         public void MailSentByTheSendMailCommandReachesGetMails()
         {
             int pid;
@@ -92,6 +123,10 @@ namespace GameServer.Tests
                 BuyShopItemResult bought;
                 client.Call(BuyShopItem, w => { w.Write(1); w.Write(1); w.Write(1); }).Read(out bought);
                 Assert.NotEmpty(bought.costs);
+                // A count outside 1..5000 buys nothing.
+                BuyShopItemResult refused;
+                client.Call(BuyShopItem, w => { w.Write(1); w.Write(1); w.Write(0); }).Read(out refused);
+                Assert.Null(refused);
             }
         }
 
