@@ -74,11 +74,6 @@ namespace Pokemon
         RT_SuperHead,
         RT_GROUPPVP,
         RANK_YUANYUAN,
-        PvPRank,
-        PetPvPRank,
-        Fight,
-        Power,
-        Lv,
         Level,
         FriendRank,
         FightPerHero,
@@ -91,6 +86,12 @@ namespace Pokemon
         挖矿排名,
         钻石消费,
         制作神器,
+        // Other names of the boards above.
+        PvPRank = PVP,
+        PetPvPRank = PetPVP,
+        Fight = BATTLE_POWER,
+        Power = BATTLE_POWER,
+        Lv = LEVEL,
     }
 
     /// <summary>
