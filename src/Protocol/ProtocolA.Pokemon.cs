@@ -1153,7 +1153,7 @@ namespace Pokemon
         public DateTime lastfollowTime;
         public List<OnHookPmStatus> onHookPms = new List<OnHookPmStatus>();
         public List<Item> items = new List<Item>();
-        public List<MythicalInfo> mythicalAnimal;
+        public List<MythicalInfo> mythicalAnimal = new List<MythicalInfo>();
         public int legendaryId;
         public int legendaryMap;
         public DateTime legendaryTime;

@@ -73,7 +73,6 @@ namespace Pokemon
         RT_TOWER,
         RT_SuperHead,
         RT_GROUPPVP,
-        RANK_YUANYUAN,
         Level,
         FriendRank,
         FightPerHero,
@@ -92,6 +91,8 @@ namespace Pokemon
         Fight = BATTLE_POWER,
         Power = BATTLE_POWER,
         Lv = LEVEL,
+        // The moon-cake board that ClearYuanYuan rewards and clears.
+        RANK_YUANYUAN = SevenRegister,
     }
 
     /// <summary>

@@ -385,7 +385,7 @@ namespace Pokemon
     {
         public List<GymTeamInfo> teamList = new List<GymTeamInfo>();
         public int selectTeam;
-        public int honorLevel;
+        public int honorLevel = 1;
         public int honorExp;
         public int resetCount;
         public int buyCount;
