@@ -8,7 +8,7 @@ namespace GameServer.Tests
 {
     /// <summary>The jobs a client and an administrator run against the started server.</summary>
     [Collection("server")]
-    public class JobTests
+    public partial class JobTests
     {
         const int Login = 1, CreateRole = 2, GetMails = 17, RefreshShop = 80, BuyShopItem = 81, StartHunt = 84,
             CreateGuild = 130, QuitGuild = 134, GetGuildList = 144;
