@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Text.RegularExpressions;
@@ -36,7 +37,9 @@ namespace Game
         {
             var words = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
             if (words.Length == 0 || words[0].StartsWith("#")) return;
-            var method = typeof(ICmdLine).GetMethod(words[0]);
+            // ICmdLine.SetServer drops the task of the start-up sequence (SetServerImpl): that task is
+            // awaited here instead, so the command ends, and its exception is logged, when it has.
+            var method = words[0] == "SetServer" ? typeof(VeldaTec).GetMethod("SetServerImpl", BindingFlags.Instance | BindingFlags.NonPublic) : typeof(ICmdLine).GetMethod(words[0]);
             var parameters = method == null ? null : method.GetParameters();
             if (parameters == null || parameters.Length != words.Length - 1)
             {

@@ -31,8 +31,6 @@ namespace GameServer.Tests
             Server = new VeldaTec();
             foreach (var line in File.ReadLines("Data/startup.txt"))
                 Program.Run(Server, line);
-            // SetServer goes on after its command returns; it ends by reporting the status.
-            for (int i = 0; i < 600 && !Logged("status Busy"); ++i) Thread.Sleep(100);
             StartLog = Logged();
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -44,11 +42,6 @@ namespace GameServer.Tests
         public string Logged()
         {
             lock (log) return log.ToString();
-        }
-
-        bool Logged(string text)
-        {
-            return Logged().Contains(text);
         }
 
         /// <summary>Runs one administrator command as a line of the start-up file would.</summary>
