@@ -48,7 +48,7 @@ namespace Pokemon
         {
             // Every notice from fkey is removed, not just the first. The storage delete is not
             // awaited.
-            _friendNotices.RemoveAll(f => f.id == (int)fkey.pid && f.rank == (int)fkey.sid);
+            _friendNotices.RemoveAll(f => f.key == fkey);
             Game.VeldaTec.DataStorage.DeleteFriendNotice((long)base.Key, (long)fkey);
         }
 
