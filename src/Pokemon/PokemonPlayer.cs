@@ -754,7 +754,7 @@ namespace Pokemon
         private bool _pmsCheckedPass = false;
         Game.PlayerKey ElfContestBattleRecode;
         #region 推荐好友
-        List<PlayerInfo> _commendFriends = new List<PlayerInfo>();
+        List<PlayerInfo> _commendFriends;
         #endregion
         #region 转盘
         List<TurntableItem> _gymTurntableItems;
