@@ -261,6 +261,7 @@ namespace Pokemon
             };
             Ext.levelId = GameTables.Constant.initMission;
             Ext.levelTime = DateTime.Now;
+            Ext.lastfollowTime = DateTime.Now;
             Ext.mapId = GameTables.Constant.initMap;
             Ext.gashapon = GameTables.InitGashaponInfo();
 
