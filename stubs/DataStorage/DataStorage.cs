@@ -90,17 +90,20 @@ namespace PokemonBackend
                 "where r.sid=@p0 and r.pid=@p1;", type), k.sid, k.pid, key, value));
         }
 
-        /// <summary>Takes money from the target's stored gold and tells the game who plundered whom.</summary>
+        /// <summary>Takes money, at most what the target has, from the target's stored gold and tells the game who plundered whom and how much was taken.</summary>
         public async Task Plunder(long player, int money, long target)
         {
             var t = new Game.PlayerKey(target);
+            int taken = 0;
             var data = await Run(async c =>
             {
-                await c.Exec("update t_player set money=greatest(money-@p2,0) where sid=@p0 and pid=@p1;", t.sid, t.pid, money);
+                var stored = await c.Rows<PlayerInfoData>("select * from t_player where sid=@p0 and pid=@p1;", t.sid, t.pid);
+                taken = stored.Count == 0 ? 0 : Math.Min(money, Math.Max(stored[0].money, 0));
+                await c.Exec("update t_player set money=greatest(money-@p2,0) where sid=@p0 and pid=@p1;", t.sid, t.pid, taken);
                 return await Load(c, player, new string[0]);
             });
             if (data != null && _handler != null)
-                _handler.OnPlunder(data, money, target);
+                _handler.OnPlunder(data, taken, target);
         }
         #endregion
 
