@@ -53,7 +53,8 @@ namespace Backend
         public DateTime time;
 
         public OrderItem() { }
-        public OrderItem(int id, int money, int adddiamond) { this.id = id; this.money = money; this.adddiamond = adddiamond; }
+        /// <summary>The order of the Recharge command, whose id is the recharge table id (TRecharge) as OnCmdRechargeById reads it.</summary>
+        public OrderItem(int id, int money, int adddiamond) { this.id = id; this.goodsid = id; this.money = money; this.adddiamond = adddiamond; }
     }
 
     /// <summary>A row of t_activities.</summary>
