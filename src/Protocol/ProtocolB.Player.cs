@@ -269,7 +269,7 @@ namespace Pokemon
     public class OnHookPmStatus
     {
         public int type;
-        public PokemonStats iv;
+        public PokemonStats iv = new PokemonStats();
         public int gender;
     }
 
