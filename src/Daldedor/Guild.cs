@@ -296,6 +296,7 @@ namespace Pokemon
             Guilds.Add(guild.info.id, guild);
             guild._members = new List<GuildMember>();
             guild._members.Add(TotalMembers[playerInfo.id]);
+            guild.PlayerLogin(player);
 
             player.OpLog("创建公会", EasyGame.JSON.Serialize(new { guildName = guild.info.name }), "");
 

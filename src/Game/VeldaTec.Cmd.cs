@@ -294,12 +294,10 @@ namespace Game
             {
                 pd.extra["ext"] = extraStr.ext;
             }
-            // infoData stays null unless "3" or "info" was selected, and it is still assigned to
-            // both the stored and the live info.
-            pd.info = infoData;
+            pd.info = infoData ?? pd.info;
             if (player != null)
             {
-                player.data.info = infoData;
+                player.data.info = infoData ?? player.data.info;
                 player.data.extra = pd.extra;
                 player.LoadData();
             }

@@ -779,7 +779,7 @@ namespace Pokemon
             {
                 _petPvpInfos.Add(playerKey, pvpInfo);
                 Game.VeldaTec.DataStorage.CreatePokemonPetPvPInfo(pvpInfo.ToTPetPvPInfoData(playerKey));
-                Game.VeldaTec.DataStorage.UpdatePlayerRankValue(playerKey, (int)RankType.PetPVP, pvpInfo.rank);
+                Game.VeldaTec.DataStorage.UpdatePlayerRankValue(playerKey, (int)RankType.PetPVP + 1, pvpInfo.rank);
             }
 
         }

@@ -1014,7 +1014,7 @@ namespace Pokemon
 
         public static bool EmojiCheck(string s)
         {
-            return Regex.IsMatch(s, @"");
+            return Regex.IsMatch(s, @"[\uD800-\uDBFF][\uDC00-\uDFFF]");
         }
 
         public async Task<string> DiceName(bool male)

@@ -548,6 +548,7 @@ namespace Pokemon
                 Log.Warning("BuyTowerBattleCount:not enough gem:{0}", gems);
                 return false;
             }
+            SpendGem(gems, "购买塔挑战次数", "塔挑战次数", 1, OperationType.None, MakeGet(_battleProgress.dailyTowerBuyCount, 1));
             _battleProgress.dailyTowerBuyCount++;
             UpdateBattleProgress(true);
             return true;

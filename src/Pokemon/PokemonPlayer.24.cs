@@ -411,7 +411,7 @@ namespace Pokemon
                     ext.dEngagedCount++;
                     if (rivalPlunder != null && rivalPlunder.AttackCount >= GameTables.Constant.MeetPVPRobCount)
                     {
-                        gold = 0;
+                        gold = plunderCount = 0;
                     }
                     else
                     {

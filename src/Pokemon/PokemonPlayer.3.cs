@@ -149,7 +149,8 @@ namespace Pokemon
 
         public ExtraPokemonSave GetRestoreExtra()
         {
-            var petInfo = PetPvPInfo();
+            // The names are crossed as in the restore: petInfo is the arena record saved as pvpInfo.
+            var petInfo = PvPInfo();
             var pvpInfo = PetPvPInfo();
 
             ExtraPokemonSave extras = new ExtraPokemonSave();

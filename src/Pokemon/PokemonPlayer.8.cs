@@ -611,7 +611,7 @@ namespace Pokemon
                     time = DateTime.Now
                 };
                 info = new PokemonBackend.CrossServerElfInfo();
-                Game.CSElfContest.UpdateElfContestInfo(Game.CSElfContest.ConvertToElfInfo(Key.sid, Key.pid, socre, 0, data, ex), true, true);
+                Game.CSElfContest.UpdateElfContestInfo(Game.CSElfContest.ConvertToElfInfo(Key.sid, Key.pid, socre, 0, data, ex), false, true);
                 ret.count = count;
                 ret.integral = socre;
                 ret.matchPlayer = Game.CSElfContest.MatchPlayers(Key, socre);
