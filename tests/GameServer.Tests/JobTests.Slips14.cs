@@ -1,0 +1,147 @@
+using System;
+using System.Linq;
+using Pokemon;
+using Xunit;
+
+namespace GameServer.Tests
+{
+    /// <summary>Jobs that slips in the first commit's code broke (issue 14).</summary>
+    public partial class JobTests
+    {
+        LoginResult LoginOf(GameClient client)
+        {
+            LoginResult login;
+            client.Call(Login).Read(out login);
+            return login;
+        }
+
+        [Fact]
+        public void RenameTakesAValidNameForGemsAndRefusesAnEmojiName()
+        {
+            const int GetMailItems = 19, Rename = 702;
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                server.Command("SendMail 1 " + pid + " 2;1000");
+                System.Threading.Thread.Sleep(1100);
+                client.Call(GetMails);
+                client.Call(GetMailItems);
+                int gem = LoginOf(client).playerInfo.gem;
+                bool renamed;
+                client.Call(Rename, w => w.Write("e\U0001F600" + pid)).Read(out renamed);
+                Assert.False(renamed);
+                client.Call(Rename, w => w.Write("r" + pid)).Read(out renamed);
+                Assert.True(renamed);
+                var login = LoginOf(client);
+                Assert.Equal("r" + pid, login.playerInfo.name);
+                Assert.Equal(gem - GameTables.Constant.PlayerNameChangeDia, login.playerInfo.gem);
+            }
+        }
+
+        [Fact]
+        public void TowerAttemptIsBoughtWithGems()
+        {
+            const int BuyTowerBattleCount = 68;
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                int gem = LoginOf(client).playerInfo.gem;
+                bool bought;
+                client.Call(BuyTowerBattleCount).Read(out bought);
+                Assert.True(bought);
+                Assert.Equal(gem - GameTables.Constant.towerCountBasePrice, LoginOf(client).playerInfo.gem);
+            }
+        }
+
+        [Fact]
+        public void PlunderAtTheCapTakesNoGoldFromTheVictim()
+        {
+            const int EndEngageWith = 59, CheckBattlePms = 300, SignEnemy = 210, Plunder = 212;
+            int victimPid, pid;
+            int money;
+            using (var victim = NewPlayer(out victimPid))
+                money = LoginOf(victim).playerInfo.money;
+            var rival = new Game.PlayerKey(1, victimPid);
+            using (var client = NewPlayer(out pid))
+            {
+                var login = LoginOf(client);
+                client.Call(SignEnemy, w => w.Write(rival));
+                for (int i = 0; i < GameTables.Constant.MeetPVPRobCount; i++)
+                    client.Call(Plunder, w => w.Write(rival));
+                client.Call(CheckBattlePms, w => { w.Write(login.pmList); w.Write(new PokemonStats()); });
+                BattleEndRet end;
+                client.Call(EndEngageWith, w => { w.Write(true); w.Write(rival); }).Read(out end);
+                Assert.NotNull(end);
+            }
+            using (var victim = new GameClient(server.Port, victimPid, rival))
+                Assert.Equal(money, LoginOf(victim).playerInfo.money);
+        }
+
+        [Fact]
+        public void FirstContestSignUpReturnsItsCountAndScoreAndTheEntrantsCanBeMatched()
+        {
+            const int Apply = 790, StartBattle = 791;
+            if (Game.VeldaTec.CrossServerDataStorage == null)
+                server.Command("SetCrossServer DataStorage 1");
+            int first, second;
+            using (var a = NewPlayer(out first))
+            using (var b = NewPlayer(out second))
+            {
+                CrossServerElfContestRet signUp;
+                a.Call(Apply).Read(out signUp);
+                Assert.Equal(GameTables.Constant.CrossServerElfContestCount, signUp.count);
+                Assert.Equal(GameTables.Constant.CrossServerElfContestSocre, signUp.integral);
+                b.Call(Apply);
+                b.Call(Apply).Read(out signUp);
+                var rival = (Game.PlayerBaseInfo)signUp.matchPlayer.First().playerInfo;
+                BattleStartRet start;
+                b.Call(StartBattle, w => w.Write(rival.id)).Read(out start);
+                Assert.Equal(0, start.status);
+            }
+        }
+
+        [Fact]
+        public void GuildFounderActsOnTheGuildAtOnceAndCannotFoundASecond()
+        {
+            const int GetGuildBaseInfo = 135, SetNotice = 142;
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                int gem = LoginOf(client).playerInfo.gem;
+                GuildBaseInfo guild, mine, second;
+                client.Call(CreateGuild, w => { w.Write(1); w.Write(1); w.Write("f" + pid); }).Read(out guild);
+                client.Call(SetNotice, w => w.Write("n" + pid));
+                client.Call(GetGuildBaseInfo).Read(out mine);
+                Assert.Equal(guild.id, mine.id);
+                Assert.Equal("n" + pid, mine.notice);
+                client.Call(CreateGuild, w => { w.Write(1); w.Write(1); w.Write("s" + pid); }).Read(out second);
+                Assert.Null(second);
+                Assert.Equal(gem - GameTables.Constant.guildCreatePrice, LoginOf(client).playerInfo.gem);
+            }
+        }
+
+        [Fact]
+        public void RestoreOfItemsOnlyLeavesInfoAndArenaRank()
+        {
+            const int GetMailItems = 19, BuyTowerBattleCount = 68;
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                var before = LoginOf(client);
+                server.Command("SendMail 1 " + pid + " 12001;2");
+                System.Threading.Thread.Sleep(1100);
+                client.Call(GetMails);
+                client.Call(GetMailItems);
+                client.Call(BuyTowerBattleCount);
+                int gem = LoginOf(client).playerInfo.gem;
+                const string format = "yyyy-MM-dd&HH:mm:ss";
+                server.Command(string.Format("PlayersRestore 1;{0} 1 {1}|{2} JobTests", pid,
+                    DateTime.Now.AddDays(1).ToString(format), DateTime.Now.AddDays(-1).ToString(format)));
+                var after = LoginOf(client);
+                Assert.Equal(before.items.Single(i => i.type == 12001).count, after.items.Single(i => i.type == 12001).count);
+                Assert.Equal(gem, after.playerInfo.gem);
+                Assert.Equal(before.pvpData.pvpInfo.rank, after.pvpData.pvpInfo.rank);
+            }
+        }
+    }
+}
