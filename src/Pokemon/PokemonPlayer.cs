@@ -261,6 +261,7 @@ namespace Pokemon
             };
             Ext.levelId = GameTables.Constant.initMission;
             Ext.levelTime = DateTime.Now;
+            Ext.lastfollowTime = DateTime.Now;
             Ext.mapId = GameTables.Constant.initMap;
             Ext.gashapon = GameTables.InitGashaponInfo();
 
@@ -754,7 +755,7 @@ namespace Pokemon
         private bool _pmsCheckedPass = false;
         Game.PlayerKey ElfContestBattleRecode;
         #region 推荐好友
-        List<PlayerInfo> _commendFriends = new List<PlayerInfo>();
+        List<PlayerInfo> _commendFriends;
         #endregion
         #region 转盘
         List<TurntableItem> _gymTurntableItems;
