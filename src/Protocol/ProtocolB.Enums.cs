@@ -31,8 +31,15 @@ namespace Pokemon
     /// <summary>
     /// Ranking kinds. The first sixteen are the per-server boards PRankServer.Alloc registers; a
     /// player's PlayerRank.ranks is indexed by these values, so they run from 0 to
-    /// SevenRegister + 3. The seven-day boards follow SevenRegister. Every other kind comes after
-    /// them: PRankServer rejects them as board indexes.
+    /// SevenRegister + 3. The seven-day boards follow SevenRegister. The names the game writes or
+    /// reads a board under share its value (the block at the end). The names in the second list
+    /// have no board: no line of code shows which of the sixteen they share, and PRankServer
+    /// rejects them as board indexes:
+    /// mine and 挖矿排名 (the dig count), assists and FriendRank (the assists count), sevendayIv
+    /// (nothing counts ivCount), sevendayArtifact and 制作神器 (the artifact count; the seven-day
+    /// boards left are purple and orange, ClearSevenCompetition clears both), FightPerHero,
+    /// OpenCompetition, RankPvPRank, playerinfo, worldBoss, levelFight, tower, pet, guild and the
+    /// RT_ names. crossServer, PvPKing and PvPMastery are answered without a board.
     /// </summary>
     public enum RankType
     {
@@ -53,8 +60,6 @@ namespace Pokemon
         purple,
         orange,
 
-        pilevel,
-        levelid,
         mine,
         assists,
         worldBoss,
@@ -62,45 +67,56 @@ namespace Pokemon
         crossServer,
         PvPKing,
         PvPMastery,
-        sevendayGem,
-        sevendayRecharge,
         sevendayIv,
         sevendayArtifact,
-        PvP,
         tower,
         pet,
         guild,
         RT_TOWER,
         RT_SuperHead,
         RT_GROUPPVP,
-        Level,
         FriendRank,
         FightPerHero,
         OpenCompetition,
         RankPvPRank,
-        retRank,
         playerinfo,
-        sevenday_consume,
-        activity_consume,
         挖矿排名,
-        钻石消费,
         制作神器,
         // Other names of the boards above.
+        // The arena: GetRankGrow reads the arena place under PvP.
+        PvP = PVP,
         PvPRank = PVP,
         PetPvPRank = PetPVP,
-        Fight = BATTLE_POWER,
-        Power = BATTLE_POWER,
+        // The fight board is the map-match list: of the two copies of GetMapPlayers one reads
+        // pilevel, the other (after UpdateFightValue) the MAPMATCH list; pilevel and Fight write
+        // info.fight. Power is the fight list of 开服大比拼.
+        pilevel = MAPMATCH,
+        Fight = MAPMATCH,
+        Power = MAPMATCH,
+        // The level board: Level and levelid both write Ext.levelId; Level is LEVEL by name.
+        Level = LEVEL,
+        levelid = LEVEL,
         Lv = LEVEL,
-        // The moon-cake board that ClearYuanYuan rewards and clears.
+        // The consumption activity's board that ClearConsumption and its reward read.
+        activity_consume = CONSUMPTION,
+        // The moon-cake board that ClearYuanYuan rewards and clears, and SendRetRankReward reads.
         RANK_YUANYUAN = SevenRegister,
+        retRank = SevenRegister,
+        // Seven-day competition: day 1 counts the gems spent (SevenRegister), day 3 the recharge
+        // (green), as SendSevenCompetition reads them.
+        sevendayGem = SevenRegister,
+        sevenday_consume = SevenRegister,
+        sevendayRecharge = green,
+        钻石消费 = green,
     }
 
     /// <summary>
-    /// Slots of a player's all-kinds rank row (t_player_rank v1..v16 go to slots 1..16).
+    /// Slots of a player's all-kinds rank row: t_player_rank vN goes to slot N - 1, the RankType
+    /// board stored as N (AGuild is PVP, DGuild PetPVP).
     /// </summary>
     public enum RankKindType
     {
-        ACompositive = 1,
+        ACompositive = 0,
         ABestPokemon,
         AGuild,
         BCompositive,
