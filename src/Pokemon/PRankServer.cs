@@ -40,7 +40,17 @@ namespace Pokemon
                     // Loaded rows are marked NOTE so they are treated as already stored, not as
                     // new inserts.
                     val.operationCode = MySqlOperationCode.NOTE;
-                    _allServersPlayerRanks.Add(val.playerkey, new PlayerRank(val));
+                    pr = new PlayerRank(val);
+                    _allServersPlayerRanks.Add(val.playerkey, pr);
+                    // The stored values go back on their boards as SetRankValue put them there;
+                    // the arena places go on theirs with their records (LoadPvPInfos).
+                    for (int type = 0; type < (int)RankType.SevenRegister + 4; type++)
+                    {
+                        if (pr.ranks[type] is null || type == (int)RankType.PVP || type == (int)RankType.PetPVP) continue;
+                        Alloc(val.sid).Rankings[(RankType)type].RankList.Add(pr.ranks[type]);
+                        if (type == (int)RankType.CONSUMPTION)
+                            Alloc(0).Rankings[RankType.CONSUMPTION].RankList.Add(pr.ranks[type]);
+                    }
                 }
                 else
                 {
@@ -773,10 +783,15 @@ namespace Pokemon
                 Game.VeldaTec.DataStorage.CreatePokemonPvPInfo(pvpInfo.ToTPvPInfoData(playerKey));
                 _pvpInfos.Add(playerKey, pvpInfo);
                 Game.VeldaTec.DataStorage.UpdatePlayerRankValue(playerKey, (int)RankType.PVP + 1, pvpInfo.rank);//数据库必须要加1
+                // The robot stands on the arena's board at its place.
+                var board = Alloc(sid).Rankings[RankType.PVP].RankList;
+                board.Insert(Math.Min(pvpInfo.rank - 1, board.Count), new PlayerRankData(new PlayerInfo { id = playerKeys }, 0, pvpInfo.rank));
             }
 
             if (!_petPvpInfos.ContainsKey(playerKey))
             {
+                var board = Alloc(sid).Rankings[RankType.PetPVP].RankList;
+                board.Insert(Math.Min(pvpInfo.rank - 1, board.Count), new PlayerRankData(new PlayerInfo { id = playerKeys }, 0, pvpInfo.rank));
                 _petPvpInfos.Add(playerKey, pvpInfo);
                 Game.VeldaTec.DataStorage.CreatePokemonPetPvPInfo(pvpInfo.ToTPetPvPInfoData(playerKey));
                 Game.VeldaTec.DataStorage.UpdatePlayerRankValue(playerKey, (int)RankType.PetPVP, pvpInfo.rank);
@@ -787,7 +802,7 @@ namespace Pokemon
         /// <summary>
         /// Rank data must already be loaded, because each record takes its rank from
         /// GetPlayerRankData. Records without a PVP rank row are dropped, and a duplicate key makes
-        /// Add throw.
+        /// Add throw. The kept ones stand on their server's arena board in place order.
         /// </summary>
         public static async Task LoadPvPInfos()
         {
@@ -803,8 +818,11 @@ namespace Pokemon
                 {
                     pvpInfo.rank = rank.rank;
                     _pvpInfos.Add(playerKey, pvpInfo);
+                    Alloc(pvpInfoData.sid).Rankings[RankType.PVP].RankList.Add(rank);
                 }
             }
+            foreach (var sid in Game.VeldaTec.serverIdList)
+                Alloc(sid).Rankings[RankType.PVP].Sort(PRank.Comparer2);
         }
 
         //获取玩家的pvp信息
@@ -892,8 +910,11 @@ namespace Pokemon
                 {
                     pvpInfo.rank = rank.rank;
                     _petPvpInfos.Add(playerKey, pvpInfo);
+                    Alloc(pvpInfoData.sid).Rankings[RankType.PetPVP].RankList.Add(rank);
                 }
             }
+            foreach (var sid in Game.VeldaTec.serverIdList)
+                Alloc(sid).Rankings[RankType.PetPVP].Sort(PRank.Comparer2);
         }
         /// <summary>
         /// Returns null when the player has no cached pet record.
