@@ -278,6 +278,10 @@ namespace Pokemon
             _activityInfo.shops = GameTables.InitShopInfo(rand);
             _activityInfo.ext.famInfo = _famInfo;
             InitFragShop();
+            // The quest lists exist before the starting pet, whose species refreshes them.
+            _dailyQuests = GameTables.InitQuest(QuestCategory.Daily);
+            _wizardQuests = GameTables.InitQuest(QuestCategory.Wizard);
+            _achieveQuests = GameTables.InitQuest(QuestCategory.Achievement);
             // The starting pet gets the fixed starting nature and the same starting IV in all six
             // stats.
             var p = AddPet(pm, 0, "创建角色");
@@ -328,9 +332,6 @@ namespace Pokemon
             _homeInfo.fgashapon = GameTables.InitFGashaponInfo();
 
             InitBattleProgress();
-            _dailyQuests = GameTables.InitQuest(QuestCategory.Daily);
-            _wizardQuests = GameTables.InitQuest(QuestCategory.Wizard);
-            _achieveQuests = GameTables.InitQuest(QuestCategory.Achievement);
             GetNewPet(pm);
             CheckNewTitle(TitleType.Collections);
             var initItemss = GameTables.Constant.initItems;

@@ -294,6 +294,14 @@ namespace Pokemon.Protocol
     /// Quest category: the 任务 table's type column. A player keeps the Daily, Achieve, Wizard and
     /// Mission lists; names that stand for one of these lists share its value. BeastActivityFix is
     /// the team week (2) of the bounty quests.
+    /// GetNewPet refreshes pocketmonsterCount after the collections (read for Achieve), daily after
+    /// dailyCollections (Daily) and weekly after wCollections (Wizard); the week names go with
+    /// weekly. Callers that raise a daily, a plain and a w counter refresh Daily and two more
+    /// names: the partner of a week name is Achieve (open: tower; Main and main: special battle,
+    /// badge, shop; OnceStart: quick battle; Weekend: arena; QC_PET: carried items), and promoter,
+    /// main's partner in the shop refresh, is Wizard. Which of a pair is which no line shows; both
+    /// lists refresh either way. No line shows the lists of Quest_Month, Quest_Task, 基础, 世界,
+    /// level, weekAccumulative, Record and the Fight and Guild names.
     /// </summary>
     public enum QuestCategory
     {
@@ -301,32 +309,34 @@ namespace Pokemon.Protocol
         DAILY = Daily,
         QC_DAILY = Daily,
         每日 = Daily,
+        daily = Daily,
         Achieve = 2,
         Achievement = Achieve,
+        pocketmonsterCount = Achieve,
+        open = Achieve,
+        Main = Achieve,
+        main = Main,
+        OnceStart = Achieve,
+        Weekend = Achieve,
+        QC_PET = Achieve,
         Wizard = 3,
         Newbie = Wizard,
-        Mission = 4,
-        Chapter = Mission,
-        Weekly = 5,
+        weekly = Wizard,
+        Weekly = Wizard,
         week = Weekly,
         Week = Weekly,
         QC_WEEKLY = Weekly,
         周常 = Weekly,
         Quest_Week = Weekly,
+        promoter = Wizard,
+        Mission = 4,
+        Chapter = Mission,
         BeastActivityFix = 2,
-        Weekend = 6,
-        Main = 7,
-        main = Main,
         Quest_Month = 8,
         Quest_Task = 9,
-        QC_PET = 10,
-        open = 11,
-        OnceStart = 12,
         Record = 13,
         level = 14,
         weekAccumulative = 15,
-        pocketmonsterCount = 16,
-        promoter = 17,
         Guild_namount = 18,
         FightWin = 19,
         FightElf = 20,
@@ -340,9 +350,6 @@ namespace Pokemon.Protocol
         积累任务 = 28,
         精灵收集 = 29,
         指定队伍挑战推图 = 30,
-        // The species caught today / this week (PokemonPlayer.GetNewPet), not a quest list.
-        daily = 31,
-        weekly = 32,
     }
 
     /// <summary>
