@@ -153,6 +153,18 @@ namespace Pokemon
         SevenDayCompetition = 七日竞赛,
         SEVENDAY_COMPETITION = 七日竞赛,
         七天狂野 = 七日竞赛,
+        // The gem-spending counters of GemSpendActivity, under the activity whose data
+        // ClearEventInfo resets: diamondSpend (5), dailyDiamondSpend (107), consumption (123).
+        ExpendDiamonds = 钻石消费,
+        DailyDiamondExpend = 单日钻石消费,
+        消费活动 = 消费大拼,
+        // Each guards only UpdateYuandanRewardProgress, which acts only while 元旦任务 is open;
+        // ClearEventInfo marks 132 as 元旦活动.
+        Yuandan = 元旦任务,
+        元旦活动 = 元旦任务,
+        元旦元宵活动 = 元旦任务,
+        元旦扭蛋 = 元旦任务,
+        元旦活力无限 = 元旦任务,
 
         // Activities that keep no player state of their own.
         开服大比拼 = 201,
@@ -160,14 +172,6 @@ namespace Pokemon
         RetRank = 202,
         Rank = 203,
         RankingList = 204,
-        ExpendDiamonds = 205,
-        DailyDiamondExpend = 206,
-        消费活动 = 207,
-        Yuandan = 208,
-        元旦活动 = 209,
-        元旦元宵活动 = 210,
-        元旦扭蛋 = 211,
-        元旦活力无限 = 212,
         kpd = 213,
         CollectCardsOfNormalWeekend = 214,
         CollectCardsOfFestival = 215,
@@ -1269,10 +1273,14 @@ namespace Pokemon
         Show = 2,
     }
 
+    /// <summary>
+    /// A creature's gender, 0 or 1: a caught or robot creature draws one of the two and AddPet
+    /// takes only 0..1. Which of the two is male no line shows.
+    /// </summary>
     public enum Gender
     {
-        male = 1,
-        female = 2,
+        male = 0,
+        female = 1,
     }
 
     /// <summary>

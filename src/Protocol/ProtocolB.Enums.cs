@@ -270,10 +270,11 @@ namespace Pokemon
     }
 
     /// <summary>
-    /// Ids of the 魔亚礼包 rows that can be claimed.
+    /// Ids of the 魔亚礼包 rows that can be claimed (TMoYaReward's ID column).
     /// </summary>
     public enum MoYaGiftBag
     {
+        魔亚礼包 = 1,
     }
 
     /// <summary>
