@@ -31,8 +31,15 @@ namespace Pokemon
     /// <summary>
     /// Ranking kinds. The first sixteen are the per-server boards PRankServer.Alloc registers; a
     /// player's PlayerRank.ranks is indexed by these values, so they run from 0 to
-    /// SevenRegister + 3. The seven-day boards follow SevenRegister. Every other kind comes after
-    /// them: PRankServer rejects them as board indexes.
+    /// SevenRegister + 3. The seven-day boards follow SevenRegister. The names the game writes or
+    /// reads a board under share its value (the block at the end). The names in the second list
+    /// have no board: no line of code shows which of the sixteen they share, and PRankServer
+    /// rejects them as board indexes:
+    /// mine and 挖矿排名 (the dig count), assists and FriendRank (the assists count), sevendayIv
+    /// (nothing counts ivCount), sevendayArtifact and 制作神器 (the artifact count; the seven-day
+    /// boards left are purple and orange, ClearSevenCompetition clears both), FightPerHero,
+    /// OpenCompetition, RankPvPRank, playerinfo, worldBoss, levelFight, tower, pet, guild and the
+    /// RT_ names. crossServer, PvPKing and PvPMastery are answered without a board.
     /// </summary>
     public enum RankType
     {
@@ -53,8 +60,6 @@ namespace Pokemon
         purple,
         orange,
 
-        pilevel,
-        levelid,
         mine,
         assists,
         worldBoss,
@@ -62,45 +67,56 @@ namespace Pokemon
         crossServer,
         PvPKing,
         PvPMastery,
-        sevendayGem,
-        sevendayRecharge,
         sevendayIv,
         sevendayArtifact,
-        PvP,
         tower,
         pet,
         guild,
         RT_TOWER,
         RT_SuperHead,
         RT_GROUPPVP,
-        Level,
         FriendRank,
         FightPerHero,
         OpenCompetition,
         RankPvPRank,
-        retRank,
         playerinfo,
-        sevenday_consume,
-        activity_consume,
         挖矿排名,
-        钻石消费,
         制作神器,
         // Other names of the boards above.
+        // The arena: GetRankGrow reads the arena place under PvP.
+        PvP = PVP,
         PvPRank = PVP,
         PetPvPRank = PetPVP,
-        Fight = BATTLE_POWER,
-        Power = BATTLE_POWER,
+        // The fight board is the map-match list: of the two copies of GetMapPlayers one reads
+        // pilevel, the other (after UpdateFightValue) the MAPMATCH list; pilevel and Fight write
+        // info.fight. Power is the fight list of 开服大比拼.
+        pilevel = MAPMATCH,
+        Fight = MAPMATCH,
+        Power = MAPMATCH,
+        // The level board: Level and levelid both write Ext.levelId; Level is LEVEL by name.
+        Level = LEVEL,
+        levelid = LEVEL,
         Lv = LEVEL,
-        // The moon-cake board that ClearYuanYuan rewards and clears.
+        // The consumption activity's board that ClearConsumption and its reward read.
+        activity_consume = CONSUMPTION,
+        // The moon-cake board that ClearYuanYuan rewards and clears, and SendRetRankReward reads.
         RANK_YUANYUAN = SevenRegister,
+        retRank = SevenRegister,
+        // Seven-day competition: day 1 counts the gems spent (SevenRegister), day 3 the recharge
+        // (green), as SendSevenCompetition reads them.
+        sevendayGem = SevenRegister,
+        sevenday_consume = SevenRegister,
+        sevendayRecharge = green,
+        钻石消费 = green,
     }
 
     /// <summary>
-    /// Slots of a player's all-kinds rank row (t_player_rank v1..v16 go to slots 1..16).
+    /// Slots of a player's all-kinds rank row: t_player_rank vN goes to slot N - 1, the RankType
+    /// board stored as N (AGuild is PVP, DGuild PetPVP).
     /// </summary>
     public enum RankKindType
     {
-        ACompositive = 1,
+        ACompositive = 0,
         ABestPokemon,
         AGuild,
         BCompositive,
@@ -254,10 +270,11 @@ namespace Pokemon
     }
 
     /// <summary>
-    /// Ids of the 魔亚礼包 rows that can be claimed.
+    /// Ids of the 魔亚礼包 rows that can be claimed (TMoYaReward's ID column).
     /// </summary>
     public enum MoYaGiftBag
     {
+        魔亚礼包 = 1,
     }
 
     /// <summary>
@@ -278,6 +295,14 @@ namespace Pokemon.Protocol
     /// Quest category: the 任务 table's type column. A player keeps the Daily, Achieve, Wizard and
     /// Mission lists; names that stand for one of these lists share its value. BeastActivityFix is
     /// the team week (2) of the bounty quests.
+    /// GetNewPet refreshes pocketmonsterCount after the collections (read for Achieve), daily after
+    /// dailyCollections (Daily) and weekly after wCollections (Wizard); the week names go with
+    /// weekly. Callers that raise a daily, a plain and a w counter refresh Daily and two more
+    /// names: the partner of a week name is Achieve (open: tower; Main and main: special battle,
+    /// badge, shop; OnceStart: quick battle; Weekend: arena; QC_PET: carried items), and promoter,
+    /// main's partner in the shop refresh, is Wizard. Which of a pair is which no line shows; both
+    /// lists refresh either way. No line shows the lists of Quest_Month, Quest_Task, 基础, 世界,
+    /// level, weekAccumulative, Record and the Fight and Guild names.
     /// </summary>
     public enum QuestCategory
     {
@@ -285,32 +310,34 @@ namespace Pokemon.Protocol
         DAILY = Daily,
         QC_DAILY = Daily,
         每日 = Daily,
+        daily = Daily,
         Achieve = 2,
         Achievement = Achieve,
+        pocketmonsterCount = Achieve,
+        open = Achieve,
+        Main = Achieve,
+        main = Main,
+        OnceStart = Achieve,
+        Weekend = Achieve,
+        QC_PET = Achieve,
         Wizard = 3,
         Newbie = Wizard,
-        Mission = 4,
-        Chapter = Mission,
-        Weekly = 5,
+        weekly = Wizard,
+        Weekly = Wizard,
         week = Weekly,
         Week = Weekly,
         QC_WEEKLY = Weekly,
         周常 = Weekly,
         Quest_Week = Weekly,
+        promoter = Wizard,
+        Mission = 4,
+        Chapter = Mission,
         BeastActivityFix = 2,
-        Weekend = 6,
-        Main = 7,
-        main = Main,
         Quest_Month = 8,
         Quest_Task = 9,
-        QC_PET = 10,
-        open = 11,
-        OnceStart = 12,
         Record = 13,
         level = 14,
         weekAccumulative = 15,
-        pocketmonsterCount = 16,
-        promoter = 17,
         Guild_namount = 18,
         FightWin = 19,
         FightElf = 20,
@@ -324,9 +351,6 @@ namespace Pokemon.Protocol
         积累任务 = 28,
         精灵收集 = 29,
         指定队伍挑战推图 = 30,
-        // The species caught today / this week (PokemonPlayer.GetNewPet), not a quest list.
-        daily = 31,
-        weekly = 32,
     }
 
     /// <summary>
