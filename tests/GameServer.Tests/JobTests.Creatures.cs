@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.Linq;
+using Pokemon;
+using Xunit;
+
+namespace GameServer.Tests
+{
+    /// <summary>Idle catching, formation, creature growth and equipment, as a new player runs them.</summary>
+    public partial class JobTests
+    {
+        const int OnhookCatchPm = 3, UpgradeFormation = 9, GetMailItems = 19, UpgradePmStar = 38, EquipNewEquip = 721,
+            OnCatchSuccess = 750;
+
+        /// <summary>Sends items by the SendMail command and takes them out of the mail.</summary>
+        GetMailItemRet Mailed(GameClient client, int pid, string items)
+        {
+            server.Command("SendMail 1 " + pid + " " + items);
+            System.Threading.Thread.Sleep(1100);
+            client.Call(GetMails);
+            GetMailItemRet got;
+            client.Call(GetMailItems).Read(out got);
+            return got;
+        }
+
+        [Fact]
+        public void CreatureMetOnHookIsCaughtWithABall()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                Mailed(client, pid, "13004;1");
+                OnHookPmStatus pending;
+                client.Call(OnhookCatchPm, w => w.Write(StarterCreature)).Read(out pending);
+                Assert.Equal(StarterCreature, pending.type);
+                // The master ball's number1 (100) alone makes the catch rate 100%.
+                PmRefreshRet caught;
+                client.Call(OnCatchSuccess, w => { w.Write(StarterCreature); w.Write(1f); w.Write(13004); }).Read(out caught);
+                var pm = Assert.Single(caught.getPm);
+                Assert.Equal(StarterCreature, pm.type);
+                Assert.Equal(13004, pm.ballId);
+                Assert.Empty(caught.festival);
+            }
+        }
+
+        [Fact]
+        public void FormationIsUpgradedToItsNextLevel()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                bool upgraded;
+                client.Call(UpgradeFormation, w => w.Write(1)).Read(out upgraded);
+                Assert.True(upgraded);
+                LoginResult login;
+                client.Call(Login).Read(out login);
+                Assert.Equal(2, login.team.formation);
+                Assert.Equal(new List<int> { 2 }, login.team.levels);
+            }
+        }
+
+        [Fact]
+        public void CreatureStarIsRaisedByUsingUpAnotherOfItsKind()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                int other = Assert.Single(Mailed(client, pid, "1001;1").pokemons).id;
+                LoginResult before;
+                client.Call(Login).Read(out before);
+                int starter = before.pmList.First(p => p.id != other).id;
+                bool raised;
+                client.Call(UpgradePmStar, w => { w.Write(starter); w.Write(new List<int> { other }); }).Read(out raised);
+                Assert.True(raised);
+                LoginResult after;
+                client.Call(Login).Read(out after);
+                Assert.Equal(1, Assert.Single(after.pmList).star);
+            }
+        }
+
+        [Fact]
+        public void MailedCarriedItemIsEquippedOnACreature()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                var equip = Assert.Single(Mailed(client, pid, "700001;1").newEquips);
+                LoginResult login;
+                client.Call(Login).Read(out login);
+                int starter = login.pmList[0].id;
+                int returned;
+                client.Call(EquipNewEquip, w => { w.Write(starter); w.Write(equip.id); }).Read(out returned);
+                Assert.Equal(equip.id, returned);
+                client.Call(Login).Read(out login);
+                // Login lists only the carried items in the bag; an equipped one comes with its creature.
+                Assert.DoesNotContain(login.newEquips, e => e.id == equip.id);
+                var carried = login.pmList[0].newEquip[0];
+                Assert.Equal(equip.id, carried.id);
+                Assert.Equal(starter, carried.pet);
+            }
+        }
+    }
+}
