@@ -10,18 +10,8 @@ namespace GameServer.Tests
     /// <summary>Tower, ranked PvP, hunting and battle subway, run as a client against the started server.</summary>
     public partial class JobTests
     {
-        const int GetMailItems = 19, EndTowerBattle = 52, Hunt = 85, CheckBattlePms = 300, SignUpRankPvP = 402,
+        const int EndTowerBattle = 52, Hunt = 85, SignUpRankPvP = 402,
             Classification = 403, StartRankPvP = 404, EndRankPvPWith = 405, EndBattleSubway = 527, OpenHunt = 738;
-
-        /// <summary>The battle results that check the team take it as checked right before.</summary>
-        void CheckTeam(GameClient client)
-        {
-            LoginResult login;
-            client.Call(Login).Read(out login);
-            bool passed;
-            client.Call(CheckBattlePms, w => { w.Write(login.pmList); w.Write(new PokemonStats()); }).Read(out passed);
-            Assert.True(passed);
-        }
 
         [Fact]
         public void TowerFloorWonGivesItsGiftAndLeadsToTheNextFloor()
@@ -79,10 +69,7 @@ namespace GameServer.Tests
             int pid;
             using (var client = NewPlayer(out pid))
             {
-                server.Command("SendMail 1 " + pid + " 13004;1");
-                System.Threading.Thread.Sleep(1100);
-                client.Call(GetMails);
-                client.Call(GetMailItems);
+                MailTo(client, pid, "13004;1");
                 List<AllHuntData> grounds;
                 client.Call(OpenHunt).Read(out grounds);
                 int wild = grounds.Single(g => g.id == 1).hunts[0].pokemonId;

@@ -8,19 +8,8 @@ namespace GameServer.Tests
     /// <summary>Idle catching, formation, creature growth and equipment, as a new player runs them.</summary>
     public partial class JobTests
     {
-        const int OnhookCatchPm = 3, UpgradeFormation = 9, GetMailItems = 19, UpgradePmStar = 38, EquipNewEquip = 721,
+        const int OnhookCatchPm = 3, UpgradeFormation = 9, UpgradePmStar = 38, EquipNewEquip = 721,
             OnCatchSuccess = 750;
-
-        /// <summary>Sends items by the SendMail command and takes them out of the mail.</summary>
-        GetMailItemRet Mailed(GameClient client, int pid, string items)
-        {
-            server.Command("SendMail 1 " + pid + " " + items);
-            System.Threading.Thread.Sleep(1100);
-            client.Call(GetMails);
-            GetMailItemRet got;
-            client.Call(GetMailItems).Read(out got);
-            return got;
-        }
 
         [Fact]
         public void CreatureMetOnHookIsCaughtWithABall()
@@ -28,7 +17,7 @@ namespace GameServer.Tests
             int pid;
             using (var client = NewPlayer(out pid))
             {
-                Mailed(client, pid, "13004;1");
+                MailTo(client, pid, "13004;1");
                 OnHookPmStatus pending;
                 client.Call(OnhookCatchPm, w => w.Write(StarterCreature)).Read(out pending);
                 Assert.Equal(StarterCreature, pending.type);
@@ -64,7 +53,7 @@ namespace GameServer.Tests
             int pid;
             using (var client = NewPlayer(out pid))
             {
-                int other = Assert.Single(Mailed(client, pid, "1001;1").pokemons).id;
+                int other = Assert.Single(MailTo(client, pid, "1001;1").pokemons).id;
                 LoginResult before;
                 client.Call(Login).Read(out before);
                 int starter = before.pmList.First(p => p.id != other).id;
@@ -83,7 +72,7 @@ namespace GameServer.Tests
             int pid;
             using (var client = NewPlayer(out pid))
             {
-                var equip = Assert.Single(Mailed(client, pid, "700001;1").newEquips);
+                var equip = Assert.Single(MailTo(client, pid, "700001;1").newEquips);
                 LoginResult login;
                 client.Call(Login).Read(out login);
                 int starter = login.pmList[0].id;

@@ -8,36 +8,12 @@ namespace GameServer.Tests
     /// <summary>Shops, gashapon and quests, mining, breeding and fragment donations.</summary>
     public partial class JobTests
     {
-        const int GetMailItems = 19, BuyVipItem = 35, Gashapon = 50, BuyItem = 86, GetQuestReward = 121,
-            GetActiveReward = 122, GetSignReward = 123, ApplyJoinGuild = 132, ApproveJoinGuild = 133,
+        const int BuyVipItem = 35, Gashapon = 50, BuyItem = 86, GetQuestReward = 121,
+            GetActiveReward = 122, GetSignReward = 123,
             GetMiningInfo = 250, DigMining = 252, PickMining = 253, PickAllMining = 254, StartAutoDig = 258,
             BuyMysteryShopItem = 271, Unlockgrid = 521, StartIncubation = 522, Getpm = 523, AddmatingPet = 546,
             GetPmMat = 547, GetRawEgg = 548, GetGashapon = 751, BuyPmFragment = 768, InitDonate = 795,
             DonateOther = 796;
-
-        LoginResult LoginOf(GameClient client)
-        {
-            LoginResult login;
-            client.Call(Login).Read(out login);
-            return login;
-        }
-
-        /// <summary>Sends items by the SendMail command and takes them from the mail.</summary>
-        GetMailItemRet MailTo(GameClient client, int pid, string items)
-        {
-            server.Command("SendMail 1 " + pid + " " + items);
-            return TakeMail(client);
-        }
-
-        GetMailItemRet TakeMail(GameClient client)
-        {
-            System.Threading.Thread.Sleep(1100);
-            List<MailItem> mails;
-            client.Call(GetMails).Read(out mails);
-            GetMailItemRet got;
-            client.Call(GetMailItems).Read(out got);
-            return got;
-        }
 
         static void AssertItems(string expected, IEnumerable<Item> items)
         {
@@ -184,8 +160,6 @@ namespace GameServer.Tests
             {
                 GuildBaseInfo guild;
                 a.Call(CreateGuild, w => { w.Write(1); w.Write(1); w.Write("g" + asker); }).Read(out guild);
-                // The new guild is attached to its creator at the next Login.
-                LoginOf(a);
                 bool ok;
                 b.Call(ApplyJoinGuild, w => w.Write(guild.id)).Read(out ok);
                 a.Call(ApproveJoinGuild, w => { w.Write(new Game.PlayerKey(1, donor)); w.Write(true); }).Read(out ok);

@@ -5,11 +5,10 @@ using Xunit;
 
 namespace GameServer.Tests
 {
-    /// <summary>Friend recommendations and ignoring, plunder, the Recharge command and idle catching.</summary>
+    /// <summary>Friend recommendations and ignoring, plunder and the Recharge command.</summary>
     public partial class JobTests
     {
-        const int OnhookCatchPm = 3, GetMailItem = 18, EndEngageWith = 59, GetCommendFriends = 98, ApplyAddFriend = 101,
-            IgnoreFriendNotice = 102, ApointAddFriend = 103, CheckBattlePms = 300, OnCatchSuccess = 750;
+        const int GetCommendFriends = 98, ApplyAddFriend = 101, IgnoreFriendNotice = 102, ApointAddFriend = 103;
 
         [Fact]
         public void FriendsAreRecommendedAndAnIgnoredApplicationCannotBeAccepted()
@@ -36,11 +35,7 @@ namespace GameServer.Tests
             using (var a = NewPlayer(out ann))
             using (var b = NewPlayer(out bob))
             {
-                LoginResult login;
-                a.Call(Login).Read(out login);
-                bool passed;
-                a.Call(CheckBattlePms, w => { w.Write(login.pmList); w.Write(new PokemonStats()); }).Read(out passed);
-                Assert.True(passed);
+                CheckTeam(a);
                 a.Call(EndEngageWith, w => { w.Write(true); w.Write(new Game.PlayerKey(1, bob)); });
                 LoginResult victim = null;
                 for (int i = 0; i < 50 && (victim == null || victim.playerInfo.money == 1000); ++i, System.Threading.Thread.Sleep(100))
@@ -59,27 +54,6 @@ namespace GameServer.Tests
                 LoginResult login;
                 client.Call(Login).Read(out login);
                 Assert.Equal(600, login.playerInfo.recharge);
-            }
-        }
-
-        [Fact]
-        public void IdleCaughtCreatureIsPendingAndClaimedWithABall()
-        {
-            int pid;
-            using (var client = NewPlayer(out pid))
-            {
-                OnHookPmStatus pending;
-                client.Call(OnhookCatchPm, w => w.Write(StarterCreature)).Read(out pending);
-                Assert.Equal(StarterCreature, pending.type);
-                server.Command("SendMail 1 " + pid + " 13004;1");
-                System.Threading.Thread.Sleep(1100);
-                List<MailItem> mails;
-                client.Call(GetMails).Read(out mails);
-                client.Call(GetMailItem, w => w.Write((int)Assert.Single(mails).id));
-                PmRefreshRet caught;
-                client.Call(OnCatchSuccess, w => { w.Write(StarterCreature); w.Write(10f); w.Write(13004); }).Read(out caught);
-                Assert.Equal(StarterCreature, Assert.Single(caught.getPm).type);
-                Assert.Empty(caught.festival);
             }
         }
     }

@@ -8,24 +8,16 @@ namespace GameServer.Tests
     /// <summary>Jobs that slips in the first commit's code broke (issue 14).</summary>
     public partial class JobTests
     {
-        LoginResult LoginOf(GameClient client)
-        {
-            LoginResult login;
-            client.Call(Login).Read(out login);
-            return login;
-        }
+        const int SignEnemy = 210, Plunder = 212, BuyTowerBattleCount = 68, GetGuildBaseInfo = 135, SetNotice = 142,
+            Rename = 702, ApplyCrossServerElfContest = 790, StartCrossServerElfContestBattle = 791;
 
         [Fact]
         public void RenameTakesAValidNameForGemsAndRefusesAnEmojiName()
         {
-            const int GetMailItems = 19, Rename = 702;
             int pid;
             using (var client = NewPlayer(out pid))
             {
-                server.Command("SendMail 1 " + pid + " 2;1000");
-                System.Threading.Thread.Sleep(1100);
-                client.Call(GetMails);
-                client.Call(GetMailItems);
+                MailTo(client, pid, "2;1000");
                 int gem = LoginOf(client).playerInfo.gem;
                 bool renamed;
                 client.Call(Rename, w => w.Write("e\U0001F600" + pid)).Read(out renamed);
@@ -41,7 +33,6 @@ namespace GameServer.Tests
         [Fact]
         public void TowerAttemptIsBoughtWithGems()
         {
-            const int BuyTowerBattleCount = 68;
             int pid;
             using (var client = NewPlayer(out pid))
             {
@@ -56,7 +47,6 @@ namespace GameServer.Tests
         [Fact]
         public void PlunderAtTheCapTakesNoGoldFromTheVictim()
         {
-            const int EndEngageWith = 59, CheckBattlePms = 300, SignEnemy = 210, Plunder = 212;
             int victimPid, pid;
             int money;
             using (var victim = NewPlayer(out victimPid))
@@ -64,11 +54,10 @@ namespace GameServer.Tests
             var rival = new Game.PlayerKey(1, victimPid);
             using (var client = NewPlayer(out pid))
             {
-                var login = LoginOf(client);
                 client.Call(SignEnemy, w => w.Write(rival));
                 for (int i = 0; i < GameTables.Constant.MeetPVPRobCount; i++)
                     client.Call(Plunder, w => w.Write(rival));
-                client.Call(CheckBattlePms, w => { w.Write(login.pmList); w.Write(new PokemonStats()); });
+                CheckTeam(client);
                 BattleEndRet end;
                 client.Call(EndEngageWith, w => { w.Write(true); w.Write(rival); }).Read(out end);
                 Assert.NotNull(end);
@@ -80,22 +69,19 @@ namespace GameServer.Tests
         [Fact]
         public void FirstContestSignUpReturnsItsCountAndScoreAndTheEntrantsCanBeMatched()
         {
-            const int Apply = 790, StartBattle = 791;
-            if (Game.VeldaTec.CrossServerDataStorage == null)
-                server.Command("SetCrossServer DataStorage 1");
             int first, second;
             using (var a = NewPlayer(out first))
             using (var b = NewPlayer(out second))
             {
                 CrossServerElfContestRet signUp;
-                a.Call(Apply).Read(out signUp);
+                a.Call(ApplyCrossServerElfContest).Read(out signUp);
                 Assert.Equal(GameTables.Constant.CrossServerElfContestCount, signUp.count);
                 Assert.Equal(GameTables.Constant.CrossServerElfContestSocre, signUp.integral);
-                b.Call(Apply);
-                b.Call(Apply).Read(out signUp);
+                b.Call(ApplyCrossServerElfContest);
+                b.Call(ApplyCrossServerElfContest).Read(out signUp);
                 var rival = (Game.PlayerBaseInfo)signUp.matchPlayer.First().playerInfo;
                 BattleStartRet start;
-                b.Call(StartBattle, w => w.Write(rival.id)).Read(out start);
+                b.Call(StartCrossServerElfContestBattle, w => w.Write(rival.id)).Read(out start);
                 Assert.Equal(0, start.status);
             }
         }
@@ -103,7 +89,6 @@ namespace GameServer.Tests
         [Fact]
         public void GuildFounderActsOnTheGuildAtOnceAndCannotFoundASecond()
         {
-            const int GetGuildBaseInfo = 135, SetNotice = 142;
             int pid;
             using (var client = NewPlayer(out pid))
             {
@@ -123,15 +108,11 @@ namespace GameServer.Tests
         [Fact]
         public void RestoreOfItemsOnlyLeavesInfoAndArenaRank()
         {
-            const int GetMailItems = 19, BuyTowerBattleCount = 68;
             int pid;
             using (var client = NewPlayer(out pid))
             {
                 var before = LoginOf(client);
-                server.Command("SendMail 1 " + pid + " 12001;2");
-                System.Threading.Thread.Sleep(1100);
-                client.Call(GetMails);
-                client.Call(GetMailItems);
+                MailTo(client, pid, "12001;2");
                 client.Call(BuyTowerBattleCount);
                 int gem = LoginOf(client).playerInfo.gem;
                 const string format = "yyyy-MM-dd&HH:mm:ss";

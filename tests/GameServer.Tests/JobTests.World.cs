@@ -10,36 +10,11 @@ namespace GameServer.Tests
     /// <summary>Guild boss and science, home, gym wheel, world treasure, throne and elf tasks.</summary>
     public partial class JobTests
     {
-        /// <summary>The request ids of this file.</summary>
-        static class World
-        {
-            public const int GetMailItems = 19, ApplyJoinGuild = 132, ApproveJoinGuild = 133, OpenGuildBoss = 147,
-                EnterGuildBoss = 148, EndGuildBoss = 149, SendGuildBossReward = 152, DonateGuildScience = 157,
-                CheckBattlePms = 300, GetMyHomeInfo = 500, UpgradeHome = 501, MakeFurniture = 502,
-                UpgradeFurniture = 503, FSearch = 505, SavePlaced = 506, RecycleFurniture = 510,
-                GetGYMTurntableItems = 610, DrawGYMTurntable = 611, GetTreasureInfo = 730, SetTreasureTeam = 732,
-                AttackTreasureEnd = 735, EndThroneBattle = 742, SetThroneTeam = 744, GetTreasureBattleStart = 754,
-                GetThroneRank = 761, GetElfTask = 779, GetElfTaskReward = 780;
-        }
-
-        /// <summary>Mails items to the player by the SendMail command and takes them.</summary>
-        void TakeMail(GameClient client, int pid, string items)
-        {
-            server.Command("SendMail 1 " + pid + " " + items);
-            Thread.Sleep(1100);
-            client.Call(GetMails);
-            client.Call(World.GetMailItems);
-        }
-
-        /// <summary>The battle check that a fight's end asks for.</summary>
-        static void PassBattleCheck(GameClient client)
-        {
-            LoginResult login;
-            client.Call(Login).Read(out login);
-            bool passed;
-            client.Call(World.CheckBattlePms, w => { w.Write(login.pmList); w.Write(new PokemonStats()); }).Read(out passed);
-            Assert.True(passed);
-        }
+        const int OpenGuildBoss = 147, EnterGuildBoss = 148, EndGuildBoss = 149, SendGuildBossReward = 152,
+            DonateGuildScience = 157, GetMyHomeInfo = 500, UpgradeHome = 501, MakeFurniture = 502, UpgradeFurniture = 503,
+            FSearch = 505, SavePlaced = 506, RecycleFurniture = 510, GetGYMTurntableItems = 610, DrawGYMTurntable = 611,
+            GetTreasureInfo = 730, SetTreasureTeam = 732, AttackTreasureEnd = 735, EndThroneBattle = 742,
+            SetThroneTeam = 744, GetTreasureBattleStart = 754, GetThroneRank = 761, GetElfTask = 779, GetElfTaskReward = 780;
 
         [Fact]
         public void GuildBossIsFoughtByTwoMembersAndRewardedAndScienceDonated()
@@ -50,34 +25,33 @@ namespace GameServer.Tests
             {
                 GuildBaseInfo guild;
                 founder.Call(CreateGuild, w => { w.Write(1); w.Write(1); w.Write("g" + a); }).Read(out guild);
-                founder.Call(Login);
-                helper.Call(World.ApplyJoinGuild, w => w.Write(guild.id));
+                helper.Call(ApplyJoinGuild, w => w.Write(guild.id));
                 bool approved;
-                founder.Call(World.ApproveJoinGuild, w => { w.Write(new Game.PlayerKey(1, b)); w.Write(true); }).Read(out approved);
+                founder.Call(ApproveJoinGuild, w => { w.Write(new Game.PlayerKey(1, b)); w.Write(true); }).Read(out approved);
                 Assert.True(approved);
                 // The boss costs 10 contribution; one science donation costs 1000000 gold.
-                TakeMail(founder, a, "7;10&1;1000000");
+                MailTo(founder, a, "7;10&1;1000000");
                 var opener = new Game.PlayerKey(1, a);
                 GuildBossInfo boss;
-                founder.Call(World.OpenGuildBoss, w => w.Write(1)).Read(out boss);
+                founder.Call(OpenGuildBoss, w => w.Write(1)).Read(out boss);
                 Assert.NotNull(boss);
-                helper.Call(World.EnterGuildBoss, w => { w.Write(opener); w.Write(1); });
-                PassBattleCheck(helper);
-                helper.Call(World.EndGuildBoss, w => { w.Write(opener); w.Write(1); w.Write(new List<double> { 60, 30 }); }).Read(out boss);
+                helper.Call(EnterGuildBoss, w => { w.Write(opener); w.Write(1); });
+                CheckTeam(helper);
+                helper.Call(EndGuildBoss, w => { w.Write(opener); w.Write(1); w.Write(new List<double> { 60, 30 }); }).Read(out boss);
                 Assert.Equal(new List<double> { 40, 70 }, boss.bossHpPercent);
-                PassBattleCheck(founder);
-                founder.Call(World.EndGuildBoss, w => { w.Write(opener); w.Write(1); w.Write(new List<double> { 100, 100 }); }).Read(out boss);
+                CheckTeam(founder);
+                founder.Call(EndGuildBoss, w => { w.Write(opener); w.Write(1); w.Write(new List<double> { 100, 100 }); }).Read(out boss);
                 Assert.Equal(new List<double> { 0, 0 }, boss.bossHpPercent);
                 Assert.Equal(new[] { a, b }, boss.attackRank.Select(r => r.info.pid));
                 bool rewarded;
-                founder.Call(World.SendGuildBossReward, w => w.Write(1)).Read(out rewarded);
+                founder.Call(SendGuildBossReward, w => w.Write(1)).Read(out rewarded);
                 Assert.True(rewarded);
                 Thread.Sleep(1100);
                 List<MailItem> mails;
                 helper.Call(GetMails).Read(out mails);
                 Assert.Single(Assert.Single(mails).items);
                 DonateScienceRet donated;
-                founder.Call(World.DonateGuildScience, w => { w.Write(1); w.Write(1); }).Read(out donated);
+                founder.Call(DonateGuildScience, w => { w.Write(1); w.Write(1); }).Read(out donated);
                 Assert.Equal(1000000, donated.price.count);
                 Assert.Equal(1, donated.science.lv);
             }
@@ -90,28 +64,28 @@ namespace GameServer.Tests
             using (var client = NewPlayer(out pid))
             {
                 // The home opens at level 40.
-                TakeMail(client, pid, "8;5000000&12001;5&12101;5");
+                MailTo(client, pid, "8;5000000&12001;5&12101;5");
                 UpMakeFurnitureRet made, spare;
-                client.Call(World.MakeFurniture, w => w.Write(40001)).Read(out made);
-                client.Call(World.MakeFurniture, w => w.Write(40001)).Read(out spare);
+                client.Call(MakeFurniture, w => w.Write(40001)).Read(out made);
+                client.Call(MakeFurniture, w => w.Write(40001)).Read(out spare);
                 bool placed;
-                client.Call(World.SavePlaced, w => w.Write(new List<FurnitureInfoData> { new FurnitureInfoData { id = made.furniture.id, posX = 2, posY = 3 } })).Read(out placed);
+                client.Call(SavePlaced, w => w.Write(new List<FurnitureInfoData> { new FurnitureInfoData { id = made.furniture.id, posX = 2, posY = 3 } })).Read(out placed);
                 Assert.True(placed);
                 UpMakeFurnitureRet upgraded;
-                client.Call(World.UpgradeFurniture, w => w.Write(made.furniture.id)).Read(out upgraded);
+                client.Call(UpgradeFurniture, w => w.Write(made.furniture.id)).Read(out upgraded);
                 Assert.Equal(2, upgraded.furniture.level);
                 Assert.Equal(1, upgraded.furniture.placed);
                 GetMailItemRet found;
-                client.Call(World.FSearch).Read(out found);
+                client.Call(FSearch).Read(out found);
                 Assert.Single(found.items);
                 UpgradeHomeRet home;
-                client.Call(World.UpgradeHome).Read(out home);
+                client.Call(UpgradeHome).Read(out home);
                 Assert.Equal(2, home.level);
                 UpMakeFurnitureRet recycled;
-                client.Call(World.RecycleFurniture, w => w.Write(spare.furniture.id)).Read(out recycled);
+                client.Call(RecycleFurniture, w => w.Write(spare.furniture.id)).Read(out recycled);
                 Assert.Equal(12001, Assert.Single(recycled.cost).type);
                 MyHomeInfo info;
-                client.Call(World.GetMyHomeInfo).Read(out info);
+                client.Call(GetMyHomeInfo).Read(out info);
                 Assert.Equal(made.furniture.id, Assert.Single(info.furnitures).id);
                 Assert.Equal(1, info.search);
             }
@@ -124,16 +98,16 @@ namespace GameServer.Tests
             using (var client = NewPlayer(out pid))
             {
                 // One spin costs 1000 gym coins (10040).
-                TakeMail(client, pid, "10040;1000");
+                MailTo(client, pid, "10040;1000");
                 List<TurntableItem> prizes;
-                client.Call(World.GetGYMTurntableItems).Read(out prizes);
+                client.Call(GetGYMTurntableItems).Read(out prizes);
                 DrawTurntableRet drawn;
-                client.Call(World.DrawGYMTurntable).Read(out drawn);
+                client.Call(DrawGYMTurntable).Read(out drawn);
                 var prize = Assert.Single(prizes, p => p.id == drawn.id);
                 Assert.Equal(prize.item.type, Assert.Single(drawn.gets.items).type);
                 Assert.Equal(1000, Assert.Single(drawn.costs).count);
                 DrawTurntableRet again;
-                client.Call(World.DrawGYMTurntable).Read(out again);
+                client.Call(DrawGYMTurntable).Read(out again);
                 Assert.Null(again);
             }
         }
@@ -149,26 +123,26 @@ namespace GameServer.Tests
                 {
                     LoginResult login;
                     client.Call(Login).Read(out login);
-                    client.Call(World.SetTreasureTeam, w => { w.Write(1); w.Write(login.pmList[0].id); w.Write(-1); });
+                    client.Call(SetTreasureTeam, w => { w.Write(1); w.Write(login.pmList[0].id); w.Write(-1); });
                 }
                 List<AllWorldTreasure> world;
-                holder.Call(World.GetTreasureInfo).Read(out world);
+                holder.Call(GetTreasureInfo).Read(out world);
                 int mine = world.SelectMany(z => z.treasures).First().ID;
                 BattleStartRet start;
-                holder.Call(World.GetTreasureBattleStart, w => { w.Write(1); w.Write(mine); w.Write(new Game.PlayerKey(0, 0)); }).Read(out start);
+                holder.Call(GetTreasureBattleStart, w => { w.Write(1); w.Write(mine); w.Write(new Game.PlayerKey(0, 0)); }).Read(out start);
                 Assert.Equal(2, start.status);
                 TreasureEndRet end;
-                holder.Call(World.AttackTreasureEnd, w => { w.Write(true); w.Write(false); }).Read(out end);
+                holder.Call(AttackTreasureEnd, w => { w.Write(true); w.Write(false); }).Read(out end);
                 Assert.Contains(end.data.treasureItems, t => t.player != null && t.player.pid == a);
                 // A taken pit is protected (-8) until the minute tick has counted its protection down.
                 var waited = Stopwatch.StartNew();
                 do
                 {
                     Thread.Sleep(2000);
-                    attacker.Call(World.GetTreasureBattleStart, w => { w.Write(1); w.Write(mine); w.Write(new Game.PlayerKey(1, a)); }).Read(out start);
+                    attacker.Call(GetTreasureBattleStart, w => { w.Write(1); w.Write(mine); w.Write(new Game.PlayerKey(1, a)); }).Read(out start);
                 } while (start.status == -8 && waited.Elapsed.TotalSeconds < 90);
                 Assert.Equal(2, start.status);
-                attacker.Call(World.AttackTreasureEnd, w => { w.Write(true); w.Write(false); }).Read(out end);
+                attacker.Call(AttackTreasureEnd, w => { w.Write(true); w.Write(false); }).Read(out end);
                 Assert.Contains(end.data.treasureItems, t => t.player != null && t.player.pid == b);
                 Assert.DoesNotContain(end.data.treasureItems, t => t.player != null && t.player.pid == a);
                 Thread.Sleep(1100);
@@ -187,13 +161,13 @@ namespace GameServer.Tests
                 LoginResult login;
                 client.Call(Login).Read(out login);
                 int[] team;
-                client.Call(World.SetThroneTeam, w => { w.Write(1); w.Write(login.pmList[0].id); w.Write(-1); }).Read(out team);
+                client.Call(SetThroneTeam, w => { w.Write(1); w.Write(login.pmList[0].id); w.Write(-1); }).Read(out team);
                 Assert.Equal(new[] { login.pmList[0].id }, team);
                 ThroneRet throne;
-                client.Call(World.EndThroneBattle, w => { w.Write(true); w.Write(1); w.Write(2); }).Read(out throne);
+                client.Call(EndThroneBattle, w => { w.Write(true); w.Write(1); w.Write(2); }).Read(out throne);
                 Assert.Equal(pid, throne.PlayerData[1].playerInfo.pid);
                 List<ThronePmsTeam> ranks;
-                client.Call(World.GetThroneRank).Read(out ranks);
+                client.Call(GetThroneRank).Read(out ranks);
                 Assert.Equal(2, Assert.Single(ranks).rank);
             }
         }
@@ -205,15 +179,15 @@ namespace GameServer.Tests
             using (var client = NewPlayer(out pid))
             {
                 // A second creature: the first one follows and can't be given up.
-                TakeMail(client, pid, "1001;1");
+                MailTo(client, pid, "1001;1");
                 LoginResult login;
                 client.Call(Login).Read(out login);
                 int given = login.pmList.Single(p => !login.team.follows.Contains(p.id)).id;
                 List<ElfTaskRet> tasks;
-                client.Call(World.GetElfTask).Read(out tasks);
+                client.Call(GetElfTask).Read(out tasks);
                 Assert.Contains(tasks, t => t.taskId == 1);
                 GetMailItemRet reward;
-                client.Call(World.GetElfTaskReward, w => { w.Write(1); w.Write(new List<int> { given }); }).Read(out reward);
+                client.Call(GetElfTaskReward, w => { w.Write(1); w.Write(new List<int> { given }); }).Read(out reward);
                 var item = Assert.Single(reward.items);
                 Assert.Equal(12001, item.type);
                 Assert.Equal(1, item.count);

@@ -10,8 +10,9 @@ namespace GameServer.Tests
     [Collection("server")]
     public partial class JobTests
     {
-        const int Login = 1, CreateRole = 2, GetMails = 17, RefreshShop = 80, BuyShopItem = 81, StartHunt = 84,
-            CreateGuild = 130, QuitGuild = 134, GetGuildList = 144;
+        const int Login = 1, CreateRole = 2, GetMails = 17, GetMailItems = 19, SendMessage = 20, EndEngageWith = 59,
+            RefreshShop = 80, BuyShopItem = 81, StartHunt = 84, CreateGuild = 130, ApplyJoinGuild = 132,
+            ApproveJoinGuild = 133, QuitGuild = 134, GetGuildList = 144, CheckBattlePms = 300;
         const int StarterCreature = 1001;
 
         readonly ServerFixture server;
@@ -30,12 +31,60 @@ namespace GameServer.Tests
             return client;
         }
 
+        LoginResult LoginOf(GameClient client)
+        {
+            LoginResult login;
+            client.Call(Login).Read(out login);
+            return login;
+        }
+
+        /// <summary>Sends items by the SendMail command and takes them out of the mail.</summary>
+        GetMailItemRet MailTo(GameClient client, int pid, string items)
+        {
+            server.Command("SendMail 1 " + pid + " " + items);
+            return TakeMail(client);
+        }
+
+        /// <summary>Takes the items of the player's mails (fetched at most once a MailUpdateInterval, 1 s in the shipped constants).</summary>
+        GetMailItemRet TakeMail(GameClient client)
+        {
+            System.Threading.Thread.Sleep(1100);
+            client.Call(GetMails);
+            GetMailItemRet got;
+            client.Call(GetMailItems).Read(out got);
+            return got;
+        }
+
+        /// <summary>The battle results that check the team take it as checked right before.</summary>
+        void CheckTeam(GameClient client)
+        {
+            bool passed;
+            client.Call(CheckBattlePms, w => { w.Write(LoginOf(client).pmList); w.Write(new PokemonStats()); }).Read(out passed);
+            Assert.True(passed);
+        }
+
         [Fact]
-        public void StartUpLoadsTablesAndConnectsStorageWithoutError()
+        public void StartUpEndsBeforeListeningAndConnectsBothStoragesWithoutError()
         {
             Assert.Contains("Listening", server.Logged());
             Assert.DoesNotContain("[Error]", server.StartLog);
+            // StartLog is what the start logged before it listened: SetServerImpl ends by the status.
+            Assert.Contains("status Busy", server.StartLog);
             Assert.NotNull(Game.VeldaTec.DataStorage);
+            Assert.NotNull(Game.VeldaTec.CrossServerDataStorage);
+        }
+
+        [Fact]
+        public void ChatWithAListedWordArrivesMasked()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                // Chat opens at level Chatbox (21): item 8 is player experience.
+                server.Command("DataSync 1 " + pid + " 1 add&8;10000000");
+                client.Call(SendMessage, w => { w.Write(1); w.Write("hi " + pid + " Fuck"); });
+                Assert.Contains(LoginOf(client).cachedMsgs, m => m.content == "hi " + pid + " ****");
+            }
         }
 
         [Fact]
@@ -142,18 +191,6 @@ namespace GameServer.Tests
                 client.Call(GetGuildList).Read(out guilds);
                 Assert.Contains(guilds, g => g.id == guild.id);
                 client.Call(QuitGuild);
-            }
-        }
-
-        [Fact]
-        public void HuntRequestReachesTheGameThroughTheOneStub()
-        {
-            int pid;
-            using (var client = NewPlayer(out pid))
-            {
-                int error;
-                client.Call(StartHunt, w => { w.Write(1); w.Write(false); }, out error);
-                Assert.True(error == 0 || error > 0, "the request ended in a game rule, not an internal error");
             }
         }
     }
