@@ -988,6 +988,11 @@ namespace Pokemon
                 int progress = GetQuestProgress(QuestCategory.Daily, task.type);
                 if (progress >= task.limite) actives += task.active;
             }
+            if (actives < tActiveReward.active)
+            {
+                Log.Warning("GetActiveReward:not enough active:{0}", actives);
+                return null;
+            }
 
             var reply = new GetMailItemRet();
             GetReward(ref reply, tActiveReward.parsedReward, "任务活跃度");

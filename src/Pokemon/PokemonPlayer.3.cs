@@ -616,7 +616,6 @@ namespace Pokemon
                         SendSystemMail(Info.id, "矿洞", "您成功攻占了矿洞，获得了这些战利品", string.Format("{0};{1}", thisGet.type, thisGet.count));
                         SendSystemMail(data.player.id, "矿洞", "您的矿洞被人占领了，只剩下了这些!", string.Format("{0};{1}", currentGet.type, currentGet.count));
 
-                        data.player = Info;
                         data.fight = CalcFight(mineTeam.pmsId);
                         data.StartTime = now;
                         data.team = GetPmsType(mineTeam.pmsId);
@@ -632,6 +631,7 @@ namespace Pokemon
 
                         Addrevenge(treasureBattleStart.treasurePlayer, new TreasureRevenge() { Rival = Info });
                         OnTreasureRepotNotify(data.player.id, treasureBattleStart.treasurePlayer, current);
+                        data.player = Info;
                         WordTreasure.SendTreasureNotify(treasure);
                     }
                     else

@@ -53,6 +53,10 @@ namespace GameServer.Tests
             int pid;
             using (var client = NewPlayer(out pid))
             {
+                // The chest (10 active) stays shut until a daily quest worth 10 is done.
+                GetMailItemRet early;
+                client.Call(GetActiveReward, w => w.Write(1)).Read(out early);
+                Assert.Null(early);
                 GashaponRet ten;
                 client.Call(Gashapon, w => w.Write(3)).Read(out ten);
                 Assert.Equal(10, ten.items.Count + ten.pokemons.Count);

@@ -14,7 +14,7 @@ namespace GameServer.Tests
             DonateGuildScience = 157, GetMyHomeInfo = 500, UpgradeHome = 501, MakeFurniture = 502, UpgradeFurniture = 503,
             FSearch = 505, SavePlaced = 506, RecycleFurniture = 510, GetGYMTurntableItems = 610, DrawGYMTurntable = 611,
             GetTreasureInfo = 730, SetTreasureTeam = 732, AttackTreasureEnd = 735, EndThroneBattle = 742,
-            SetThroneTeam = 744, GetTreasureBattleStart = 754, GetThroneRank = 761, GetElfTask = 779, GetElfTaskReward = 780;
+            SetThroneTeam = 744, GetTreasureBattleStart = 754, GetTreasurePlayerInfo = 755, GetThroneRank = 761, GetElfTask = 779, GetElfTaskReward = 780;
 
         [Fact]
         public void GuildBossIsFoughtByTwoMembersAndRewardedAndScienceDonated()
@@ -145,6 +145,12 @@ namespace GameServer.Tests
                 attacker.Call(AttackTreasureEnd, w => { w.Write(true); w.Write(false); }).Read(out end);
                 Assert.Contains(end.data.treasureItems, t => t.player != null && t.player.pid == b);
                 Assert.DoesNotContain(end.data.treasureItems, t => t.player != null && t.player.pid == a);
+                // The holder's own record gets the report of the attack, naming the attacker.
+                TreasurePlayer held;
+                holder.Call(GetTreasurePlayerInfo).Read(out held);
+                var report = held.reports.Last();
+                Assert.Equal(b, report.player.pid);
+                Assert.Equal(a, report.rival.pid);
                 Thread.Sleep(1100);
                 List<MailItem> mails;
                 attacker.Call(GetMails).Read(out mails);
