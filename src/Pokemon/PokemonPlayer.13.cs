@@ -745,9 +745,7 @@ namespace Pokemon
                 return false;
             }
             DateTime now = DateTime.Now;
-            // Entries without arg1, such as the daily gifts, would throw on Equals when they share
-            // this type value.
-            var gift = Ext.ALLGiftBag.FirstOrDefault(e => e.type == type && e.arg1.Equals(packageNmae));
+            var gift = Ext.ALLGiftBag.FirstOrDefault(e => e.type == type && packageNmae.Equals(e.arg1));
 
             if (gift == null)
             {

@@ -11,7 +11,7 @@ namespace GameServer.Tests
 {
     public partial class JobTests
     {
-        const int GetPvPInfo = 72, BuyPvPBattleCount = 73, GetRankList = 111, GetDiamondSpendGif = 205, GetMosdkGift = 769;
+        const int GetPvPInfo = 72, BuyPvPBattleCount = 73, GetRankList = 111, GetDiamondSpendGif = 205, GetCreateShortcut = 757, GetMosdkGift = 769;
 
         /// <summary>Runs work on the server's service context, as an administrator command runs.</summary>
         void OnServer(Func<Task> work)
@@ -113,6 +113,8 @@ namespace GameServer.Tests
             using (var client = NewPlayer(out pid))
             {
                 bool first, again;
+                // A daily gift of the same type value (no package name) is held first.
+                client.Call(GetCreateShortcut, w => w.Write(1)).Read(out first);
                 client.Call(GetMosdkGift, w => { w.Write("package"); w.Write((int)MoYaGiftBag.魔亚礼包); }).Read(out first);
                 client.Call(GetMosdkGift, w => { w.Write("package"); w.Write((int)MoYaGiftBag.魔亚礼包); }).Read(out again);
                 Assert.True(first);
