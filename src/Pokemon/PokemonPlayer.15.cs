@@ -838,6 +838,8 @@ namespace Pokemon
                         data.exp += table.exp;
 
                 }
+                else
+                    break;
 
             }
             pm.Update();

@@ -8,7 +8,7 @@ namespace GameServer.Tests
     /// <summary>Idle catching, formation, creature growth and equipment, as a new player runs them.</summary>
     public partial class JobTests
     {
-        const int OnhookCatchPm = 3, UpgradeFormation = 9, UpgradePmStar = 38, EquipNewEquip = 721,
+        const int OnhookCatchPm = 3, UpgradeFormation = 9, UpgradePm = 21, UpgradePmStar = 38, EquipNewEquip = 721,
             OnCatchSuccess = 750;
 
         [Fact]
@@ -44,6 +44,20 @@ namespace GameServer.Tests
                 client.Call(Login).Read(out login);
                 Assert.Equal(2, login.team.formation);
                 Assert.Equal(new List<int> { 2 }, login.team.levels);
+            }
+        }
+
+        [Fact]
+        public void CreatureLevelsUpOnlyForACountOfOneOrTen()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                int starter = LoginOf(client).pmList[0].id;
+                UpgradePmRet other, one;
+                client.Call(UpgradePm, w => { w.Write(starter); w.Write(2); }).Read(out other);
+                client.Call(UpgradePm, w => { w.Write(starter); w.Write(1); }).Read(out one);
+                Assert.Equal(one.level - 1, other.level);
             }
         }
 
