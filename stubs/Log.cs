@@ -25,8 +25,11 @@ namespace EasyGame
         static void Write(LogLevel level, string format, object[] args)
         {
             if (!enabled[(int)level]) return;
-            // A message without arguments is written as it is, so braces in it need no escaping.
-            var text = args == null || args.Length == 0 ? format : string.Format(format, args);
+            // A message without arguments is written as it is, so braces in it need no escaping; one
+            // whose braces are no format items is written with its arguments after it.
+            string text;
+            try { text = args == null || args.Length == 0 ? format : string.Format(format, args); }
+            catch (FormatException) { text = format + " " + string.Join(" ", args); }
             Console.WriteLine("{0:yyyy-MM-dd HH:mm:ss.fff} [{1}] {2}", DateTime.Now, level, text);
         }
 

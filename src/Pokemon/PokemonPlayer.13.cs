@@ -745,7 +745,7 @@ namespace Pokemon
                 return false;
             }
             DateTime now = DateTime.Now;
-            var gift = Ext.ALLGiftBag.FirstOrDefault(e => e.type == type && packageNmae.Equals(e.arg1));
+            var gift = Ext.ALLGiftBag.FirstOrDefault(e => e.type == type && e.arg1.Equals(packageNmae));
 
             if (gift == null)
             {

@@ -403,7 +403,7 @@ namespace Pokemon
             PmRefreshRet number = new PmRefreshRet();
             for (int i = 0; i < pms.Count; i++)
             {
-                OnHookPmStatus p = pms.FirstOrDefault(m => m.type == pms[i].type);
+                OnHookPmStatus p = pms[i];
                 number.getPm.Add(AddPet(p.type, 0, "一键捕捉",false,true,0,p.iv, p.gender).Info);
                 if (e.mythicalAnimal != null)
                 {

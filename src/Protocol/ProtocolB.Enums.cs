@@ -270,11 +270,12 @@ namespace Pokemon
     }
 
     /// <summary>
-    /// Ids of the 魔亚礼包 rows that can be claimed (TMoYaReward's ID column).
+    /// Ids of the 魔亚礼包 rows that can be claimed (TMoYaReward's ID column): claims are kept in
+    /// Ext.ALLGiftBag by type beside the 玩吧 gifts, so no 玩吧礼包 ID is used.
     /// </summary>
     public enum MoYaGiftBag
     {
-        魔亚礼包 = 1,
+        魔亚礼包 = 5,
     }
 
     /// <summary>

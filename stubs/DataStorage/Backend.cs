@@ -2,6 +2,7 @@
 // records that the storage hands to the game and the notifications it sends back.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Backend
 {
@@ -53,8 +54,13 @@ namespace Backend
         public DateTime time;
 
         public OrderItem() { }
-        /// <summary>The order of the Recharge command, whose id is the recharge table id (TRecharge) as OnCmdRechargeById reads it.</summary>
-        public OrderItem(int id, int money, int adddiamond) { this.id = id; this.goodsid = id; this.money = money; this.adddiamond = adddiamond; }
+        /// <summary>The order id of the Recharge command; its goods is the recharge table row (TRecharge) whose price is money.</summary>
+        public OrderItem(int id, int money, int adddiamond)
+        {
+            this.id = id; this.money = money; this.adddiamond = adddiamond;
+            var goods = Pokemon.GameTables.TRechargeTbl.FirstOrDefault(e => (int)e.price == money);
+            if (goods != null) goodsid = goods.id;
+        }
     }
 
     /// <summary>A row of t_activities.</summary>

@@ -112,13 +112,14 @@ namespace GameServer.Tests
             int pid;
             using (var client = NewPlayer(out pid))
             {
-                bool first, again;
-                // A daily gift of the same type value (no package name) is held first.
-                client.Call(GetCreateShortcut, w => w.Write(1)).Read(out first);
+                bool first, again, daily;
                 client.Call(GetMosdkGift, w => { w.Write("package"); w.Write((int)MoYaGiftBag.魔亚礼包); }).Read(out first);
                 client.Call(GetMosdkGift, w => { w.Write("package"); w.Write((int)MoYaGiftBag.魔亚礼包); }).Read(out again);
+                // The 玩吧 daily gift 1 is kept in the same list by type and is still paid that day.
+                client.Call(GetCreateShortcut, w => w.Write(1)).Read(out daily);
                 Assert.True(first);
                 Assert.False(again);
+                Assert.True(daily);
             }
         }
     }

@@ -50,10 +50,14 @@ namespace GameServer.Tests
             int pid;
             using (var client = NewPlayer(out pid))
             {
-                server.Command("Recharge 1 " + pid + " 600 60 1");
-                LoginResult login;
-                client.Call(Login).Read(out login);
-                Assert.Equal(600, login.playerInfo.recharge);
+                int gem = LoginOf(client).playerInfo.gem;
+                // The orders' goods is TRecharge 9, whose price is the money; order ids are no goods.
+                server.Command("Recharge 1 " + pid + " 3000 300 9001");
+                server.Command("Recharge 1 " + pid + " 3000 300 9002");
+                var login = LoginOf(client);
+                Assert.Equal(6000, login.playerInfo.recharge);
+                Assert.Equal(600, login.playerInfo.vipExp);
+                Assert.Equal(gem + 600, login.playerInfo.gem);
             }
         }
     }

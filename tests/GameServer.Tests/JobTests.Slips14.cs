@@ -116,7 +116,8 @@ namespace GameServer.Tests
                 client.Call(BuyTowerBattleCount);
                 int gem = LoginOf(client).playerInfo.gem;
                 const string format = "yyyy-MM-dd&HH:mm:ss";
-                server.Command(string.Format("PlayersRestore 1;{0} 1 {1}|{2} JobTests", pid,
+                // Player 0 has no restore point: the next one is still restored.
+                server.Command(string.Format("PlayersRestore 1;0|1;{0} 1 {1}|{2} JobTests", pid,
                     DateTime.Now.AddDays(1).ToString(format), DateTime.Now.AddDays(-1).ToString(format)));
                 var after = LoginOf(client);
                 Assert.Equal(before.items.Single(i => i.type == 12001).count, after.items.Single(i => i.type == 12001).count);
