@@ -69,7 +69,8 @@ namespace Game
                 
             }
             // Matching entries are built from the same list before it is published, so both start
-            // in step.
+            // in step; those of an earlier connect go.
+            MatchUse.RankList.Clear();
             MatchUse.RankList.AddRange(temp.Select(e => new Pokemon.AssistInfo() { fkey = new PlayerKey(e.sid, e.pid), assists = e.integral }));//添加精灵大赛匹配数据
             MatchUse.Sort(PRank.Comparer4);
             _CrossServerElfContest = temp;

@@ -94,6 +94,7 @@ namespace Game
                                                      content = e.content,
                                                      time = e.time
                                                  }).ToList();
+                CSElfContest.LoadElfContest();
 
             }
         }

@@ -357,7 +357,7 @@ namespace Game {
         }
 
         async void ICmdLine.SetCrossServer(string dbName, int cid) {
-            await ConnectCrossServerDataStorage(Name, "hello", this, dbName);
+            ConnectCrossServerDataStorage(dbName, cid);
             robotLastUpTime = null;
             Cid = cid;
         }

@@ -615,6 +615,7 @@ namespace Pokemon
                 ret.count = count;
                 ret.integral = socre;
                 ret.matchPlayer = Game.CSElfContest.MatchPlayers(Key, socre);
+                ElfContestMatchPlayer = ret.matchPlayer;
                 ret.winCount = 0;
             }
             else

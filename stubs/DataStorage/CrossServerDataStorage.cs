@@ -1,7 +1,8 @@
 // Stands in for the game's cross-server data storage service
 // (PokemonBackend.IPokemonCrossServerDataStorageProxy): a plain stand-in that keeps the elf
-// contest, the throne seats and the chat messages in memory, and reads the cross-server mails
-// (t_cross_mail) and the players from the same MariaDB database as the data storage.
+// contest, the throne seats and the chat messages in memory for the life of the process, and
+// reads the cross-server mails (t_cross_mail) and the players from the same MariaDB database as
+// the data storage.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -22,9 +23,10 @@ namespace PokemonBackend
     {
         public DatabaseInfo databaseInfo { get; private set; }
         IPokemonCrossServerNotify _handler;
-        readonly Dictionary<int, List<Pokemon.ThroneInfo>> _thrones = new Dictionary<int, List<Pokemon.ThroneInfo>>();
-        readonly Dictionary<int, List<CrossServerElfInfo>> _elfContests = new Dictionary<int, List<CrossServerElfInfo>>();
-        readonly Dictionary<int, List<Message>> _messages = new Dictionary<int, List<Message>>();
+        // The service outlives a connect: what it stores is kept for the life of the process.
+        static readonly Dictionary<int, List<Pokemon.ThroneInfo>> _thrones = new Dictionary<int, List<Pokemon.ThroneInfo>>();
+        static readonly Dictionary<int, List<CrossServerElfInfo>> _elfContests = new Dictionary<int, List<CrossServerElfInfo>>();
+        static readonly Dictionary<int, List<Message>> _messages = new Dictionary<int, List<Message>>();
 
         public IPokemonCrossServerDataStorageProxy(ServiceProxy proxy)
         {

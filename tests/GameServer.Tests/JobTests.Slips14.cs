@@ -77,7 +77,7 @@ namespace GameServer.Tests
                 a.Call(ApplyCrossServerElfContest).Read(out signUp);
                 Assert.Equal(GameTables.Constant.CrossServerElfContestCount, signUp.count);
                 Assert.Equal(GameTables.Constant.CrossServerElfContestSocre, signUp.integral);
-                b.Call(ApplyCrossServerElfContest);
+                // The first sign-up's match list is the one a battle is started from.
                 b.Call(ApplyCrossServerElfContest).Read(out signUp);
                 var rival = (Game.PlayerBaseInfo)signUp.matchPlayer.First().playerInfo;
                 BattleStartRet start;
