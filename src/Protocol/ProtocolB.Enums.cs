@@ -33,13 +33,9 @@ namespace Pokemon
     /// player's PlayerRank.ranks is indexed by these values, so they run from 0 to
     /// SevenRegister + 3. The seven-day boards follow SevenRegister. The names the game writes or
     /// reads a board under share its value (the block at the end). The names in the second list
-    /// have no board: no line of code shows which of the sixteen they share, and PRankServer
-    /// rejects them as board indexes:
-    /// mine and 挖矿排名 (the dig count), assists and FriendRank (the assists count), sevendayIv
-    /// (nothing counts ivCount), sevendayArtifact and 制作神器 (the artifact count; the seven-day
-    /// boards left are purple and orange, ClearSevenCompetition clears both), FightPerHero,
-    /// OpenCompetition, RankPvPRank, playerinfo, worldBoss, levelFight, tower, pet, guild and the
-    /// RT_ names. crossServer, PvPKing and PvPMastery are answered without a board.
+    /// have no board, and PRankServer rejects them as board indexes: FightPerHero,
+    /// OpenCompetition, RankPvPRank, playerinfo, tower, guild and the RT_ names. crossServer,
+    /// PvPKing and PvPMastery are answered without a board.
     /// </summary>
     public enum RankType
     {
@@ -60,28 +56,18 @@ namespace Pokemon
         purple,
         orange,
 
-        mine,
-        assists,
-        worldBoss,
-        levelFight,
         crossServer,
         PvPKing,
         PvPMastery,
-        sevendayIv,
-        sevendayArtifact,
         tower,
-        pet,
         guild,
         RT_TOWER,
         RT_SuperHead,
         RT_GROUPPVP,
-        FriendRank,
         FightPerHero,
         OpenCompetition,
         RankPvPRank,
         playerinfo,
-        挖矿排名,
-        制作神器,
         // Other names of the boards above.
         // The arena: GetRankGrow reads the arena place under PvP.
         PvP = PVP,
@@ -108,6 +94,20 @@ namespace Pokemon
         sevenday_consume = SevenRegister,
         sevendayRecharge = green,
         钻石消费 = green,
+        // GetRankList's boards in Alloc's order: the dig count (mining writes it as 挖矿排名), the
+        // assists count (a friend assist writes it as FriendRank), the world boss, the level fight.
+        mine = GOLD,
+        挖矿排名 = GOLD,
+        assists = INT,
+        FriendRank = INT,
+        worldBoss = BATTLE_POWER,
+        levelFight = FOURTH_TEAM_POWER,
+        // Seven-day competition days 5 and 6: the iv count and the artifact count (制作神器).
+        sevendayIv = purple,
+        sevendayArtifact = orange,
+        制作神器 = orange,
+        // The pet arena board, read beside PvP.
+        pet = PetPVP,
     }
 
     /// <summary>
