@@ -155,10 +155,10 @@ namespace Game
                     score = 0,
                     win = 0
                 };
-                // The bot is registered with the ranking before it is stored in the database.
-                PRankServer.UpdatePvPRobot(robot.id, pvpInfo);
-
+                // The bot is stored before it is registered with the ranking, so its rank row
+                // takes its shown info as a player's does.
                 DataStorage.CreatePlayer(robot.id, robot.info, robot.extra);
+                PRankServer.UpdatePvPRobot(robot.info.ToPayerInfo(robot.id), pvpInfo);
             }
         }
 
@@ -256,7 +256,7 @@ namespace Game
                 // Bots are updated one at a time and awaited in sequence. The ranking update for a
                 // bot happens only after its SQL has finished.
                 await DatabaseMysql.ExecuteSQLAsync(sql, sid, pid, fight, JSON.Serialize(team), JSON.Serialize(pmList.Select(e => e.Data).ToList()));
-                PRankServer.UpdatePvPRobot(robot.id, pvpInfo);
+                PRankServer.UpdatePvPRobot(new Pokemon.PlayerInfo { id = robot.id }, pvpInfo);
             }
             Log.Info("finished update robots for server:{0}", sid);
         }

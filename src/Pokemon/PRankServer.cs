@@ -771,10 +771,11 @@ namespace Pokemon
         /// <summary>
         /// 机器人交换名词
         /// </summary>
-        /// <param name="playerKeys"></param>
+        /// <param name="info"></param>
         /// <param name="pvpInfo"></param>
-        public static void UpdatePvPRobot(Game.PlayerKey playerKeys, PvpInfo pvpInfo)
+        public static void UpdatePvPRobot(PlayerInfo info, PvpInfo pvpInfo)
         {
+            Game.PlayerKey playerKeys = info.id;
             var sid = playerKeys.sid;
             long playerKey = (long)playerKeys;
 
@@ -785,13 +786,13 @@ namespace Pokemon
                 Game.VeldaTec.DataStorage.UpdatePlayerRankValue(playerKey, (int)RankType.PVP + 1, pvpInfo.rank);//数据库必须要加1
                 // The robot stands on the arena's board at its place.
                 var board = Alloc(sid).Rankings[RankType.PVP].RankList;
-                board.Insert(Math.Min(pvpInfo.rank - 1, board.Count), new PlayerRankData(new PlayerInfo { id = playerKeys }, 0, pvpInfo.rank));
+                board.Insert(Math.Min(pvpInfo.rank - 1, board.Count), new PlayerRankData(info, 0, pvpInfo.rank));
             }
 
             if (!_petPvpInfos.ContainsKey(playerKey))
             {
                 var board = Alloc(sid).Rankings[RankType.PetPVP].RankList;
-                board.Insert(Math.Min(pvpInfo.rank - 1, board.Count), new PlayerRankData(new PlayerInfo { id = playerKeys }, 0, pvpInfo.rank));
+                board.Insert(Math.Min(pvpInfo.rank - 1, board.Count), new PlayerRankData(info, 0, pvpInfo.rank));
                 _petPvpInfos.Add(playerKey, pvpInfo);
                 Game.VeldaTec.DataStorage.CreatePokemonPetPvPInfo(pvpInfo.ToTPetPvPInfoData(playerKey));
                 Game.VeldaTec.DataStorage.UpdatePlayerRankValue(playerKey, (int)RankType.PetPVP + 1, pvpInfo.rank);
