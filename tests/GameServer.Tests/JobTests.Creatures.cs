@@ -67,7 +67,7 @@ namespace GameServer.Tests
             int pid;
             using (var client = NewPlayer(out pid))
             {
-                int other = Assert.Single(MailTo(client, pid, "1001;1").pokemons).id;
+                int other = Assert.Single(MailTo(client, pid, "1001;1&6;10").pokemons).id;
                 LoginResult before;
                 client.Call(Login).Read(out before);
                 int starter = before.pmList.First(p => p.id != other).id;
