@@ -9,7 +9,7 @@ namespace GameServer.Tests
     public partial class JobTests
     {
         const int OnhookCatchPm = 3, UpgradeFormation = 9, UpgradePm = 21, UpgradePmStar = 38, EquipNewEquip = 721,
-            OnCatchSuccess = 750;
+            OnCatchSuccess = 750, RebornPokemons = 703;
 
         [Fact]
         public void CreatureMetOnHookIsCaughtWithABall()
@@ -77,6 +77,10 @@ namespace GameServer.Tests
                 LoginResult after;
                 client.Call(Login).Read(out after);
                 Assert.Equal(1, Assert.Single(after.pmList).star);
+                // Reborn, it refunds the star's cost: 10 friendship crystals (6) and 100 gold (1).
+                GetMailItemRet refund;
+                client.Call(RebornPokemons, w => { w.Write(starter); w.Write(0); }).Read(out refund);
+                Assert.Equal(new[] { "1;100", "6;10" }, refund.items.Select(i => i.type + ";" + i.count).OrderBy(s => s));
             }
         }
 

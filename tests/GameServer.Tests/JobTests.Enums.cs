@@ -68,7 +68,10 @@ namespace GameServer.Tests
                 var board = PRankServer.Alloc(1).Rankings[RankType.PVP].RankList;
                 Assert.Equal(pvp.pvpInfos.pvpInfo.rank, PRankServer.GetPokemonPvPInfo(key).rank);
                 Assert.Equal(pvp.pvpInfos.pvpInfo.rank, board.Single(r => (long)r.info.id == key).rank);
-                Assert.Contains(board, r => (long)r.info.id == robot);
+                // A robot's entry shows its name and level as a player's does.
+                var shown = board.Single(r => (long)r.info.id == robot).info;
+                Assert.NotNull(shown.name);
+                Assert.True(shown.level > 0);
             }
         }
 

@@ -1,12 +1,10 @@
-using System.Collections;
 using System.Linq;
-using System.Reflection;
 using Pokemon;
 using Xunit;
 
 namespace GameServer.Tests
 {
-    /// <summary>The rank boards GetRankList reads, and the robots on the arena board.</summary>
+    /// <summary>The rank boards GetRankList reads.</summary>
     public partial class JobTests
     {
         const int SetAssistFriend = 107, FriendAssist = 109;
@@ -37,36 +35,6 @@ namespace GameServer.Tests
                 // Call throws on an error reply.
                 foreach (var type in new[] { RankType.worldBoss, RankType.levelFight, RankType.sevendayIv, RankType.sevendayArtifact, RankType.pet })
                     b.Call(GetRankList, w => w.Write((int)type)).Read(out board);
-            }
-        }
-
-        [Fact]
-        public void RobotsOnTheArenaBoardShowTheirNamesAndLevelsAlsoAfterTheStoredRanksAreLoaded()
-        {
-            int pid;
-            using (var client = NewPlayer(out pid))
-            {
-                server.Command("CreateRobots 1");
-                for (int restarted = 0; restarted < 2; restarted++)
-                {
-                    GetRankListRet arena;
-                    client.Call(GetRankList, w => w.Write((int)RankType.PvP)).Read(out arena);
-                    var robot = arena.ranks.Single(r => r.info.id.Equals(new Game.PlayerKey(1, -1))).info;
-                    Assert.NotNull(robot.name);
-                    Assert.True(robot.level > 0);
-                    // What a restart does: the ranks and arena records are loaded again from storage.
-                    OnServer(async () =>
-                    {
-                        await Game.VeldaTec.DataStorage.QueryPlayer(new Game.PlayerKey(1, pid));
-                        PRankServer.RankList.Clear();
-                        PRankServer._pvpInfos.Clear();
-                        PRankServer._petPvpInfos.Clear();
-                        ((IDictionary)typeof(PRankServer).GetField("_allServersPlayerRanks", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-                        await PRankServer.LoadAllServerRankLists();
-                        await PRankServer.LoadPvPInfos();
-                        await PRankServer.LoadPetPvPInfos();
-                    });
-                }
             }
         }
     }

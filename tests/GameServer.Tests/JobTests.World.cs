@@ -75,6 +75,10 @@ namespace GameServer.Tests
                 client.Call(UpgradeFurniture, w => w.Write(made.furniture.id)).Read(out upgraded);
                 Assert.Equal(2, upgraded.furniture.level);
                 Assert.Equal(1, upgraded.furniture.placed);
+                // Level 2 is the top: no further upgrade, and Login still reads the placed piece.
+                client.Call(UpgradeFurniture, w => w.Write(made.furniture.id)).Read(out upgraded);
+                Assert.Null(upgraded);
+                Assert.Equal(2, LoginOf(client).home.furnitures.Single(f => f.id == made.furniture.id).level);
                 GetMailItemRet found;
                 client.Call(FSearch).Read(out found);
                 Assert.Single(found.items);
@@ -97,8 +101,9 @@ namespace GameServer.Tests
             int pid;
             using (var client = NewPlayer(out pid))
             {
-                // One spin costs 1000 gym coins (10040).
-                MailTo(client, pid, "10040;1000");
+                // One spin costs 1000 gym coins (10040); fame (11) 120, what two gym runs bring,
+                // passes honour level 1 (100).
+                MailTo(client, pid, "11;120&10040;1000");
                 List<TurntableItem> prizes;
                 client.Call(GetGYMTurntableItems).Read(out prizes);
                 DrawTurntableRet drawn;
