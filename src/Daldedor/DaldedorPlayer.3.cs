@@ -143,6 +143,7 @@ namespace Pokemon
                 if (elf.intimacyLv < cfg.count)
                 {
                     Log.Warning("MasterSkill:can not use this skill yet,skill:{0},{1},lovelevel:{2}", cfg.type, cfg.count, elf.intimacyLv);
+                    return false;
                 }
             }
             elf.skills[replacedSkillSlot] = skillID;
