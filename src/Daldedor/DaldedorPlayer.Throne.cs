@@ -39,12 +39,11 @@ namespace Pokemon
             }
             else
             {
-                // The offline query is not awaited: the method returns the empty result at once,
-                // and the continuation fills that same list and edits _pms later, on another
-                // thread.
+                // The offline query is waited on, so the continuation fills the result and
+                // edits _pms before the method returns.
                 Game.VeldaTec
                 .DataStorage
-                .QueryPlayer(key, new string[] { UNITS })
+                .QueryPlayer(key, new string[] { UNITS, NEWEQUIPS })
                 .ContinueWith(data =>
                 {
                     var data2 = data.Result;
@@ -52,7 +51,7 @@ namespace Pokemon
                         return;
 
                     var pms = JSON.Parse<List<PetData>>(data2.extra[UNITS]);
-                    // NEWEQUIPS is read here but only UNITS is requested.
+                    // NEWEQUIPS is requested alongside UNITS.
                     var artifacts = JSON.Parse<List<NewEquipInfo>>(data2.extra[NEWEQUIPS]);
 
                     for (int i = 0; i < _pms.Count; i++)
@@ -77,7 +76,7 @@ namespace Pokemon
                             result.Add(elf.Info);
                         }
                     }
-                });
+                }).Wait();
             } 
 
             return result;
