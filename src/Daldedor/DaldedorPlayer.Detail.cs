@@ -27,6 +27,7 @@ namespace Pokemon
                     PokemonPlayer.UNITS,
                     PokemonPlayer.HOME,
                     PokemonPlayer.NEWEQUIPS,
+                    PokemonPlayer.BATTLEPROGRESS,
                 });
             // Cross-server data is only tried when the local lookup finds nothing.
             if (data == null && Game.VeldaTec.CrossServerDataStorage != null)
@@ -44,7 +45,6 @@ namespace Pokemon
             var team = JSON.Parse<TeamConfig>(data.extra[PokemonPlayer.TEAM]);
             var pms = JSON.Parse<List<PetData>>(data.extra[PokemonPlayer.UNITS]);
             var artifact = JSON.Parse<List<NewEquipInfo>>(data.extra[PokemonPlayer.NEWEQUIPS]);
-            // BATTLEPROGRESS is read here but is not among the keys requested above.
             var extraBattleProgress = JSON.Parse<BattleProgress>(data.extra[PokemonPlayer.BATTLEPROGRESS]);
             detail.playerInfo = playerInfo;
             detail.team = team;

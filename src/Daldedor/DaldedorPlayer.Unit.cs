@@ -80,8 +80,8 @@ namespace Pokemon
                 return result;
             }
 
-            // Only UNITS is requested, yet NEWEQUIPS is read below.
-            var datas = await Game.VeldaTec.DataStorage.QueryPlayer(key, new string[] { UNITS });
+            // Both UNITS and NEWEQUIPS are requested, as both are read below.
+            var datas = await Game.VeldaTec.DataStorage.QueryPlayer(key, new string[] { UNITS, NEWEQUIPS });
 
             if (datas == null)
             {
