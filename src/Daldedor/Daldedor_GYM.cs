@@ -60,9 +60,9 @@ namespace Pokemon
                 {
                     List<GYMRoom> roomList = rooms[i];
                     int roomCount = roomList.Count;
-                    // Walks from the last room down, so each room pulls from a successor that has
+                    // Walks from the first room up, so each room pulls from a successor that has
                     // not been reset yet in this pass.
-                    for (int j = roomCount - 1; j >= 0; j--)
+                    for (int j = 0; j < roomCount; j++)
                     {
                         GYMRoom room = roomList[j];
                         await GYMRoomReset(room, roomList, j, roomCount);
@@ -80,6 +80,7 @@ namespace Pokemon
         {
             if (index + 1 >= roomList.Count) return;
             GYMRoom nextRoom = roomList[index + 1];
+            List<PlayerRankData> moved = new List<PlayerRankData>();
             for (int i = 0, length = nextRoom.ranks.Count; i < length; i++)
             {
                 PlayerRankData nextRankData = nextRoom.ranks[i];
@@ -94,19 +95,26 @@ namespace Pokemon
                 rankData.points.Add(nextRankData.value);
                 // The player's stored value for the room they left is zeroed.
                 await UpdatePlayerRankValue(rankData.info.id, nextRoom.data.id, 0);
+                await UpdatePlayerRankValue(rankData.info.id, room.data.id, rankData.value);
+                PlayerRank playerRank = GetPlayerRank(rankData.info.id);
+                playerRank.ranks[index] = rankData;
+                playerRank.ranks[index + 1] = null;
+                moved.Add(nextRankData);
                 room.ranks.Add(rankData);
             }
+            nextRoom.ranks.RemoveAll(moved.Contains);
+            room._dirty = nextRoom._dirty = true;
             // Highest value comes first; ties go to the higher taskLevel.
             List<PlayerRankData> ranks = room.ranks.OrderByDescending(m => m.value).ThenByDescending(m => m.info.taskLevel).ToList();
             room.levels.Add(nextRoom.levels[nextRoom.levels.Count - 1]);
-            string updateRoomSql = "update `t_gym_room` set `sid`=@p0,`psid`=@p1,`ppid`=@p2,`rank`=@p3,`level`=@p4,`levels`=@p5 where `id`=@p6;";
+            string updateRoomSql = "update `t_gym_room` set `sid`=@p0,`psid`=@p1,`ppid`=@p2,`rank`=@p3,`level`=@p4,`levels`=@p5 where `sid`=@p0 and `id`=@p6;";
             if (ranks.Count == 0)
             {
                 // With nobody ranked, the owner fields are cleared and the stored rank and level
                 // are written as 0.
-                room.data.sid = room.data.psid = room.data.ppid = 0;
+                room.data.psid = room.data.ppid = 0;
                 room.data.rank = 0;
-                await Game.DatabaseMysql.ExecuteSQLAsync(updateRoomSql, 0, 0, 0, 0, 0, EasyGame.JSON.Serialize(room.levels), room.data.id);
+                await Game.DatabaseMysql.ExecuteSQLAsync(updateRoomSql, room.data.sid, 0, 0, 0, 0, EasyGame.JSON.Serialize(room.levels), room.data.id);
                 return;
             }
             PlayerRankData pRankData = ranks[0];
@@ -262,7 +270,7 @@ namespace Pokemon
                 }
                 // Room index i lines up with rank slot i, which assumes the table has no more rows
                 // than _roomCount.
-                room.ranks = _allPlayerRank.Values.Where(r => r.ranks[i] != null).Select(r => r.ranks[i]).ToList();
+                room.ranks = _allPlayerRank.Values.Where(r => r.ranks[i] != null && r.info.sid == sid).Select(r => r.ranks[i]).ToList();
                 room.GetRankList();
             }
             _rooms.Add(sid, rooms);
