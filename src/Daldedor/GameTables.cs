@@ -597,9 +597,9 @@ namespace Pokemon
 				}
 				else if (has)
 				{
-					// spLoot is indexed by draw position j, so whenever remainCnt is not 1, spLoot
-					// must hold at least gashaponData.count entries, or this throws.
-					var sp = spLoot[j];
+					// spLoot is indexed by draw position j unless it holds a single entry, so a
+					// longer spLoot must hold at least gashaponData.count entries, or this throws.
+					var sp = spLoot.Count == 1 ? spLoot[0] : spLoot[j];
 					if (spLoot.Count == 1)
 					{
 						// With a single spLoot entry, its type picks which last digit of the
