@@ -251,7 +251,7 @@ namespace Game
         /// <param name="update"></param>
         private static void UpdateElfInfo(ref CrossServerElfInfo data, CrossServerElfInfo update)
         {
-            // Only copies between records of the same player; ElfExtra is not copied here.
+            // Only copies between records of the same player; ElfExtra is copied as well.
             if (data.sid != update.sid || data.pid != update.pid)
             {
                 Log.Error("精灵大赛无法将不匹配的值进行赋值!");
@@ -265,6 +265,7 @@ namespace Game
             data.team = update.team;
             data.units = update.units;
             data.winCount = update.winCount;
+            data.ElfExtra = update.ElfExtra;
         }
 
         /// <summary>
