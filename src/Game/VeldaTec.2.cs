@@ -477,9 +477,9 @@ namespace Game
         {
             if (type == CrossServerMailType.All)
             {
-                // The count is the number of online players when the call starts. It is
-                // decremented per mail delivered, and the whole method returns once that many
-                // deliveries have been made across all mails.
+                // The count is the number of online players, taken again for each mail. It is
+                // decremented per delivery, and the player loop for that mail ends once that many
+                // deliveries have been made.
                 int count = PokemonPlayer._players.Count;
                 var crossmailids = await CrossServerDataStorage.GetCrossServerMailList(Cid, LastCrossMailCut);
                  if (crossmailids.Count != 0)
@@ -490,6 +490,7 @@ namespace Game
                     item = PokemonPlayer.CrossServerMailItemToMailItem(dataMail);
                     if (item == null)
                         continue;
+                    count = PokemonPlayer._players.Count;
                     foreach (PokemonPlayer player in PokemonPlayer._players.Values)
                     {
                         //是否符合等级要求
@@ -501,7 +502,7 @@ namespace Game
                         player._mails.Add(item);
 
                         if (--count == 0)
-                            return;
+                            break;
                     }
                 }
             }
