@@ -280,7 +280,7 @@ namespace Game
                     new object[] { sid, pid, before, later });
                 if (db == null || db.Count == 0)
                 {
-                    EasyGame.Log.Warning("not found restore data for player{sid:{0} pid:{1}}", sid, pid);
+                    EasyGame.Log.Warning("not found restore data for player{{sid:{0} pid:{1}}}", sid, pid);
                     continue;
                 }
                 await RestorePlayerPoint(db[0], type, callBackName);
