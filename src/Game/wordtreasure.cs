@@ -93,13 +93,14 @@ namespace Game
                                 treasure.ProtectSeconds -= num;
                                 treasure.ProtectSeconds = Math.Max(0, treasure.ProtectSeconds);
                                 // When the table row is gone the whole mine is removed. The k
-                                // index still advances, so the mine after it is skipped this tick.
+                                // index steps back, so the mine after it is still handled this tick.
                                 var table = GameTables.资源战.FirstOrDefault(e => e.ID == wordTreasure.tID);
                                 if (table == null)
                                 {
                                     //表中删除了该地图直接移除
                                     treasures.RemoveAt(k);
-                                    continue;
+                                    k--;
+                                    break;
                                 }
                                 TimeSpan span = now - treasure.StartTime;
                                 double hour = span.TotalHours;
