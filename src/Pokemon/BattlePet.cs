@@ -147,7 +147,7 @@ namespace Pokemon
                     {
                         num3 = this.CriDamage - target.AntiCriDamage;
                     }
-                    target.SetDamage(aTKDamage);
+                    target.SetDamage((int) (aTKDamage * num3));
                     return;
                 }
                 case 1:
