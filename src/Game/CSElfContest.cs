@@ -275,11 +275,10 @@ namespace Game
         /// <param name="data"></param>
         public static void Shuffle<T>(ref List<T> data)
         {
-            // Each slot swaps with any index, including earlier ones, so the orders are not all
-            // equally likely.
+            // Each slot swaps with an index at or after it, so all orders are equally likely.
             for (int i = 0; i < data.Count; i++)
             {
-                int load = PokemonPlayer.rand.Next(0, data.Count);
+                int load = PokemonPlayer.rand.Next(i, data.Count);
                 T t = data[i];
                 data[i] = data[load];
                 data[load] = t;

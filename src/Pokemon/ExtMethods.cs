@@ -178,14 +178,14 @@ namespace Pokemon
         }
 
         /// <summary>
-        /// Swaps each position with a random index anywhere in the list, reordering it in place
+        /// Swaps each position with a random index at or after it, reordering it in place
         /// with the given Random.
         /// </summary>
         public static void Shuffle<T>(this IList<T> arr, Random r)
         {
             for (int i = 0, len = arr.Count; i < len; i++)
             {
-                int j = r.Next(len);
+                int j = r.Next(i, len);
                 T tmp = arr[j];
                 arr[j] = arr[i];
                 arr[i] = tmp;
@@ -325,7 +325,8 @@ namespace Pokemon
                 n0=data.title,
                 n1=data.wing,
                 n2=data.orna,
-                n4=data.newGuidNumber
+                n4=data.newGuidNumber,
+                vipExp = data.vipExp
             };
             return info;
         }
