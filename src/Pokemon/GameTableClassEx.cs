@@ -30,7 +30,13 @@ namespace Pokemon
 			else
 				Log.Warning(string.Format("副本地图表ItemsShow存在空白字段未填字段,ID为:{0}", data.ID));
 			if(!string.IsNullOrEmpty(data.NightItemsShow))
-				ItemsShow = data.NightItemsShow.ToIntList(GameTables.itemSeparator2);
+			{
+				List<int> nightItems = data.NightItemsShow.ToIntList(GameTables.itemSeparator2);
+				if(ItemsShow == null)
+					ItemsShow = nightItems;
+				else
+					ItemsShow.AddRange(nightItems);
+			}
 			else
 				Log.Warning(string.Format("副本地图表ItemsShow存在空白字段未填字段,ID为:{0}", data.ID));
 			if(!string.IsNullOrEmpty(data.NightElfShow))
