@@ -468,7 +468,7 @@ namespace Pokemon
         /// <summary>
         /// Adds up what a creature gives back when reborn. type 0 returns the amounts scaled by the
         /// rebirth row's rates; type 1 multiplies each amount by Constant.RebirthGoldPercent
-        /// instead. Any other type collects almost nothing. Amounts for the same item id are merged
+        /// as well. Any other type collects almost nothing. Amounts for the same item id are merged
         /// in one dictionary, and entries below 1 are dropped at the end. oraginal is set to the
         /// creature's type before anything else.
         /// </summary>
@@ -749,8 +749,8 @@ namespace Pokemon
             }
             // This pass runs after every category has been merged, so a card or stone id picked up
             // from several sources is scaled once on its total. Under type 0 the row's per-item
-            // rate applies on top of any rate used earlier; under type 1 the percent applies a
-            // second time to amounts that were already multiplied by it.
+            // rate applies on top of any rate used earlier; under type 1 the same row rates apply
+            // to amounts that were already multiplied by the percent.
             if (type == 0)
             {
                 if (dictionary.ContainsKey(Constant.lowEvolveCardId))
@@ -800,48 +800,48 @@ namespace Pokemon
             else if (type == 1)
             {
                 if (dictionary.ContainsKey(Constant.lowEvolveCardId))
-                    dictionary[Constant.lowEvolveCardId] = (int)(dictionary[Constant.lowEvolveCardId] * percent);
+                    dictionary[Constant.lowEvolveCardId] = (int)(dictionary[Constant.lowEvolveCardId] * tPetRebirth.low);
 
                 if (dictionary.ContainsKey(Constant.medEvolveCardId))
-                    dictionary[Constant.medEvolveCardId] = (int)(dictionary[Constant.medEvolveCardId] * percent);
+                    dictionary[Constant.medEvolveCardId] = (int)(dictionary[Constant.medEvolveCardId] * tPetRebirth.scalamedia);
                 if (dictionary.ContainsKey(Constant.megaStoneId))
-                    dictionary[Constant.megaStoneId] = (int)(dictionary[Constant.megaStoneId] * percent);
+                    dictionary[Constant.megaStoneId] = (int)(dictionary[Constant.megaStoneId] * tPetRebirth.mega);
                 if (dictionary.ContainsKey(Constant.stone1))
-                    dictionary[Constant.stone1] = (int)(dictionary[Constant.stone1] * percent);
+                    dictionary[Constant.stone1] = (int)(dictionary[Constant.stone1] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone2))
-                    dictionary[Constant.stone2] = (int)(dictionary[Constant.stone2] * percent);
+                    dictionary[Constant.stone2] = (int)(dictionary[Constant.stone2] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone3))
-                    dictionary[Constant.stone3] = (int)(dictionary[Constant.stone3] * percent);
+                    dictionary[Constant.stone3] = (int)(dictionary[Constant.stone3] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone4))
-                    dictionary[Constant.stone4] = (int)(dictionary[Constant.stone4] * percent);
+                    dictionary[Constant.stone4] = (int)(dictionary[Constant.stone4] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone5))
-                    dictionary[Constant.stone5] = (int)(dictionary[Constant.stone5] * percent);
+                    dictionary[Constant.stone5] = (int)(dictionary[Constant.stone5] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone6))
-                    dictionary[Constant.stone6] = (int)(dictionary[Constant.stone6] * percent);
+                    dictionary[Constant.stone6] = (int)(dictionary[Constant.stone6] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone7))
-                    dictionary[Constant.stone7] = (int)(dictionary[Constant.stone7] * percent);
+                    dictionary[Constant.stone7] = (int)(dictionary[Constant.stone7] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone8))
-                    dictionary[Constant.stone8] = (int)(dictionary[Constant.stone8] * percent);
+                    dictionary[Constant.stone8] = (int)(dictionary[Constant.stone8] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone9))
-                    dictionary[Constant.stone9] = (int)(dictionary[Constant.stone9] * percent);
+                    dictionary[Constant.stone9] = (int)(dictionary[Constant.stone9] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone10))
-                    dictionary[Constant.stone10] = (int)(dictionary[Constant.stone10] * percent);
+                    dictionary[Constant.stone10] = (int)(dictionary[Constant.stone10] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone11))
-                    dictionary[Constant.stone11] = (int)(dictionary[Constant.stone11] * percent);
+                    dictionary[Constant.stone11] = (int)(dictionary[Constant.stone11] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone12))
-                    dictionary[Constant.stone12] = (int)(dictionary[Constant.stone12] * percent);
+                    dictionary[Constant.stone12] = (int)(dictionary[Constant.stone12] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone13))
-                    dictionary[Constant.stone13] = (int)(dictionary[Constant.stone13] * percent);
+                    dictionary[Constant.stone13] = (int)(dictionary[Constant.stone13] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone14))
-                    dictionary[Constant.stone14] = (int)(dictionary[Constant.stone14] * percent);
+                    dictionary[Constant.stone14] = (int)(dictionary[Constant.stone14] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone15))
-                    dictionary[Constant.stone15] = (int)(dictionary[Constant.stone15] * percent);
+                    dictionary[Constant.stone15] = (int)(dictionary[Constant.stone15] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone16))
-                    dictionary[Constant.stone16] = (int)(dictionary[Constant.stone16] * percent);
+                    dictionary[Constant.stone16] = (int)(dictionary[Constant.stone16] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone17))
-                    dictionary[Constant.stone17] = (int)(dictionary[Constant.stone17] * percent);
+                    dictionary[Constant.stone17] = (int)(dictionary[Constant.stone17] * tPetRebirth.stone);
                 if (dictionary.ContainsKey(Constant.stone18))
-                    dictionary[Constant.stone18] = (int)(dictionary[Constant.stone18] * percent);
+                    dictionary[Constant.stone18] = (int)(dictionary[Constant.stone18] * tPetRebirth.stone);
             }
             // Truncating casts can leave zeros after scaling, and the gold key is sometimes added
             // as 0 up front, so anything under 1 is skipped rather than returned as an empty item.
