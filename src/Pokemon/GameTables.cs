@@ -466,10 +466,10 @@ namespace Pokemon
 		public static int GetGodmultiple(List<Item> items, Random random)
 		{
 			var sum = items.Sum(e => e.type);
-			// The draw is 1..sum-1, because the upper bound of Next is exclusive and the lower
-			// bound here is 1. With weights {2, 3} the sum is 5 and the draw is 1..4. A draw of 1
-			// picks the first entry and draws 2..4 pick the second.
-			var value = random.Next(1, sum);
+			// The draw is 0..sum-1, because the upper bound of Next is exclusive and the lower
+			// bound here is 0. With weights {2, 3} the sum is 5 and the draw is 0..4. Draws 0..1
+			// pick the first entry and draws 2..4 pick the second.
+			var value = random.Next(0, sum);
 			var v = 0;
 			// A running total is compared with "value < v", so each entry owns the draws below its
 			// cumulative weight that earlier entries did not take. The entry order therefore
@@ -483,8 +483,8 @@ namespace Pokemon
 					return item.count;
 				}
 			}
-			// With a sum of exactly 1, Next(1, 1) returns 1 and no entry satisfies 1 < 1, so this
-			// path returns 0. A sum below 1, including an empty list, makes Random.Next throw,
+			// With a sum of 0, including an empty list, Next(0, 0) returns 0 and no entry satisfies
+			// 0 < 0, so this path returns 0. A sum below 0 makes Random.Next throw,
 			// because maxValue is smaller than minValue. Zero is not a multiple any entry can
 			// produce, so callers should check for it.
 			Log.Debug("GetGodmultiple error");
