@@ -45,6 +45,7 @@ namespace Pokemon
             // The boss count is raised to at least the configured daily amount. A count already
             // above that amount is kept, not lowered.
             info.bossCount = Math.Max(info.bossCount, GameTables.Constant.guildBossCount);
+            info.dailyContributionValue = 0;
             var list = info.bootyBuilding;
             // Each building entry keeps its place in the list and only its count is set to 0, so
             // the list length stays the same across days.
