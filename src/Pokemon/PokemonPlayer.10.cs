@@ -141,6 +141,9 @@ namespace Pokemon
             //检查升级消耗是否存在且大于0
             if (curr.UpItems <= 0)
                 return null;
+            //检查宝石是否足够
+            if (!CheckGem(curr.UpItems))
+                return null;
             //扣除升级消耗
             SpendGem(curr.UpItems, "升级家园", "升级家园", 1,
                 OperationType.升级家园, MakeGet(curr.level + 1, 1));

@@ -392,6 +392,8 @@ namespace Pokemon
 
             Item cost = GameTables.Constant.TreasureClearConsume.ToItem(GameTables.itemSeparator1);
             cost.count = cost.count * multiple;
+            if (!CheckGem(cost.count))
+                return null;
             SpendGem(cost.count, "资源战冷却时间清除", "2", 1, OperationType.资源站冷却时间清除消耗, MakeGet(teamId, 1));
 
             team.lastHarry -= TimeSpan.FromDays(1);
