@@ -281,9 +281,9 @@ namespace Pokemon
         }
 
         /// <summary>
-        /// Rebuilds the weekly special shop from the table rows whose group matches the current
-        /// beast task week. It returns null when the shop is switched off, the task info is
-        /// missing, or the table has no rows for that week.
+        /// Returns the weekly special shop, rebuilt from the table rows whose group matches the
+        /// current beast task week when that week changes. It returns null when the shop is
+        /// switched off, the task info is missing, or the table has no rows for that week.
         /// </summary>
         public MysteryShopInfo RefreshBeastShopData()
         {
@@ -305,9 +305,8 @@ namespace Pokemon
             }
             var shop = Ext.BeastShopData;
             // freshCount stores the week the shop was built for, so a change of week forces a
-            // rebuild. The shop is also rebuilt when it holds no more items than the table rows,
-            // which includes the usual case where the counts are equal.
-            if (shop == null || shop.freshCount != week || shop.items.Count <= tables.Count()) 
+            // rebuild. The shop is also rebuilt when it holds fewer items than the table rows.
+            if (shop == null || shop.freshCount != week || shop.items.Count < tables.Count()) 
             {
                 shop = new MysteryShopInfo();
                 shop.freshCount = week;
@@ -503,7 +502,7 @@ namespace Pokemon
         /// <summary>
         /// Digs cube (hang, lie) on a grid addressed as hang * 10 + lie. A normal dig costs 1
         /// tansuoli, allows only one dig in progress at a time, and starts a timed dig. A bomb
-        /// finishes the cube at once, without checking its current state.
+        /// finishes the cube at once, unless it was already claimed or occupied.
         /// </summary>
         public DigMiningRet DigMining(int hang, int lie, bool useItem)
         {
@@ -559,6 +558,12 @@ namespace Pokemon
             }
             else
             {
+                var cube = _mining.cubes[index];
+                if (cube.state == MiningState.已领取 || cube.state == MiningState.已占领)
+                {
+                    Log.Warning("DigMining:not can bomb state,state:{0}", cube.state);
+                    return null;
+                }
                 if (!CheckItem(GameTables.Constant.bombId, 1))
                 {
                     Log.Warning("DigMining:not enough bomb");
@@ -798,7 +803,8 @@ namespace Pokemon
             }
             _mining.data.digCount += digCount;
             _mining.data.autoCount = digCount;
-            // autoStart takes ret.startTime, which is never assigned on ret in this code.
+            // autoStart takes ret.startTime, set to the current time.
+            ret.startTime = DateTime.Now;
             _mining.data.autoStart = ret.startTime;
             UpdateMining(true);
             PRankServer.UpdateRankValue(Key, RankType.挖矿排名, _mining.data.digCount);
