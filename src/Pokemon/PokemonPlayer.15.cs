@@ -308,7 +308,7 @@ namespace Pokemon
                             EasyGame.Log.Error("GetBreedEgg:unknown downElf:{0},id:{1}", downElf, fromId);
                             return null;
                         }
-                        if (pmClassData.quality == quality)
+                        if (pmClassData.quality == item.type)
                         {
                             ext.mart.pick = 1;
                             ext.mart.id = pmClassData.id;
@@ -320,7 +320,7 @@ namespace Pokemon
                     // the egg type.
                     if (ext.mart.pick == 0)
                     {
-                        int eggType = GetEggTypeByPetQuality(quality);
+                        int eggType = GetEggTypeByPetQuality(item.type);
                         PmIncubation pmIncubation = GameTables.GetPmIncubation(eggType, rand);
                         if (pmIncubation == null)
                         {
@@ -816,10 +816,10 @@ namespace Pokemon
                 {
                     data.exp -= table.exp;
                     t2 += table.exp;
-                    money = table.money;
                     // For count 10, the table moves to the current level's row before the level
-                    // increments, and the money charged is the previous row's.
+                    // increments, and the money charged is that row's.
                     table = GameTables.GetPmLevelClassData(data.lv);
+                    money = table.money;
 
                     t = Math.Max(0, table.exp - data.exp);
                     if (ext.expPool < t)
@@ -949,7 +949,7 @@ namespace Pokemon
             int lvUp = 0;
             // Leftover affection after the last level-up stays on intimacy. At the max level any
             // surplus also stays.
-            while (data.intimacyLv < maxLoveLevel && table.exp > 0 && data.intimacy >= table.exp)
+            while (data.intimacyLv < maxLoveLevel && data.intimacyLv < data.lv && table.exp > 0 && data.intimacy >= table.exp)
             {
                 data.intimacy -= table.exp;
                 t += table.exp;
