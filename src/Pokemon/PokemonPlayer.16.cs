@@ -203,6 +203,11 @@ namespace Pokemon
 					return null;
 				}
 				NewEquipInfo use_item = _newEquips[index];
+				if (use_item.pet != 0 || use_item.locked)
+				{
+					Log.Error("UpgradeNewEquip:equip in use or locked,id:{0},sid:{1},pid:{2}", use[i], Key.sid, Key.pid);
+					return null;
+				}
 				table_携带品总表 tuse_item = GameTables.GetTEquip(use_item.type);
 				GameTables.EquipExpItem tuse_item_exp = GameTables.GetTEquipExp(use_item.level, tuse_item.rare);
 				totalExp += tuse_item_exp.exp;
@@ -210,6 +215,32 @@ namespace Pokemon
 				ids.Add(index);
 			}
 			int originlv = equip.level;
+			int newlv = equip.level;
+			var newexp = equip.exp + totalExp;
+			GameTables.EquipLvItem next = data;
+			while (next.exp > 0 && newexp >= next.exp)
+			{
+				newlv = next.data.lv + 1;
+				newexp -= next.exp;
+				next = GameTables.GetTEquipLv(newlv, tequip.rare);
+			}
+			int money = 0;
+			// 对比升级前一级
+			for (int i = newlv; i > originlv; i--)
+			{
+				table_携带品升级 item = GameTables.GetTEquipLv1(i);
+				if (item == null)
+				{
+					Log.Error("携带品升级表不存在的等级:{0}", i);
+					return null;
+				}
+				money += item.money;
+			}
+			if (money != 0 && !CheckMoney(money))
+			{
+				Log.Warning ("升级携带品金币不足:{0}", money);
+				return null;
+			}
 			equip.exp += totalExp;
 
 			while (data.exp > 0 && equip.exp >= data.exp)
@@ -248,18 +279,6 @@ namespace Pokemon
 				}
 			}
 
-			int money = 0;
-			// 对比升级前一级
-			for (int i = equip.level; i > originlv; i--)
-			{
-				table_携带品升级 item = GameTables.GetTEquipLv1(i);
-				if (item == null)
-				{
-					Log.Error("携带品升级表不存在的等级:{0}", i);
-					return null;
-				}
-				money += item.money;
-			}
 			if (money != 0)
 			{
 				if (!CheckMoney(money))
