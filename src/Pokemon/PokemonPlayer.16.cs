@@ -708,6 +708,7 @@ namespace Pokemon
             int count = 3;
             PvpInfo pvpInfo = PvPInfo();
             List<PlayerRankData> pvpMatchList = _pvpMatchList;
+            pvpMatchList.Clear();
             List<Item> ranges = GameTables.GetPvPRefreshRanges(pvpInfo.rank, pvpInfo.consecutiveWin);
             List<PlayerRankData> matchs = PRankServer.RefreshPvPMatchList_1(Key.sid, Key, rank, pvpInfo.consecutiveWin, ranges);
 

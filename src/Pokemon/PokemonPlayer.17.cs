@@ -33,6 +33,7 @@ namespace Pokemon
             PRankServer._PetPvpRanks.Sort(PRank.Comparer5);
 
 
+            _petPvpMatchList.Clear();
             var pvpMatchList = _petPvpMatchList;
             var later = PRankServer._PetPvpRanks.RankList.Where(e => e.rank >= pvpinfo.rank && e.petId > 0).Take(10);
             var font = PRankServer._PetPvpRanks.RankList.Where(e => e.rank <= pvpinfo.rank && e.petId > 0).Reverse();
@@ -107,12 +108,18 @@ namespace Pokemon
                     var pk = match.info.id;
                     var item = new PvpCompetitorInfo();
                     item.player = await this.QueryPlayerDetail(pk);
+                    if (item.player == null)
+                        continue;
                     PRankServer._petPvpInfos.TryGetValue(pk, out item.pvpInfo);
                     PmInfoData pm = null;
                     if (item.pvpInfo != null)
                         pm = await GetPvpPmRival(pk, item.pvpInfo.petId);
                     if (pm == null)
+                    {
+                        if (item.player.battlePms == null || item.player.battlePms.Count == 0)
+                            continue;
                         pm = item.player.battlePms[0];
+                    }
 
                     item.player.battlePms.Clear();
                     item.player.battlePms.Add(pm);
