@@ -12,7 +12,7 @@ namespace Pokemon
     {
         private async Task<bool> CheckSameName(string nickName)
         {
-            string sql = "select name from t_player where name=@p0 and sid<>@p1 and pid<>@p2;";
+            string sql = "select name from t_player where name=@p0 and (sid<>@p1 or pid<>@p2);";
             List<string> players;
             try
             {
