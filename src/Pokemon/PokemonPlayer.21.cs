@@ -339,7 +339,7 @@ namespace Pokemon
                     return false;
                 }
                 //已在跟随，交换位置
-                if (team.follows[slot] != 0)
+                if (team.follows.Contains(id))
                 {
                     var currSlot = team.follows.FindIndex(e => e == id);
                     if (currSlot != -1) team.follows[currSlot] = team.follows[slot];
@@ -367,6 +367,7 @@ namespace Pokemon
             if (slot < 0)
             {
                 var index = team.helps.IndexOf(id);
+                if (index < 0) return null;
                 team.helps[index] = 0;
                 changed = true;
             }
@@ -405,6 +406,8 @@ namespace Pokemon
                 }
                 else
                 {
+                    var oldSlot = team.helps.IndexOf(id);
+                    team.helps[oldSlot] = team.helps[slot];
                     team.helps[slot] = id;
                     changed = true;
                 }
