@@ -360,6 +360,12 @@ namespace Pokemon
             if (win)
             {
                 var oldRankInfo = group.FirstOrDefault(e => e != null && e.rank == rank);
+                if (oldRankInfo == null)
+                {
+                    _throneInfo.throneCount++;
+                    Log.Error("不存在的王座排名:" + rank);
+                    return null;
+                }
                 var nowInfo = group.FirstOrDefault(e => e != null && (long)e.id == (long)Key);
                 var ls = new List<ThroneInfo>();
                 if (nowInfo != null)
