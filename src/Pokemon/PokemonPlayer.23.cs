@@ -662,10 +662,10 @@ namespace Pokemon
                 Log.Warning("BuyShopItem:unkown shop type:{0}", tb.type);
                 return null;
             }
-            var shopInfo = _activityInfo.shops.FirstOrDefault(e => e.type == shop);
+            var shopInfo = _activityInfo.shops.FirstOrDefault(e => e.type == tb.type);
             if (shopInfo == null && GameTables.CheckNewShop(_activityInfo.shops, rand))
                 UpdateShops(true);
-            shopInfo = _activityInfo.shops.FirstOrDefault(e => e.type == shop);
+            shopInfo = _activityInfo.shops.FirstOrDefault(e => e.type == tb.type);
             if (shopInfo == null)
             {
                 Log.Warning("BuyShopItem:no shop info:{0}", tb.type);
