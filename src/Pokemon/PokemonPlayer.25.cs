@@ -192,7 +192,7 @@ namespace Pokemon
 											// The offline target's stored notices are searched for
 											// one from this player, so repeats do not create
 											// duplicate rows or quest progress.
-											bool flag11 = notices.FirstOrDefault((FriendNoticeData n) => n.tsid == this.Key.sid && n.tpid == this.Key.pid) != null;
+											bool flag11 = notices.FirstOrDefault((FriendNoticeData n) => n.fsid == this.Key.sid && n.fpid == this.Key.pid) != null;
 											if (flag11)
 											{
 												result = true;

@@ -6,8 +6,7 @@ using System.Collections.Generic;
 namespace PokemonBackend
 {
     /// <summary>
-    /// A friend request to player (sid, pid) from player (fsid, fpid), also named (tsid, tpid);
-    /// t_friend_notices.
+    /// A friend request to player (sid, pid) from player (fsid, fpid); t_friend_notices.
     /// </summary>
     public class FriendNoticeData
     {
@@ -16,9 +15,6 @@ namespace PokemonBackend
         public int fsid;
         public int fpid;
         public DateTime time;
-
-        public int tsid { get { return fsid; } }
-        public int tpid { get { return fpid; } }
 
         public FriendNoticeData() { }
         public FriendNoticeData(int sid, int pid, int fsid, int fpid, DateTime time)
