@@ -677,9 +677,10 @@ namespace Pokemon
                 data.mammonRabbit++;
                 this.UpdateEventInfo(true);
             }
-            // The item is granted on both the free and the paid path. t.parsedItems is
-            // dereferenced here without a null check.
-            this.AddAnything(t.parsedItems.type, t.parsedItems.count, "转盘活动获得");
+            // The item is granted on both the free and the paid path. A row with no parsed
+            // items grants nothing.
+            if (t.parsedItems != null)
+                this.AddAnything(t.parsedItems.type, t.parsedItems.count, "转盘活动获得");
             return t.id;
         }
 
