@@ -379,9 +379,9 @@ namespace Pokemon
             int maxPopulation;
             var data = GameTables.GetTFirstGroupon(Key.sid, index, out maxPopulation);
             var fgroupon = _activityInfo.eventInfo.firstGroupon;
-            // The index is bounded only by the saved state list. data is used without a null
+            // The index must lie within the saved state list. data is used without a null
             // check, so the table is assumed to have a row for every index in that list.
-            if (index >= fgroupon.states.Count)
+            if (index < 0 || index >= fgroupon.states.Count)
                 return null;
             if (fgroupon.states[index] != 0)
                 return null;
@@ -805,8 +805,10 @@ namespace Pokemon
                 return null;
             }
             var data = GameTables.GetTPrimeRecharge(Key.sid, index);
+            if (data == null)
+                return null;
             // Index 0 is the first-recharge tier and needs only a recharge flag. Other tiers need
-            // the total recharged to reach doses. data is read without a null check.
+            // the total recharged to reach doses. A tier with no table row is rejected.
             if(index == 0)
             {
                 if (primeCharge.recharged == 0)
