@@ -421,7 +421,7 @@ namespace Pokemon
 
             _playerBans.Remove(rpid);
 
-            DatabaseMysql.ExecuteSQLAsync("delete from t_player_ban where sid=@p0 and pid=@p1;", sid, pid);
+            DatabaseMysql.ExecuteSQLAsync("delete from t_player_ban where sid=@p0 and pid=@p1 and banType=2;", sid, pid);
         }
 
         public static void Mute(int sid, int pid, int hours, string reason)
@@ -453,7 +453,7 @@ namespace Pokemon
 
             _playerMutes.Remove(rpid);
 
-            DatabaseMysql.ExecuteSQLAsync("delete from t_player_ban where sid=@p0 and pid=@p1;", sid, pid);
+            DatabaseMysql.ExecuteSQLAsync("delete from t_player_ban where sid=@p0 and pid=@p1 and banType=1;", sid, pid);
         }
         #endregion
         #region operator
@@ -682,7 +682,7 @@ namespace Pokemon
                     {
                         bestInfo.bestLevel = level;
                         List<PmInfoData> infos = new List<PmInfoData>();
-                        for (int i = 0; i < pokemons.Count; i++)
+                        for (int i = 0; pokemons != null && i < pokemons.Count; i++)
                         {
                             infos.Add(GetElfById(pokemons[i]).Info);
                         }
