@@ -35,7 +35,7 @@ namespace Pokemon
                 Log.Warning($"战斗地铁线路:{type}已经通关过了,当前处于:{curMap.id}!");
                 return null;
             }
-            else if (type - curMap.id > 1)
+            else if (type - curMap.id > 0)
             {
                 Log.Warning($"不能跳跃性战斗!");
                 return null;
@@ -149,7 +149,7 @@ namespace Pokemon
                     break;
             }
 
-            if (isReach)
+            if (isReach && q.state != 1)
             {
                 q.state = 1;
                 GetReward(ref ret, quest.parsedBeastReward, "神兽任务完成获得");
