@@ -231,6 +231,7 @@ namespace Pokemon
                 return ConvertMapRecord();
             }
 
+            ConvertMapRecord();
             DateTime now = DateTime.Now;
             MapRecord recordInfo = Ext.MapInfoData;
             if (now < _activityInfo.monthEnd)//月卡
@@ -241,6 +242,11 @@ namespace Pokemon
             }
             else
             {
+                if (recordInfo.location != nowId || recordInfo.devious > 0)
+                {
+                    Log.Debug(string.Format("当前位置不符或正在移动中 A:{0} B:{1}", nowId, deviousId));
+                    return ConvertMapRecord();
+                }
                 table_地图移动时间 mapCon = GameTables.地图移动时间.FirstOrDefault(e => e.ID == nowId && e.Destination == deviousId);
                 if (mapCon == null)
                 {
