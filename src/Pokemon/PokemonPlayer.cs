@@ -313,10 +313,12 @@ namespace Pokemon
             _team.wing = GameTables.InitPlayerWing();
             _team.orna = GameTables.InitPlayerOrna();
 			// _items is filled with initItems only when it was null; the loop further down adds
-			// initItems again regardless, so when both run the starting items are granted twice.
+			// initItems only when this branch did not, so the starting items are granted once.
+			var initItemsGranted = false;
 			if (_items == null)
 			{
 				_items = new List<Item>();
+				initItemsGranted = true;
 				var initItems = GameTables.Constant.initItems;
 				if (initItems != null)
 				{
@@ -336,7 +338,7 @@ namespace Pokemon
             GetNewPet(pm);
             CheckNewTitle(TitleType.Collections);
             var initItemss = GameTables.Constant.initItems;
-            if (initItemss != null)
+            if (initItemss != null && !initItemsGranted)
             {
                 for (int i = 0, j = initItemss.Length; i < j; ++i)
                 {
