@@ -319,7 +319,7 @@ public partial class GYMRoom
             PlayerRankData data = list[end + Pokemon_GYM._owerBSeat];
             PlayerRank result = Utils.GetRobotPlayerRank(0, buildId);
             data = result.ranks[index];
-            list[start] = data;
+            list[start - 1] = data;
         }
         // The list has changed, so it is marked dirty to force a re-sort the next time it is read.
         this._dirty = true;
