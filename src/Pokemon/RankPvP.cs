@@ -422,7 +422,7 @@ namespace Pokemon
                     else
                     {
                         member.battles = new List<int>();
-                        member.data.victoryCount += GameTables.Constant.RankCountAdd;
+                        member.data.victoryCount = Math.Min(member.data.victoryCount + GameTables.Constant.RankCountAdd, GameTables.Constant.RankVictoryCountMax);
                     }
                 }
                 else
