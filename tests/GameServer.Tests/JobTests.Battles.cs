@@ -91,6 +91,9 @@ namespace GameServer.Tests
             using (var client = NewPlayer(out pid))
             {
                 BattleSubwayRet ended;
+                // A station can't be skipped.
+                client.Call(EndBattleSubway, w => w.Write(1002)).Read(out ended);
+                Assert.Null(ended);
                 client.Call(EndBattleSubway, w => w.Write(1001)).Read(out ended);
                 var reward = GameTables.战斗地铁.Single(s => s.ID == 1001).Reward.ToItem(GameTables.itemSeparator1);
                 var got = Assert.Single(ended.gets.items);

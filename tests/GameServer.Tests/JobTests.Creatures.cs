@@ -8,8 +8,8 @@ namespace GameServer.Tests
     /// <summary>Idle catching, formation, creature growth and equipment, as a new player runs them.</summary>
     public partial class JobTests
     {
-        const int OnhookCatchPm = 3, UpgradeFormation = 9, UpgradePm = 21, UpgradePmStar = 38, EquipNewEquip = 721,
-            OnCatchSuccess = 750, RebornPokemons = 703;
+        const int OnhookCatchPm = 3, UpgradeFormation = 9, MasterSkill = 11, UpgradePm = 21, UpgradePmLoveLv = 22,
+            UpgradePmStar = 38, EquipNewEquip = 721, OnCatchSuccess = 750, RebornPokemons = 703;
 
         [Fact]
         public void CreatureMetOnHookIsCaughtWithABall()
@@ -58,6 +58,38 @@ namespace GameServer.Tests
                 client.Call(UpgradePm, w => { w.Write(starter); w.Write(2); }).Read(out other);
                 client.Call(UpgradePm, w => { w.Write(starter); w.Write(1); }).Read(out one);
                 Assert.Equal(one.level - 1, other.level);
+                // Ten at once charge each level its own row's gold: 10 and 20 from level 1 to 3.
+                int mailed = Assert.Single(MailTo(client, pid, "1001;1").pokemons).id;
+                int money = LoginOf(client).playerInfo.money;
+                UpgradePmRet ten;
+                client.Call(UpgradePm, w => { w.Write(mailed); w.Write(10); }).Read(out ten);
+                Assert.Equal(3, ten.level);
+                Assert.Equal(money - 30, LoginOf(client).playerInfo.money);
+            }
+        }
+
+        [Fact]
+        public void SkillIsMasteredAtItsIntimacyLevelWhichTheCreatureLevelCaps()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                // 1001 masters 3002 at intimacy level 3; a candy (12006) gives 10, levels 1 and 2 need 100 and 200.
+                MailTo(client, pid, "12006;40&1;5000");
+                int starter = LoginOf(client).pmList[0].id;
+                UpgradePmRet up;
+                client.Call(UpgradePm, w => { w.Write(starter); w.Write(1); }).Read(out up);
+                UpgradePmLoveLvRet love;
+                client.Call(UpgradePmLoveLv, w => { w.Write(starter); w.Write(new List<Item> { new Item(12006, 30) }); }).Read(out love);
+                Assert.Equal(2, love.level);
+                bool mastered;
+                client.Call(MasterSkill, w => { w.Write(starter); w.Write(1); w.Write(3002); }).Read(out mastered);
+                Assert.False(mastered);
+                client.Call(UpgradePm, w => { w.Write(starter); w.Write(1); }).Read(out up);
+                client.Call(UpgradePmLoveLv, w => { w.Write(starter); w.Write(new List<Item> { new Item(12006, 10) }); }).Read(out love);
+                Assert.Equal(3, love.level);
+                client.Call(MasterSkill, w => { w.Write(starter); w.Write(1); w.Write(3002); }).Read(out mastered);
+                Assert.True(mastered);
             }
         }
 

@@ -96,6 +96,10 @@ namespace GameServer.Tests
                 client.Call(PickMining, w => { w.Write(index / 10); w.Write(index % 10); }).Read(out picked);
                 Assert.Equal(mine.cubes[index].item.type, picked.type);
                 Assert.Equal(mine.cubes[index].item.count, picked.count);
+                // A bomb (13041) doesn't open the picked cube again.
+                MailTo(client, pid, "13041;1");
+                client.Call(DigMining, w => { w.Write(index / 10); w.Write(index % 10); w.Write(true); }).Read(out dig);
+                Assert.Null(dig);
 
                 // A paid order (TRecharge 9: 300 gems, VIP exp 300) is credited at Login; VIP 1 may auto-dig.
                 int gem = LoginOf(client).playerInfo.gem;

@@ -22,6 +22,10 @@ namespace GameServer.Tests
                 bool renamed;
                 client.Call(Rename, w => w.Write("e\U0001F600" + pid)).Read(out renamed);
                 Assert.False(renamed);
+                int other;
+                using (NewPlayer(out other)) { }
+                client.Call(Rename, w => w.Write("p" + other)).Read(out renamed);
+                Assert.False(renamed);
                 client.Call(Rename, w => w.Write("r" + pid)).Read(out renamed);
                 Assert.True(renamed);
                 var login = LoginOf(client);

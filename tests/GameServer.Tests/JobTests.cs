@@ -63,6 +63,18 @@ namespace GameServer.Tests
             Assert.True(passed);
         }
 
+        /// <summary>The player's t_player_ban rows, once there are count of them: the commands write them in the background.</summary>
+        static List<int> StoredBanTypes(int pid, int count)
+        {
+            var waited = System.Diagnostics.Stopwatch.StartNew();
+            while (true)
+            {
+                var types = Game.DatabaseMysql.QueryValuesAsync<int>("select banType from t_player_ban where sid=1 and pid=@p0 order by banType;", pid).Result;
+                if (types.Count == count || waited.Elapsed.TotalSeconds > 5) return types;
+                System.Threading.Thread.Sleep(100);
+            }
+        }
+
         [Fact]
         public void StartUpEndsBeforeListeningAndConnectsBothStoragesWithoutError()
         {
@@ -136,6 +148,11 @@ namespace GameServer.Tests
                 client.Call(Login).Read(out banned);
                 Assert.Equal(2, banned.banType);
                 Assert.Equal("cheating", banned.banReason);
+                // Lifting a mute keeps the ban's stored row, from which the ban list is reloaded.
+                server.Command("Mute 1 " + pid + " 1 spam");
+                Assert.Equal(new[] { 1, 2 }, StoredBanTypes(pid, 2));
+                server.Command("ReleaseMute 1 " + pid);
+                Assert.Equal(new[] { 2 }, StoredBanTypes(pid, 1));
                 server.Command("ReleaseBan 1 " + pid);
                 LoginResult released;
                 client.Call(Login).Read(out released);
