@@ -251,7 +251,7 @@ namespace Game
         /// <param name="update"></param>
         private static void UpdateElfInfo(ref CrossServerElfInfo data, CrossServerElfInfo update)
         {
-            // Only copies between records of the same player; ElfExtra is not copied here.
+            // Only copies between records of the same player; ElfExtra is copied as well.
             if (data.sid != update.sid || data.pid != update.pid)
             {
                 Log.Error("精灵大赛无法将不匹配的值进行赋值!");
@@ -265,6 +265,7 @@ namespace Game
             data.team = update.team;
             data.units = update.units;
             data.winCount = update.winCount;
+            data.ElfExtra = update.ElfExtra;
         }
 
         /// <summary>
@@ -274,11 +275,10 @@ namespace Game
         /// <param name="data"></param>
         public static void Shuffle<T>(ref List<T> data)
         {
-            // Each slot swaps with any index, including earlier ones, so the orders are not all
-            // equally likely.
+            // Each slot swaps with an index at or after it, so all orders are equally likely.
             for (int i = 0; i < data.Count; i++)
             {
-                int load = PokemonPlayer.rand.Next(0, data.Count);
+                int load = PokemonPlayer.rand.Next(i, data.Count);
                 T t = data[i];
                 data[i] = data[load];
                 data[load] = t;
