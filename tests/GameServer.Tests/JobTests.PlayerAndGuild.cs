@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GameServer.Tests
 {
-    /// <summary>Jobs that slips in the first commit's code broke (issue 14).</summary>
+    /// <summary>Renaming, tower attempts, plunder at the cap, the elf contest sign-up, a guild founder and the restore command.</summary>
     public partial class JobTests
     {
         const int SignEnemy = 210, Plunder = 212, BuyTowerBattleCount = 68, GetGuildBaseInfo = 135, SetNotice = 142,

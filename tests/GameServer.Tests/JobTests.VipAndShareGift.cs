@@ -3,7 +3,7 @@ using Xunit;
 
 namespace GameServer.Tests
 {
-    /// <summary>Jobs that shipped table rows stopped (issue 24): VIP levels, share gift.</summary>
+    /// <summary>VIP levels and the daily share gift.</summary>
     public partial class JobTests
     {
         const int BuyGrowthPlan = 124, GetShareGift = 203;
