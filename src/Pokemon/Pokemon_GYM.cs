@@ -1,334 +1,300 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
-using EasyGame;
-using Game;
 
 namespace Pokemon
 {
-public partial class IGameServiceStub : StubBase
-{
-    private async void EndRankPvPWith_405(ISession __session, BinaryStreamReader __reader)
-    {
-        // Every handler writes the status int 1 before calling its handler. It then writes 0 and
-        // the result on success, or an error reply through WriteErrorReply on failure. The reply
-        // is always sent, even after an exception.
-        TimeCounter __tc = TimeCounter.BeginNew();
-        BinaryStreamWriter __writer = new BinaryStreamWriter();
-        PlayerKey rival = default(PlayerKey);
-        __reader.Read(ref rival);
-        bool win;
-        __reader.Read(out win);
-        Log.Debug("Request({0}): EndRankPvPWith rival={1}, win={2}", __session.ID, Log.FormatObjectLazy(rival), win);
-
-        __writer.Write((int)1);
-
-        try
-        {
-            // This is an async void method, so an exception thrown before the try block has no
-            // caller to catch it.
-            var __retVal = await this._handler.EndRankPvPWith((PokemonPlayer)__session.GetSession(), rival, win);
-
-            if (SuccessLog != null) SuccessLog(__session.GetSession(), "排位赛结束对战", new { rival, win }, __retVal);
-
-            __writer.Write((int)0);
-            Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__retVal));
-            __writer.Write((RankPvPMemberInfo)__retVal);
-        }
-        catch (ServiceException __ex)
-        {
-            Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __ex.ErrCode, __ex.Message);
-            WriteErrorReply(__writer, __ex.ErrCode, __ex.Message);
-        }
-        catch (Exception __ex)
-        {
-            Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __ex.Message, __ex.StackTrace);
-            WriteErrorReply(__writer, -1, "generic service error.");
-            if (ExceptionLog != null) ExceptionLog(__session.GetSession(), "排位赛结束对战", new object[] { rival, win }, __ex);
-        }
-        PerfStatistic.AddItem("IGameService.EndRankPvPWith", (int)__tc.End());
-
-        __session.Connection.Write(__writer.Buffer, __writer.Position);
-    }
-    private async void GetTreasureBattleStart_754(ISession __session, BinaryStreamReader __reader)
-    {
-        TimeCounter __tc = TimeCounter.BeginNew();
-        BinaryStreamWriter __writer = new BinaryStreamWriter();
-        int mineTeamid;
-        __reader.Read(out mineTeamid);
-        int treasureId;
-        __reader.Read(out treasureId);
-        PlayerKey player = default(PlayerKey);
-        __reader.Read(ref player);
-        Log.Debug("Request({0}): GetTreasureBattleStart mineTeamid={1}, treasureId={2}, player={3}", __session.ID, mineTeamid, treasureId, Log.FormatObjectLazy(player));
-
-        __writer.Write((int)1);
-
-        try
-        {
-            var __retVal = await this._handler.GetTreasureBattleStart((PokemonPlayer)__session.GetSession(), mineTeamid, treasureId, player);
-
-            __writer.Write((int)0);
-            Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__retVal));
-            __writer.Write((BattleStartRet)__retVal);
-        }
-        catch (ServiceException __ex)
-        {
-            Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __ex.ErrCode, __ex.Message);
-            WriteErrorReply(__writer, __ex.ErrCode, __ex.Message);
-        }
-        catch (Exception __ex)
-        {
-            Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __ex.Message, __ex.StackTrace);
-            WriteErrorReply(__writer, -1, "generic service error.");
-        }
-        PerfStatistic.AddItem("IGameService.GetTreasureBattleStart", (int)__tc.End());
-
-        __session.Connection.Write(__writer.Buffer, __writer.Position);
-    }
-    private async void DonateOther_796(ISession __session, BinaryStreamReader __reader)
-    {
-        TimeCounter __tc = TimeCounter.BeginNew();
-        BinaryStreamWriter __writer = new BinaryStreamWriter();
-        PlayerKey playerKey = default(PlayerKey);
-        __reader.Read(ref playerKey);
-        Item donateItem;
-        __reader.Read(out donateItem);
-        Log.Debug("Request({0}): DonateOther playerKey={1}, donateItem={2}", __session.ID, Log.FormatObjectLazy(playerKey), Log.FormatObjectLazy(donateItem));
-
-        __writer.Write((int)1);
-
-        try
-        {
-            var __retVal = await this._handler.DonateOther((PokemonPlayer)__session.GetSession(), playerKey, donateItem);
-
-            __writer.Write((int)0);
-            Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__retVal));
-            __writer.Write((GetMailItemRet)__retVal);
-        }
-        catch (ServiceException __ex)
-        {
-            Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __ex.ErrCode, __ex.Message);
-            WriteErrorReply(__writer, __ex.ErrCode, __ex.Message);
-        }
-        catch (Exception __ex)
-        {
-            Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __ex.Message, __ex.StackTrace);
-            WriteErrorReply(__writer, -1, "generic service error.");
-        }
-        PerfStatistic.AddItem("IGameService.DonateOther", (int)__tc.End());
-
-        __session.Connection.Write(__writer.Buffer, __writer.Position);
-    }
-}
-
-/// <summary>
-/// 排位赛玩家数据
-/// </summary>
-public class PlayerGYMRankData
-{
-	public int sid;
-	public int pid;
-	public int v1;
-	public int v2;
-	public int v3;
-	public int v4;
-	public int v5;
-	public int v6;
-	public int v7;
-	public int v8;
-	public int v9;
-
     /// <summary>
-    /// Builds a PlayerRank from the nine room values v1 to v9, one for each room index from 0 to 8.
-    /// A slot stays null when its value is zero or negative, so callers must check for null.
+    /// Holds gym rankings per server: each server owns a chain of rooms, and each player keeps one
+    /// rank entry per room in a fixed array of length _roomCount.
     /// </summary>
-    public PlayerRank ToPlayerRank(PlayerInfo info)
+    public class Pokemon_GYM
     {
-        PlayerRank rank = new PlayerRank();
-        rank.info = info;
-        // The array is sized by _roomCount, but only the first nine slots are filled here. A
-        // _roomCount below 9 makes the later assignments throw.
-        rank.ranks = new PlayerRankData[Pokemon_GYM._roomCount];
-        if(v1>0) rank.ranks[0] = new PlayerRankData(info, v1);
-        if(v2>0) rank.ranks[1] = new PlayerRankData(info, v2);
-        if(v3>0) rank.ranks[2] = new PlayerRankData(info, v3);
-        if(v4>0) rank.ranks[3] = new PlayerRankData(info, v4);
-        if(v5>0) rank.ranks[4] = new PlayerRankData(info, v5);
-        if(v6>0) rank.ranks[5] = new PlayerRankData(info, v6);
-        if(v7>0) rank.ranks[6] = new PlayerRankData(info, v7);
-        if(v8>0) rank.ranks[7] = new PlayerRankData(info, v8);
-        if(v9>0) rank.ranks[8] = new PlayerRankData(info, v9);
-        return rank;
-    }
-}
+        /// <summary>
+        /// Every PlayerRank.ranks array is allocated with this length, so room ids above it would
+        /// index out of range.
+        /// </summary>
+        public static int _roomCount = 9;
 
-/// <summary>
-/// 排位赛房间数据
-/// </summary>
-public class GYMRoomData
-{
-	public int sid;
-	public int id;
-    public int psid;//占领玩家的sid
-    public int ppid;//占领玩家的pid
-    public int rank;//占领玩家的排名
-    public string levels;//JSON of GYMRoom.levels
-}
+        private static Dictionary<long, PlayerRank> _allPlayerRank = new Dictionary<long, PlayerRank>();
+        private static Dictionary<int, List<GYMRoom>> _rooms = new Dictionary<int, List<GYMRoom>>();
 
-/// <summary>
-/// 排位赛房间
-/// </summary>
-public partial class GYMRoom
-{
-    /// <summary>
-    /// 道馆数据
-    /// </summary>
-    public GYMRoomData data;
+        #region 游戏业务逻辑
 
-	/// <summary>
-	/// 玩家的排名
-	/// </summary>
-    public List<PlayerRankData> ranks = new List<PlayerRankData>();
-
-    /// <summary>
-    /// 道馆等级记录
-    /// </summary>
-    public List<int> levels = new List<int>();
-		
-	/// <summary>
-	/// Set to true whenever ranks is replaced or grown, so that the next Sort call re-sorts; Sort
-	/// clears it again once ranks are renumbered.
-	/// </summary>
-	public bool _dirty = true;
-
-    /// <summary>
-    /// 执行排序
-    /// </summary>
-	public void Sort()
-	{
-		if(!this._dirty) return;
-		// Sorts by value, highest first, so a higher value gets a smaller rank number.
-		this.ranks.Sort((PlayerRankData o1,PlayerRankData o2)=>o2.value.CompareTo(o1.value));
-		int i = 0,l=this.ranks.Count;
-		while(i<l) this.ranks[i].rank = ++i;	
-		this._dirty = false;
-	}
-
-    /// <summary>
-    /// 获取道馆玩家列表
-    /// </summary>
-    /// <returns></returns>
-    public List<PlayerRankData> GetRankList()
-    {
-        this.Sort();
-        return this.ranks;
-    }
-
-    /// <summary>
-    /// 结算并发奖励
-    /// </summary>
-    public void SendOwnerReward()
-    {
-        string senderName = "道馆";
-        string senderContent = "{0}馆主收益";
-        table_道馆表 tdata = GameTables.GetTGYM(this.data.id);
-        PlayerKey key = new PlayerKey(data.psid, data.ppid);
-        // A key built from zero psid and ppid means nobody occupies the room, and then no mail is
-        // sent.
-        if(key != 0)
+        /// <summary>
+        /// Rank rows must be loaded before rooms, because AllocRooms fills each room's ranks from
+        /// _allPlayerRank.
+        /// </summary>
+        public static async Task Load()
         {
-            // ExtExp is a bonus fraction added on top of the base total: a total of 1000 with
-            // ExtExp 0.2 gives 1200. The cast to int drops any fraction.
-            int exp = (int)(GameTables.Constant.GYMExpTotal * (1 + tdata.ExtExp));
-            int gold = (int)(GameTables.Constant.GYMGoldTotal * (1 + tdata.ExtCoin));
-            // The reward string is a list of "id;amount" pairs joined by '|'. The first pair uses
-            // id 11 with the experience amount, and the second uses the GYM coin id with the gold
-            // amount.
-            string items = string.Format("{0};{1}|{2};{3}", 11, exp, GameTables.Constant.GYMCoinId, gold);
-            PokemonPlayer.SendSystemMail(key, senderName, string.Format(senderContent, tdata.Name), items);
-        }
-    }
-
-    // Out of the build: nothing calls ResetRoom, and it leans on names that exist nowhere in this
-    // code (serviceConfig, roomCount_down, Utils.GetRobotPlayerRank, Pokemon_GYM._owerBSeat,
-    // DataList.gymRanks, a Pokemon_GYM instance). Daily room resets are Pokemon_GYM.GYMRoomReset.
-#if false
-    /// <summary>
-    /// 刷新道馆房间
-    /// </summary>
-    /// <param name="roomList"></param>
-    /// <param name="index"></param>
-    /// <param name="roomCount"></param>
-    /// <returns></returns>
-    public async Task ResetRoom(List<GYMRoom> roomList, int index, int roomCount)
-    {
-        // Task.Delay(0) completes at once, so the rest of the method runs on the calling thread.
-        await Task.Delay(0);
-        int buildId = this.data.id;
-        if(serviceConfig.debug)
-        {
-            Log.Debug("refresh gym[{0}:{1}]", this.data.sid, buildId);
-        }
-
-        //从goalcount获得最大排名，由最后一位开始，向前补充机器人
-        int start = 0;
-        int end = 0;
-        List<PlayerRankData> list = this.ranks;
-        int len = list.Count;
-        start = roomCount;
-        end = roomCount_down(index);
-        // When there are more entries than places, robots are appended after the last real entry.
-        // The robot's value comes from the last entry, and the loop stops as soon as the last
-        // entry is already a robot, which is marked by a negative pid.
-        if (len > start) //如果玩家命数多于坑数，那就从后面的开始补机器人
-        {
-            while (start > 0)
+            string selectRankSql = string.Format("select * from `t_gym_ranks` where `sid` in ({0});", string.Join(",", Game.VeldaTec.serverIdList));
+            List<PlayerGYMRankData> rankDatas = await Game.DatabaseMysql.QueryObjectsAsync<PlayerGYMRankData>(selectRankSql);
+            foreach (PlayerGYMRankData rankData in rankDatas)
             {
-                PlayerRankData data = list[len-1];
-                if (data.pid < 0) break; //已经有成员为机器人...
-                PlayerRank result = Utils.GetRobotPlayerRank(data.value, buildId);
-                data = new PlayerRankData(result.info , result.ranks[index].value, 0);
-                list.Add(data);
-
-                start--;
-                end--;
-                len++;
+                Game.PlayerKey pk = new Game.PlayerKey(rankData.sid, rankData.pid);
+                PlayerInfo info = await PRankServer.GetPlayerInfo(pk);
+                // Add throws on a duplicate key, so two rows for the same sid and pid abort the
+                // load.
+                _allPlayerRank.Add(pk, rankData.ToPlayerRank(info));
+            }
+            string selectRoomSql = "select * from `t_gym_room` where `sid`=@p0;";
+            for (int i = 0, length = Game.VeldaTec.serverIdList.Length; i < length; i++)
+            {
+                int sid = Game.VeldaTec.serverIdList[i];
+                List<GYMRoomData> roomDatas = await Game.DatabaseMysql.QueryObjectsAsync<GYMRoomData>(selectRoomSql, sid);
+                // Called for its side effect of caching the rooms in _rooms; the returned list is
+                // not used here.
+                List<GYMRoom> rooms = await AllocRooms(sid, roomDatas);
             }
         }
-        else if (len < start) //坑比命数多，补机器人
+
+        public static async Task Update(DateTime pre, DateTime now)
         {
-            // When there are fewer entries than places, zero-value robots are added until the
-            // count reaches the number of places.
-            while (start > len)
+            // Fires only on the tick that crosses the closing time, so it runs once per day as
+            // long as pre and now advance monotonically.
+            if (pre.TimeOfDay < GameTables.Constant.GYMClosingHoursReal && now.TimeOfDay >= GameTables.Constant.GYMClosingHoursReal)
             {
-                PlayerRank result = Utils.GetRobotPlayerRank(0, buildId);
-                list.Add(result.ranks[index]);
-                end--;
-                start--;
+                List<GYMRoom>[] rooms = _rooms.Values.ToArray();
+                for (int i = 0, length = rooms.Length; i < length; i++)
+                {
+                    List<GYMRoom> roomList = rooms[i];
+                    int roomCount = roomList.Count;
+                    // Walks from the first room up, so each room pulls from a successor that has
+                    // not been reset yet in this pass.
+                    for (int j = 0; j < roomCount; j++)
+                    {
+                        GYMRoom room = roomList[j];
+                        await GYMRoomReset(room, roomList, j, roomCount);
+                        room.SendOwnerReward();
+                    }
+                }
             }
         }
-        // The lower bound can go negative after the loops above, so it is clamped to 1.
-        if(end < 0)  //可能出现这种情况，那就从1开始
-        {
-            end = 1;
-        }
-        // Every slot above end, up to start, is replaced with a fresh zero-value robot.
-        for (; start > end; --start)
-        {
-            PlayerRankData data = list[end + Pokemon_GYM._owerBSeat];
-            PlayerRank result = Utils.GetRobotPlayerRank(0, buildId);
-            data = result.ranks[index];
-            list[start - 1] = data;
-        }
-        // The list has changed, so it is marked dirty to force a re-sort the next time it is read.
-        this._dirty = true;
 
-        GYMRoom room = this;
-        //刷新数据
-        DataList.gymRanks.GetOrAdd(buildId).GetOrAdd(index, i => new Pokemon_GYM(buildId, index)).ResetRoom(ref room);
+        /// <summary>
+        /// Moves every player in the next room into this room at half value and makes the
+        /// top-ranked player the owner; the last room has no successor and is left unchanged.
+        /// </summary>
+        private static async Task GYMRoomReset(GYMRoom room, List<GYMRoom> roomList, int index, int roomCount)
+        {
+            if (index + 1 >= roomList.Count) return;
+            GYMRoom nextRoom = roomList[index + 1];
+            List<PlayerRankData> moved = new List<PlayerRankData>();
+            for (int i = 0, length = nextRoom.ranks.Count; i < length; i++)
+            {
+                PlayerRankData nextRankData = nextRoom.ranks[i];
+                // A player who already has an entry in this room keeps it and is not merged again.
+                if (room.ranks.Any(r => r.info.id == nextRankData.info.id)) continue;
+                PlayerRankData rankData = new PlayerRankData();
+                rankData.info = nextRankData.info;
+                // Integer division halves the carried value, e.g. 7 becomes 3.
+                rankData.value = nextRankData.value / 2;
+                rankData.points = nextRankData.GetPoints();
+                // The full pre-halving value is recorded in the points history.
+                rankData.points.Add(nextRankData.value);
+                // The player's stored value for the room they left is zeroed.
+                await UpdatePlayerRankValue(rankData.info.id, nextRoom.data.id, 0);
+                await UpdatePlayerRankValue(rankData.info.id, room.data.id, rankData.value);
+                PlayerRank playerRank = GetPlayerRank(rankData.info.id);
+                playerRank.ranks[index] = rankData;
+                playerRank.ranks[index + 1] = null;
+                moved.Add(nextRankData);
+                room.ranks.Add(rankData);
+            }
+            nextRoom.ranks.RemoveAll(moved.Contains);
+            room._dirty = nextRoom._dirty = true;
+            // Highest value comes first; ties go to the higher taskLevel.
+            List<PlayerRankData> ranks = room.ranks.OrderByDescending(m => m.value).ThenByDescending(m => m.info.taskLevel).ToList();
+            room.levels.Add(nextRoom.levels[nextRoom.levels.Count - 1]);
+            string updateRoomSql = "update `t_gym_room` set `sid`=@p0,`psid`=@p1,`ppid`=@p2,`rank`=@p3,`level`=@p4,`levels`=@p5 where `sid`=@p0 and `id`=@p6;";
+            if (ranks.Count == 0)
+            {
+                // With nobody ranked, the owner fields are cleared and the stored rank and level
+                // are written as 0.
+                room.data.psid = room.data.ppid = 0;
+                room.data.rank = 0;
+                await Game.DatabaseMysql.ExecuteSQLAsync(updateRoomSql, room.data.sid, 0, 0, 0, 0, EasyGame.JSON.Serialize(room.levels), room.data.id);
+                return;
+            }
+            PlayerRankData pRankData = ranks[0];
+            room.data.sid = pRankData.info.sid;
+            room.data.psid = pRankData.info.sid;
+            room.data.ppid = pRankData.info.pid;
+            room.data.rank = 1;
+            ranks[0].points.Add(ranks[0].value);
+            await Game.DatabaseMysql.ExecuteSQLAsync(updateRoomSql, ranks[0].info.sid, pRankData.info.sid, pRankData.info.pid, 1, nextRoom.levels[nextRoom.levels.Count - 1], EasyGame.JSON.Serialize(room.levels), room.data.id);
+        }
+        #endregion
+
+        #region PlayerRank
+
+        /// <summary>
+        /// Returns null when the player has no rank entry.
+        /// </summary>
+        public static PlayerRank GetPlayerRank(long playerKey)
+        {
+            PlayerRank playerRank;
+            _allPlayerRank.TryGetValue(playerKey, out playerRank);
+            return playerRank;
+        }
+
+        /// <summary>
+        /// 更新排名值
+        /// </summary>
+        public static async Task UpdateRankValue(int sid, PlayerInfo info, int roomId, int value)
+        {
+            // A zero change is ignored, so no entry or row is created for it.
+            if (value == 0) return;
+            try
+            {
+                List<GYMRoom> rooms = await AllocRooms(sid);
+                // Room ids are 1-based; an id outside 1..room count is ignored without a log
+                // entry.
+                if (roomId >= 1 && roomId <= rooms.Count)
+                {
+                    int rankIndex = roomId - 1;
+                    GYMRoom room = rooms[roomId - 1];
+                    long playerKey = info.id;
+                    PlayerRank playerRank;
+                    if (_allPlayerRank.TryGetValue(playerKey, out playerRank))
+                    {
+                        //如果等级、VIP等级发生了变化，这里应该更新玩家排名的信息
+                        playerRank.info = info;
+                        for (int i = 0, length = playerRank.ranks.Length; i < length; i++)
+                        {
+                            if (playerRank.ranks[i] != null)
+                                playerRank.ranks[i].info = info;
+                        }
+                        //如果没有体育道馆，则创建，否则更新体育道馆的数据
+                        if (playerRank.ranks[rankIndex] == null)
+                        {
+                            PlayerRankData rankData = new PlayerRankData(info, value);
+                            playerRank.ranks[rankIndex] = rankData;
+                            room.ranks.Add(rankData);
+                            room._dirty = true;
+                            await UpdatePlayerRankValue(playerKey, roomId, rankData.value);
+                        }
+                        else
+                        {
+                            PlayerRankData rankData = playerRank.ranks[rankIndex];
+                            rankData.value += value;
+                            room._dirty = true;
+                            await UpdatePlayerRankValue(playerKey, roomId, rankData.value);
+                        }
+                    }
+                    else
+                    {
+                        // First rank for this player: creates the in-memory entry and the database
+                        // row.
+                        playerRank = new PlayerRank() { info = info };
+                        playerRank.ranks = new PlayerRankData[_roomCount];
+                        PlayerRankData rankData = new PlayerRankData(info, value);
+                        playerRank.ranks[rankIndex] = rankData;
+                        _allPlayerRank.Add(playerKey, playerRank);
+                        room.ranks.Add(rankData);
+                        room._dirty = true;
+                        await CreatePlayerRankData(playerKey, roomId, rankData.value);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Only the message is logged; the exception is not rethrown to the caller.
+                EasyGame.Log.Error(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// If a row already exists for the player, only column v{i} is set; otherwise a zeroed row
+        /// is inserted and then v{i} is set, in one batch.
+        /// </summary>
+        private static async Task CreatePlayerRankData(long playerKey, int i, int value)
+        {
+            Game.PlayerKey pk = new Game.PlayerKey(playerKey);
+            List<PlayerGYMRankData> ranks = await Game.DatabaseMysql.QueryObjectsAsync<PlayerGYMRankData>("select * from t_gym_ranks where sid=@p0 and pid=@p1;", pk.sid, pk.pid);
+            if (ranks.Count != 0)
+            {
+                EasyGame.Log.Error("GYM::CreatePlayerRankData:has created,sid:{0},pid:{1}", pk.sid, pk.pid);
+                // Column names come from the room id, so i must be between 1 and 9 to match
+                // v1..v9.
+                await Game.DatabaseMysql.ExecuteSQLAsync(string.Format("update t_gym_ranks set v{0}=@p2 where sid=@p0 and pid=@p1;",i), pk.sid, pk.pid, value);
+                return;
+            }
+            string sql = string.Format("insert into t_gym_ranks (sid,pid,v1,v2,v3,v4,v5,v6,v7,v8,v9) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10);update t_gym_ranks set v{0}=@p11 where sid=@p0 and pid=@p1;",i);
+            await Game.DatabaseMysql.ExecuteSQLAsync(sql, pk.sid, pk.pid, 0, 0, 0, 0, 0, 0, 0, 0,0, value);
+            
+        }
+
+        /// <summary>
+        /// 更新玩家某房间的排名值
+        /// </summary>
+        private static async Task UpdatePlayerRankValue(long playerKey, int i, int value)
+        {
+            Game.PlayerKey pk = new Game.PlayerKey(playerKey);
+            string sql = string.Format("update `t_gym_ranks` set `v{0}`=@p2 where `sid`=@p0 and `pid`=@p1;", i);
+            await Game.DatabaseMysql.ExecuteSQLAsync(sql, pk.sid, pk.pid, value);
+        }
+
+        #endregion
+
+        #region GYMRoom
+
+        /// <summary>
+        /// Returns the cached list if one exists; otherwise builds one room per table row, merges
+        /// in any loaded row data, inserts the rows that are missing, and caches the result.
+        /// </summary>
+        public static async Task<List<GYMRoom>> AllocRooms(int sid, List<GYMRoomData> roomDatas = null)
+        {
+            List<GYMRoom> rooms;
+            if (_rooms.TryGetValue(sid, out rooms)) return rooms;
+            string insertRoomSql = "insert into `t_gym_room`(`sid`,`id`,`psid`,`ppid`) values(@p0,@p1,@p2,@p3);";
+            rooms = InitGYMRooms(sid);
+            for (int i = 0, length = rooms.Count; i < length; i++)
+            {
+                GYMRoom room = rooms[i];
+                GYMRoomData roomData = null;
+                if (roomDatas != null)
+                {
+                    roomData = roomDatas.FirstOrDefault(r => r.id == room.data.id);
+                }
+                if (roomData != null)
+                {
+                    room.data = roomData;
+                    if (!string.IsNullOrEmpty(roomData.levels))
+                        room.levels = EasyGame.JSON.Parse<List<int>>(roomData.levels);
+                }
+                else
+                {
+                    await Game.DatabaseMysql.ExecuteSQLAsync(insertRoomSql, room.data.sid, room.data.id, room.data.psid, room.data.ppid);
+                }
+                // Room index i lines up with rank slot i, which assumes the table has no more rows
+                // than _roomCount.
+                room.ranks = _allPlayerRank.Values.Where(r => r.ranks[i] != null && r.info.sid == sid).Select(r => r.ranks[i]).ToList();
+                room.GetRankList();
+            }
+            _rooms.Add(sid, rooms);
+            return rooms;
+        }
+
+        /// <summary>
+        /// Room order and ids follow the order of rows in the gym table.
+        /// </summary>
+        private static List<GYMRoom> InitGYMRooms(int sid)
+        {
+            List<GYMRoom> rooms = new List<GYMRoom>();
+            for (int i = 0, length = GameTables.道馆表.Count; i < length; i++)
+            {
+                table_道馆表 row = GameTables.道馆表[i];
+                GYMRoom room = new GYMRoom();
+                GYMRoomData roomData = new GYMRoomData() { id = row.Id, sid = sid};
+                room.data = roomData;
+                rooms.Add(room);
+            }
+            return rooms;
+        }
+        #endregion
 
     }
-#endif
-}
+
 }

@@ -1351,7 +1351,7 @@ namespace Pokemon
 
 namespace Pokemon.Protocol
 {
-    // Replies that PokemonPlayer.5.cs names as Pokemon.Protocol.X.
+    // Replies that PokemonPlayer.ActivityRewards.cs names as Pokemon.Protocol.X.
 
     public class GetFirstGrouponRet
     {
