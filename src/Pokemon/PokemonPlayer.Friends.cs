@@ -16,17 +16,15 @@ namespace Pokemon
 			// Always replaces the list, so a reload never keeps entries from an earlier load; with
 			// no Info or no stored notices the result is empty, not null.
 			this._friendNotices = new List<PlayerInfo>();
-			bool flag = this.Info == null;
 			List<PlayerInfo> friendNotices;
-			if (flag)
+			if (this.Info == null)
 			{
 				friendNotices = this._friendNotices;
 			}
 			else
 			{
 				List<FriendNoticeData> friendNoticeDatas = await VeldaTec.DataStorage.LoadFriendNotices((long)base.Key);
-				bool flag2 = friendNoticeDatas == null || friendNoticeDatas.Count == 0;
-				if (flag2)
+				if (friendNoticeDatas == null || friendNoticeDatas.Count == 0)
 				{
 					friendNotices = this._friendNotices;
 				}
@@ -39,8 +37,7 @@ namespace Pokemon
 						// bits; the uint cast keeps a negative pid from sign-extending over the
 						// sid half. Example: sid 3, pid 7 gives 0x0000000300000007.
 						long hash = (long)data.fsid << 32 | (long)((uint)data.fpid);
-						bool flag3 = PokemonPlayer.HasPlayer(hash);
-						if (flag3)
+						if (PokemonPlayer.HasPlayer(hash))
 						{
 							PokemonPlayer player = PokemonPlayer.GetPlayer(hash);
 							this._friendNotices.Add(player.Info);
@@ -51,8 +48,7 @@ namespace Pokemon
 							// row means the sender is gone, so the stale notice is deleted and
 							// nothing is added.
 							Backend.PlayerData data2 = await VeldaTec.DataStorage.QueryPlayer(hash, null);
-							bool flag4 = data2 == null;
-							if (flag4)
+							if (data2 == null)
 							{
 								Log.Error("LoadFriendNotices:player not exist:fsid:{0},fpid:{1}", new object[]
 								{
@@ -76,17 +72,15 @@ namespace Pokemon
 		public async Task<bool> ApplyAddFriend(PlayerKey fkey)
 		{
 			long ftargetKey = (long)fkey;
-			bool flag = (long)base.Key == ftargetKey;
 			bool result;
-			if (flag)
+			if ((long)base.Key == ftargetKey)
 			{
 				Log.Warning("ApplyAddFriend:不能申请添加自己");
 				result = false;
 			}
 			else
 			{
-				bool flag2 = fkey.pid <= 0;
-				if (flag2)
+				if (fkey.pid <= 0)
 				{
 					Log.Warning("ApplyAddFriend:不能申请添加机器人");
 					result = false;
@@ -94,8 +88,7 @@ namespace Pokemon
 				else
 				{
 					// Only players on one of this service's own server ids can be requested.
-					bool flag3 = !VeldaTec.serverIdList.Contains(fkey.sid);
-					if (flag3)
+					if (!VeldaTec.serverIdList.Contains(fkey.sid))
 					{
 						Log.Warning("ApplyAddFriend:sid:{0},pid:{1} 跨区添加好友 fsid:{2},fpid:{3}", new object[]
 						{
@@ -111,8 +104,7 @@ namespace Pokemon
 						// A request the target already sent to this player, or an existing
 						// friendship, counts as success so the client sees no error.
 						int index = this._friendNotices.FindIndex((PlayerInfo i) => i.key.sid == fkey.sid && i.key.pid == fkey.pid);
-						bool flag4 = index != -1;
-						if (flag4)
+						if (index != -1)
 						{
 							Log.Warning("ApplyAddFriend:已经收到对方的申请添加");
 							result = true;
@@ -120,16 +112,14 @@ namespace Pokemon
 						else
 						{
 							index = this._friends.FindIndex((FriendInfo i) => i.key.sid == fkey.sid && i.key.pid == fkey.pid);
-							bool flag5 = index != -1;
-							if (flag5)
+							if (index != -1)
 							{
 								Log.Warning("ApplyAddFriend:已经是自己的好友");
 								result = true;
 							}
 							else
 							{
-								bool flag6 = this._friends.Count >= GameTables.Constant.maxFriend;
-								if (flag6)
+								if (this._friends.Count >= GameTables.Constant.maxFriend)
 								{
 									Log.Warning("ApplyAddFriend:清理好友后再申请添加");
 									result = false;
@@ -137,24 +127,21 @@ namespace Pokemon
 								else
 								{
 									PokemonPlayer fplayer = null;
-									bool flag7 = PokemonPlayer.HasPlayer(ftargetKey);
-									if (flag7)
+									if (PokemonPlayer.HasPlayer(ftargetKey))
 									{
 										fplayer = PokemonPlayer.GetPlayer(ftargetKey);
 										// When the target is online their in-memory lists are
 										// checked, so a second request is not queued or notified
 										// twice.
 										index = fplayer._friendNotices.FindIndex((PlayerInfo i) => i.key.sid == base.Key.sid && i.key.pid == base.Key.pid);
-										bool flag8 = index != -1;
-										if (flag8)
+										if (index != -1)
 										{
 											result = true;
 										}
 										else
 										{
 											index = fplayer._friends.FindLastIndex((FriendInfo i) => i.key.sid == base.Key.sid && i.key.pid == base.Key.pid);
-											bool flag9 = index != -1;
-											if (flag9)
+											if (index != -1)
 											{
 												result = true;
 											}
@@ -181,8 +168,7 @@ namespace Pokemon
 									else
 									{
 										Backend.PlayerData data = await VeldaTec.DataStorage.QueryPlayer(ftargetKey, null);
-										bool flag10 = data == null;
-										if (flag10)
+										if (data == null)
 										{
 											result = false;
 										}
@@ -192,8 +178,7 @@ namespace Pokemon
 											// The offline target's stored notices are searched for
 											// one from this player, so repeats do not create
 											// duplicate rows or quest progress.
-											bool flag11 = notices.FirstOrDefault((FriendNoticeData n) => n.fsid == this.Key.sid && n.fpid == this.Key.pid) != null;
-											if (flag11)
+											if (notices.FirstOrDefault((FriendNoticeData n) => n.fsid == this.Key.sid && n.fpid == this.Key.pid) != null)
 											{
 												result = true;
 											}
@@ -218,9 +203,8 @@ namespace Pokemon
 
 		public async Task<FriendInfo> ApointAddFriend(PlayerKey fkey)
 		{
-			bool flag = this._friends.Count >= GameTables.Constant.maxFriend;
 			FriendInfo result;
-			if (flag)
+			if (this._friends.Count >= GameTables.Constant.maxFriend)
 			{
 				Log.Warning("ApointAddFriend:max friend count");
 				result = null;
@@ -230,8 +214,7 @@ namespace Pokemon
 				// The limit is checked before anything else, so a full list blocks accepting even
 				// a pending request.
 				int friendIndex = this._friends.FindIndex((FriendInfo i) => i.key == fkey);
-				bool flag2 = friendIndex != -1;
-				if (flag2)
+				if (friendIndex != -1)
 				{
 					Log.Warning("ApointAddFriend:is aready friends");
 					result = this._friends[friendIndex];
@@ -241,8 +224,7 @@ namespace Pokemon
 					// Accepting needs a pending notice from fkey; without one nothing changes and
 					// null is returned.
 					int fnoticeIndex = this._friendNotices.FindIndex((PlayerInfo i) => i.key == fkey);
-					bool flag3 = fnoticeIndex == -1;
-					if (flag3)
+					if (fnoticeIndex == -1)
 					{
 						result = null;
 					}
@@ -251,14 +233,12 @@ namespace Pokemon
 						long hashKey = (long)fkey;
 						FriendInfo friendAdded = null;
 						PokemonPlayer fplayer = null;
-						bool flag4 = PokemonPlayer.HasPlayer(hashKey);
-						if (flag4)
+						if (PokemonPlayer.HasPlayer(hashKey))
 						{
 							fplayer = PokemonPlayer.GetPlayer(hashKey);
 							// A target already at the limit rejects the friendship before either
 							// side is changed.
-							bool flag5 = fplayer._friends.Count >= GameTables.Constant.maxFriend;
-							if (flag5)
+							if (fplayer._friends.Count >= GameTables.Constant.maxFriend)
 							{
 								Log.Warning("ApointAddFriend:target max friend count");
 								return null;
@@ -277,8 +257,7 @@ namespace Pokemon
 							List<FriendRelationData> relations = await VeldaTec.DataStorage.LoadFriendRelations(hashKey);
 							// For an offline target the limit is counted from stored relations; a
 							// null result is treated as no friends.
-							bool flag6 = relations != null && relations.Count >= GameTables.Constant.maxFriend;
-							if (flag6)
+							if (relations != null && relations.Count >= GameTables.Constant.maxFriend)
 							{
 								Log.Warning("ApointAddFriend:target max friend count");
 								return null;
@@ -291,8 +270,7 @@ namespace Pokemon
 									PokemonPlayer.UNITS,
 									PokemonPlayer.NEWEQUIPS
 								});
-								bool flag7 = data == null;
-								if (flag7)
+								if (data == null)
 								{
 									Log.Error("ApointAddFriend:player not exist:sid:{0},pid:{1}", new object[]
 									{
@@ -331,8 +309,7 @@ namespace Pokemon
 						this.CheckNewTitle(TitleType.Friends, true);
 						// Only an online target is notified and has titles checked; an offline one
 						// gets the relation from storage at next load.
-						bool flag8 = fplayer != null;
-						if (flag8)
+						if (fplayer != null)
 						{
 							IGameNotifyProxy.OnNewFriend(fplayer.Connection);
 							fplayer.CheckNewTitle(TitleType.Friends, true);
@@ -349,17 +326,15 @@ namespace Pokemon
 			// Rebuilt from storage on every call; an offline friend's assist pet is built from the
 			// TEAM, UNITS and NEWEQUIPS extras, so all three must be requested.
 			this._friends = new List<FriendInfo>();
-			bool flag = this.Info == null;
 			List<FriendInfo> friends;
-			if (flag)
+			if (this.Info == null)
 			{
 				friends = this._friends;
 			}
 			else
 			{
 				List<FriendRelationData> friendRelationDatas = await VeldaTec.DataStorage.LoadFriendRelations((long)base.Key);
-				bool flag2 = friendRelationDatas == null || friendRelationDatas.Count == 0;
-				if (flag2)
+				if (friendRelationDatas == null || friendRelationDatas.Count == 0)
 				{
 					friends = this._friends;
 				}
@@ -372,8 +347,7 @@ namespace Pokemon
 						// low half from spilling into the sid bits.
 						long hash = (long)data.fsid << 32 | (long)((uint)data.fpid);
 						PokemonPlayer fPlayer = null;
-						bool flag3 = PokemonPlayer.HasPlayer(hash);
-						if (flag3)
+						if (PokemonPlayer.HasPlayer(hash))
 						{
 							fPlayer = PokemonPlayer.GetPlayer(hash);
 							PmInfoData assistPmData = fPlayer.GetAssistPmData();
@@ -387,8 +361,7 @@ namespace Pokemon
 								PokemonPlayer.UNITS,
 								PokemonPlayer.NEWEQUIPS
 							});
-							bool flag4 = data2 == null;
-							if (flag4)
+							if (data2 == null)
 							{
 								Log.Error("LoadFriends:player not exist:sid:{0},pid:{1}", new object[]
 								{
