@@ -59,7 +59,7 @@ namespace Pokemon
         {
             if (this.battleHp <= 0)
             {
-                Log.Debug("", new object[0]);
+                Log.Debug("");
                 return false;
             }
             return true;
@@ -120,10 +120,10 @@ namespace Pokemon
             double num2 = ((double) rand.Next(100)) / 100.0;
             if (num2 < num)
             {
-                Log.Debug("skill hit:", new object[0]);
+                Log.Debug("skill hit:");
                 return true;
             }
-            Log.Debug("skill miss:", new object[0]);
+            Log.Debug("skill miss:");
             return false;
         }
 

@@ -26,7 +26,7 @@ namespace Pokemon {
                 // The 0 status is written only after the handler returned without throwing. Every
                 // error path writes through WriteErrorReply instead and never writes this value.
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 Pokemon_ProtocolSerializeExtension.Write(@__writer, @__ret);
             }
             catch(global::EasyGame.ServiceException @__se) {
@@ -97,7 +97,7 @@ namespace Pokemon {
             try {
                 global::Pokemon.UpgradePmRet @__ret = (global::Pokemon.UpgradePmRet)@_handler.UpgradePm((global::Pokemon.PokemonPlayer)@__session.GetSession(),@id,@count);
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 Pokemon_ProtocolSerializeExtension.Write(@__writer, @__ret);
             }
             catch(global::EasyGame.ServiceException @__se) {
@@ -124,13 +124,13 @@ namespace Pokemon {
             // The list is read with the generic Read overload, so the element type must match what
             // the client serialized.
             @__reader.Read<global::Pokemon.Item>(out @items);
-            global::EasyGame.Log.Debug("Request({0}): UpgradePmLoveLv id={1}, items={2}", @__session.ID, @id, global::EasyGame.Log.FormatObjectLazy((object)@items));
+            global::EasyGame.Log.Debug("Request({0}): UpgradePmLoveLv id={1}, items={2}", @__session.ID, @id, global::EasyGame.Log.FormatObjectLazy(@items));
             @__writer.Write( 1);
             try {
                 global::Pokemon.UpgradePmLoveLvRet @__ret = (global::Pokemon.UpgradePmLoveLvRet)@_handler.UpgradePmLoveLv((global::Pokemon.PokemonPlayer)@__session.GetSession(),@id,@items);
                 if (SuccessLog != null) { SuccessLog(@__session.GetSession(), "升级亲密度", new { @id, @items } , @__ret);}
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 Pokemon_ProtocolSerializeExtension.Write(@__writer, @__ret);
             }
             catch(global::EasyGame.ServiceException @__se) {
@@ -164,7 +164,7 @@ namespace Pokemon {
                 global::Pokemon.PokemonStats @__ret = (global::Pokemon.PokemonStats)@_handler.PromoteEffort((global::Pokemon.PokemonPlayer)@__session.GetSession(),@id,@type,@count);
                 if (SuccessLog != null) { SuccessLog(@__session.GetSession(), "努力值培养", new { @id, @type, @count } , @__ret);}
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 Pokemon_ProtocolSerializeExtension.Write(@__writer, @__ret);
             }
             catch(global::EasyGame.ServiceException @__se) {
@@ -192,13 +192,13 @@ namespace Pokemon {
             @__reader.Read(out @type);
             global::System.Collections.Generic.List<int> @locked;
             @__reader.Read<int>(out @locked);
-            global::EasyGame.Log.Debug("Request({0}): FreshIv id={1}, type={2}, locked={3}", @__session.ID, @id, @type, global::EasyGame.Log.FormatObjectLazy((object)@locked));
+            global::EasyGame.Log.Debug("Request({0}): FreshIv id={1}, type={2}, locked={3}", @__session.ID, @id, @type, global::EasyGame.Log.FormatObjectLazy(@locked));
             @__writer.Write( 1);
             try {
                 global::Pokemon.PokemonStats @__ret = (global::Pokemon.PokemonStats)@_handler.FreshIv((global::Pokemon.PokemonPlayer)@__session.GetSession(),@id,@type,@locked);
                 if (SuccessLog != null) { SuccessLog(@__session.GetSession(), "个体值培养", new { @id, @type, @locked } , @__ret);}
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 Pokemon_ProtocolSerializeExtension.Write(@__writer, @__ret);
             }
             catch(global::EasyGame.ServiceException @__se) {
@@ -225,7 +225,7 @@ namespace Pokemon {
             try {
                 global::Pokemon.PokemonStats @__ret = (global::Pokemon.PokemonStats)@_handler.SaveFreshIv((global::Pokemon.PokemonPlayer)@__session.GetSession());
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 Pokemon_ProtocolSerializeExtension.Write(@__writer, @__ret);
             }
             catch(global::EasyGame.ServiceException @__se) {
@@ -254,7 +254,7 @@ namespace Pokemon {
                 global::Pokemon.PmInfoData @__ret = (global::Pokemon.PmInfoData)@_handler.Evolve((global::Pokemon.PokemonPlayer)@__session.GetSession(),@id);
                 if (SuccessLog != null) { SuccessLog(@__session.GetSession(), "宝可梦进化", new { @id } , @__ret);}
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 Pokemon_ProtocolSerializeExtension.Write(@__writer, @__ret);
             }
             catch(global::EasyGame.ServiceException @__se) {
@@ -278,12 +278,12 @@ namespace Pokemon {
             // The int is cast to SortType without a range check. Any value, including one that
             // matches no named member, reaches the handler as is.
             global::Pokemon.SortType @sortType = (global::Pokemon.SortType)@__reader.ReadInt();
-            global::EasyGame.Log.Debug("Request({0}): SortPokemonsBy sortType={1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@sortType));
+            global::EasyGame.Log.Debug("Request({0}): SortPokemonsBy sortType={1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@sortType));
             @__writer.Write( 1);
             try {
                 global::System.Collections.Generic.List<global::Pokemon.PmInfoData> @__ret = (global::System.Collections.Generic.List<global::Pokemon.PmInfoData>)@_handler.SortPokemonsBy((global::Pokemon.PokemonPlayer)@__session.GetSession(),@sortType);
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 // The list is written through the generic IList overload rather than the protocol
                 // extension used for single objects.
                 @__writer.Write((global::System.Collections.Generic.IList<global::Pokemon.PmInfoData>)@__ret);
@@ -315,7 +315,7 @@ namespace Pokemon {
             try {
                 global::Pokemon.GetMailItemRet @__ret = (global::Pokemon.GetMailItemRet)@_handler.UseItem((global::Pokemon.PokemonPlayer)@__session.GetSession(),@id,@count);
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 Pokemon_ProtocolSerializeExtension.Write(@__writer, @__ret);
             }
             catch(global::EasyGame.ServiceException @__se) {
@@ -413,7 +413,7 @@ namespace Pokemon {
                 global::Pokemon.UpgradeBringRet @__ret = (global::Pokemon.UpgradeBringRet)@_handler.UpgradeBring((global::Pokemon.PokemonPlayer)@__session.GetSession(),@id,@type);
                 if (SuccessLog != null) { SuccessLog(@__session.GetSession(), "升级携带品", new { @id, @type } , @__ret);}
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 Pokemon_ProtocolSerializeExtension.Write(@__writer, @__ret);
             }
             catch(global::EasyGame.ServiceException @__se) {
@@ -531,7 +531,7 @@ namespace Pokemon {
                 global::Pokemon.GetMailItemRet @__ret = (global::Pokemon.GetMailItemRet)@_handler.BuyVipItem((global::Pokemon.PokemonPlayer)@__session.GetSession(),@level);
                 if (SuccessLog != null) { SuccessLog(@__session.GetSession(), "购买vip大礼包", new { @level } , @__ret);}
                 @__writer.Write( 0);
-                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy((object)@__ret));
+                global::EasyGame.Log.Debug("Reply({0}) {1}", @__session.ID, global::EasyGame.Log.FormatObjectLazy(@__ret));
                 Pokemon_ProtocolSerializeExtension.Write(@__writer, @__ret);
             }
             catch(global::EasyGame.ServiceException @__se) {

@@ -23,10 +23,7 @@ namespace Pokemon
       // decoding, the handler call, logging and serialization, but not the final socket write.
       TimeCounter timeCounter = TimeCounter.BeginNew();
       BinaryStreamWriter writer = new BinaryStreamWriter();
-      Log.Debug("Request({0}): GetJinJiMembers ", new object[1]
-      {
-        (object) __session.ID
-      });
+      Log.Debug("Request({0}): GetJinJiMembers ", __session.ID);
       // The leading 1 is written before the try block, so it is present in both success and error
       // replies. Anything appended after it must follow the 0-or-error rule.
       writer.Write(1);
@@ -38,11 +35,7 @@ namespace Pokemon
         // The 0 is written only after the handler returns. If the handler throws, no success
         // marker ends up in front of the error reply.
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) memberInfoList)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(memberInfoList));
         // The list goes through the generic list writer, which pairs with the reader's Read<T>(out
         // List<T>) used for request lists such as SavePlaced.
         writer.Write<RankPvPMemberInfo>((IList<RankPvPMemberInfo>) memberInfoList);
@@ -51,24 +44,14 @@ namespace Pokemon
       {
         // ServiceException is the expected failure path. Its code and message go to the client
         // unchanged and are logged at debug level only.
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
         // Any other exception is logged with its stack trace at error level. The client gets code
         // -1 and a fixed message, so internal details never reach the reply.
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
       }
       // The time is recorded on both the success and the error path. End() is cast to int before
@@ -87,40 +70,23 @@ namespace Pokemon
     {
       TimeCounter timeCounter = TimeCounter.BeginNew();
       BinaryStreamWriter writer = new BinaryStreamWriter();
-      Log.Debug("Request({0}): GetSignUpMembers ", new object[1]
-      {
-        (object) __session.ID
-      });
+      Log.Debug("Request({0}): GetSignUpMembers ", __session.ID);
       writer.Write(1);
       try
       {
         List<RankPvPMemberInfo> memberInfoList = this._handler.GetSignUpMembers((PokemonPlayer) __session.GetSession());
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) memberInfoList)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(memberInfoList));
         writer.Write<RankPvPMemberInfo>((IList<RankPvPMemberInfo>) memberInfoList);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
       }
       PerfStatistic.AddItem("IGameService.GetSignUpMembers", (int) timeCounter.End());
@@ -134,42 +100,25 @@ namespace Pokemon
     {
       TimeCounter timeCounter = TimeCounter.BeginNew();
       BinaryStreamWriter writer = new BinaryStreamWriter();
-      Log.Debug("Request({0}): GetMyHomeInfo ", new object[1]
-      {
-        (object) __session.ID
-      });
+      Log.Debug("Request({0}): GetMyHomeInfo ", __session.ID);
       writer.Write(1);
       try
       {
         MyHomeInfo myHomeInfo = this._handler.GetMyHomeInfo((PokemonPlayer) __session.GetSession());
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) myHomeInfo)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(myHomeInfo));
         // The extension is called as a static method, which picks the MyHomeInfo overload of the
         // protocol serializer.
         Pokemon_ProtocolSerializeExtension.Write(writer, myHomeInfo);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
       }
       PerfStatistic.AddItem("IGameService.GetMyHomeInfo", (int) timeCounter.End());
@@ -184,10 +133,7 @@ namespace Pokemon
     {
       TimeCounter timeCounter = TimeCounter.BeginNew();
       BinaryStreamWriter writer = new BinaryStreamWriter();
-      Log.Debug("Request({0}): UpgradeHome ", new object[1]
-      {
-        (object) __session.ID
-      });
+      Log.Debug("Request({0}): UpgradeHome ", __session.ID);
       writer.Write(1);
       try
       {
@@ -198,39 +144,25 @@ namespace Pokemon
         // SuccessLog runs after the handler has applied its change but before the 0 is written. If
         // the hook throws, the change stays in place while the client receives error -1.
         if (successLog != null)
-          successLog((object) __session.GetSession(), "升级家园", (object) new
-          {}, (object) upgradeHomeRet);
+          successLog(__session.GetSession(), "升级家园", new
+          {}, upgradeHomeRet);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) upgradeHomeRet)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(upgradeHomeRet));
         Pokemon_ProtocolSerializeExtension.Write(writer, upgradeHomeRet);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         // ExceptionLog is only invoked for unexpected exceptions. A ServiceException skips it.
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "升级家园", (object) new object[0], ex);
+          exceptionLog(__session.GetSession(), "升级家园", new object[0], ex);
       }
       PerfStatistic.AddItem("IGameService.UpgradeHome", (int) timeCounter.End());
       __session.Connection.Write(writer.Buffer, writer.Position);
@@ -246,53 +178,35 @@ namespace Pokemon
       int id;
       // Request fields are read in the order the client writes them. Here that is a single int id.
       __reader.Read(out id);
-      Log.Debug("Request({0}): MakeFurniture id={1}", new object[2]
-      {
-        (object) __session.ID,
-        (object) id
-      });
+      Log.Debug("Request({0}): MakeFurniture id={1}", __session.ID, id);
       writer.Write(1);
       try
       {
         UpMakeFurnitureRet makeFurnitureRet = this._handler.MakeFurniture((PokemonPlayer) __session.GetSession(), id);
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "制作家具", (object) new
+          successLog(__session.GetSession(), "制作家具", new
           {
             id = id
-          }, (object) makeFurnitureRet);
+          }, makeFurnitureRet);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) makeFurnitureRet)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(makeFurnitureRet));
         Pokemon_ProtocolSerializeExtension.Write(writer, makeFurnitureRet);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "制作家具", (object) new object[1]
+          exceptionLog(__session.GetSession(), "制作家具", new object[1]
           {
-            (object) id
+            id
           }, ex);
       }
       PerfStatistic.AddItem("IGameService.MakeFurniture", (int) timeCounter.End());
@@ -309,53 +223,35 @@ namespace Pokemon
       BinaryStreamWriter writer = new BinaryStreamWriter();
       int id;
       __reader.Read(out id);
-      Log.Debug("Request({0}): UpgradeFurniture id={1}", new object[2]
-      {
-        (object) __session.ID,
-        (object) id
-      });
+      Log.Debug("Request({0}): UpgradeFurniture id={1}", __session.ID, id);
       writer.Write(1);
       try
       {
         UpMakeFurnitureRet furnitureRet = this._handler.UpgradeFurniture((PokemonPlayer) __session.GetSession(), id);
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "家具升级", (object) new
+          successLog(__session.GetSession(), "家具升级", new
           {
             id = id
-          }, (object) furnitureRet);
+          }, furnitureRet);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) furnitureRet)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(furnitureRet));
         Pokemon_ProtocolSerializeExtension.Write(writer, furnitureRet);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "家具升级", (object) new object[1]
+          exceptionLog(__session.GetSession(), "家具升级", new object[1]
           {
-            (object) id
+            id
           }, ex);
       }
       PerfStatistic.AddItem("IGameService.UpgradeFurniture", (int) timeCounter.End());
@@ -372,53 +268,35 @@ namespace Pokemon
       BinaryStreamWriter writer = new BinaryStreamWriter();
       int itemids;
       __reader.Read(out itemids);
-      Log.Debug("Request({0}): FGashapon id={1}", new object[2]
-      {
-        (object) __session.ID,
-        (object) itemids
-      });
+      Log.Debug("Request({0}): FGashapon id={1}", __session.ID, itemids);
       writer.Write(1);
       try
       {
         GashaponRet gashaponRet = this._handler.FGashapon((PokemonPlayer) __session.GetSession(), itemids);
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "家园寻宝搜神", (object) new
+          successLog(__session.GetSession(), "家园寻宝搜神", new
           {
             itemids = itemids
-          }, (object) gashaponRet);
+          }, gashaponRet);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) gashaponRet)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(gashaponRet));
         Pokemon_ProtocolSerializeExtension.Write(writer, gashaponRet);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "家园寻宝搜神", (object) new object[1]
+          exceptionLog(__session.GetSession(), "家园寻宝搜神", new object[1]
           {
-            (object) itemids
+            itemids
           }, ex);
       }
       PerfStatistic.AddItem("IGameService.FGashapon", (int) timeCounter.End());
@@ -432,48 +310,31 @@ namespace Pokemon
     {
       TimeCounter timeCounter = TimeCounter.BeginNew();
       BinaryStreamWriter writer = new BinaryStreamWriter();
-      Log.Debug("Request({0}): FSearch ", new object[1]
-      {
-        (object) __session.ID
-      });
+      Log.Debug("Request({0}): FSearch ", __session.ID);
       writer.Write(1);
       try
       {
         GetMailItemRet getMailItemRet = this._handler.FSearch((PokemonPlayer) __session.GetSession());
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "家园搜素", (object) new
-          {}, (object) getMailItemRet);
+          successLog(__session.GetSession(), "家园搜素", new
+          {}, getMailItemRet);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) getMailItemRet)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(getMailItemRet));
         Pokemon_ProtocolSerializeExtension.Write(writer, getMailItemRet);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "家园搜素", (object) new object[0], ex);
+          exceptionLog(__session.GetSession(), "家园搜素", new object[0], ex);
       }
       PerfStatistic.AddItem("IGameService.FSearch", (int) timeCounter.End());
       __session.Connection.Write(writer.Buffer, writer.Position);
@@ -491,43 +352,25 @@ namespace Pokemon
       // The whole list is decoded before the try block, so a decoding failure here happens outside
       // the error-reply handling.
       __reader.Read<FurnitureInfoData>(out placed);
-      Log.Debug("Request({0}): SavePlaced placed={1}", new object[2]
-      {
-        (object) __session.ID,
-        (object) Log.FormatObjectLazy((object) placed)
-      });
+      Log.Debug("Request({0}): SavePlaced placed={1}", __session.ID, Log.FormatObjectLazy(placed));
       writer.Write(1);
       try
       {
         bool flag = this._handler.SavePlaced((PokemonPlayer) __session.GetSession(), placed);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          (object) flag
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, flag);
         // The reply payload is a single bool returned by the handler. Writing 0 before it still
         // means the request succeeded, whatever the bool says.
         writer.Write(flag);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
       }
       PerfStatistic.AddItem("IGameService.SavePlaced", (int) timeCounter.End());
@@ -543,53 +386,35 @@ namespace Pokemon
       BinaryStreamWriter writer = new BinaryStreamWriter();
       int id;
       __reader.Read(out id);
-      Log.Debug("Request({0}): MakeArtifact id={1}", new object[2]
-      {
-        (object) __session.ID,
-        (object) id
-      });
+      Log.Debug("Request({0}): MakeArtifact id={1}", __session.ID, id);
       writer.Write(1);
       try
       {
         UpMakeArtifactRet upMakeArtifactRet = this._handler.MakeArtifact((PokemonPlayer) __session.GetSession(), id);
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "制作神器", (object) new
+          successLog(__session.GetSession(), "制作神器", new
           {
             id = id
-          }, (object) upMakeArtifactRet);
+          }, upMakeArtifactRet);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) upMakeArtifactRet)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(upMakeArtifactRet));
         Pokemon_ProtocolSerializeExtension.Write(writer, upMakeArtifactRet);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "制作神器", (object) new object[1]
+          exceptionLog(__session.GetSession(), "制作神器", new object[1]
           {
-            (object) id
+            id
           }, ex);
       }
       PerfStatistic.AddItem("IGameService.MakeArtifact", (int) timeCounter.End());
@@ -610,58 +435,39 @@ namespace Pokemon
       // The item list must follow the id on the wire. Swapping these two reads would misparse
       // every request.
       __reader.Read<Item>(out items);
-      Log.Debug("Request({0}): UpgradeArtifactLv id={1}, items={2}", new object[3]
-      {
-        (object) __session.ID,
-        (object) id,
-        (object) Log.FormatObjectLazy((object) items)
-      });
+      Log.Debug("Request({0}): UpgradeArtifactLv id={1}, items={2}", __session.ID, id, Log.FormatObjectLazy(items));
       writer.Write(1);
       try
       {
         UpMakeArtifactRet artifactRet = this._handler.UpgradeArtifactLv((PokemonPlayer) __session.GetSession(), id, items);
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "神器升级", (object) new
+          successLog(__session.GetSession(), "神器升级", new
           {
             // The list is passed to the hook by reference, so the hook sees any change the handler
             // made to it.
             id = id,
             items = items
-          }, (object) artifactRet);
+          }, artifactRet);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) artifactRet)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(artifactRet));
         Pokemon_ProtocolSerializeExtension.Write(writer, artifactRet);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "神器升级", (object) new object[2]
+          exceptionLog(__session.GetSession(), "神器升级", new object[2]
           {
-            (object) id,
-            (object) items
+            id,
+            items
           }, ex);
       }
       PerfStatistic.AddItem("IGameService.UpgradeArtifactLv", (int) timeCounter.End());
@@ -678,53 +484,35 @@ namespace Pokemon
       BinaryStreamWriter writer = new BinaryStreamWriter();
       int id;
       __reader.Read(out id);
-      Log.Debug("Request({0}): UpgradeArtifactStar id={1}", new object[2]
-      {
-        (object) __session.ID,
-        (object) id
-      });
+      Log.Debug("Request({0}): UpgradeArtifactStar id={1}", __session.ID, id);
       writer.Write(1);
       try
       {
         UpMakeArtifactRet artifactRet = this._handler.UpgradeArtifactStar((PokemonPlayer) __session.GetSession(), id);
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "神器升星", (object) new
+          successLog(__session.GetSession(), "神器升星", new
           {
             id = id
-          }, (object) artifactRet);
+          }, artifactRet);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) artifactRet)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(artifactRet));
         Pokemon_ProtocolSerializeExtension.Write(writer, artifactRet);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "神器升星", (object) new object[1]
+          exceptionLog(__session.GetSession(), "神器升星", new object[1]
           {
-            (object) id
+            id
           }, ex);
       }
       PerfStatistic.AddItem("IGameService.UpgradeArtifactStar", (int) timeCounter.End());
@@ -740,53 +528,35 @@ namespace Pokemon
       BinaryStreamWriter writer = new BinaryStreamWriter();
       int id;
       __reader.Read(out id);
-      Log.Debug("Request({0}): RecycleFurniture id={1}", new object[2]
-      {
-        (object) __session.ID,
-        (object) id
-      });
+      Log.Debug("Request({0}): RecycleFurniture id={1}", __session.ID, id);
       writer.Write(1);
       try
       {
         UpMakeFurnitureRet furnitureRet = this._handler.RecycleFurniture((PokemonPlayer) __session.GetSession(), id);
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "家具回收", (object) new
+          successLog(__session.GetSession(), "家具回收", new
           {
             id = id
-          }, (object) furnitureRet);
+          }, furnitureRet);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) furnitureRet)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(furnitureRet));
         Pokemon_ProtocolSerializeExtension.Write(writer, furnitureRet);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "家具回收", (object) new object[1]
+          exceptionLog(__session.GetSession(), "家具回收", new object[1]
           {
-            (object) id
+            id
           }, ex);
       }
       PerfStatistic.AddItem("IGameService.RecycleFurniture", (int) timeCounter.End());
@@ -804,57 +574,38 @@ namespace Pokemon
       __reader.Read(out pmId);
       int artifactId;
       __reader.Read(out artifactId);
-      Log.Debug("Request({0}): EquipArtifact pmId={1}, artifactId={2}", new object[3]
-      {
-        (object) __session.ID,
-        (object) pmId,
-        (object) artifactId
-      });
+      Log.Debug("Request({0}): EquipArtifact pmId={1}, artifactId={2}", __session.ID, pmId, artifactId);
       writer.Write(1);
       try
       {
         bool flag = this._handler.EquipArtifact((PokemonPlayer) __session.GetSession(), pmId, artifactId);
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "装备神器", (object) new
+          successLog(__session.GetSession(), "装备神器", new
           {
             pmId = pmId,
             artifactId = artifactId
-          }, (object) flag);
+          }, flag);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          (object) flag
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, flag);
         // The bool from the handler is sent as the payload, after the 0 success marker.
         writer.Write(flag);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "装备神器", (object) new object[2]
+          exceptionLog(__session.GetSession(), "装备神器", new object[2]
           {
-            (object) pmId,
-            (object) artifactId
+            pmId,
+            artifactId
           }, ex);
       }
       PerfStatistic.AddItem("IGameService.EquipArtifact", (int) timeCounter.End());
@@ -872,56 +623,37 @@ namespace Pokemon
       __reader.Read(out artifactId);
       bool useItem;
       __reader.Read(out useItem);
-      Log.Debug("Request({0}): ResetArtifact artifactId={1}, useItem={2}", new object[3]
-      {
-        (object) __session.ID,
-        (object) artifactId,
-        (object) useItem
-      });
+      Log.Debug("Request({0}): ResetArtifact artifactId={1}, useItem={2}", __session.ID, artifactId, useItem);
       writer.Write(1);
       try
       {
         ArtifactInfoData artifactInfoData = this._handler.ResetArtifact((PokemonPlayer) __session.GetSession(), artifactId, useItem);
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "神器重置", (object) new
+          successLog(__session.GetSession(), "神器重置", new
           {
             artifactId = artifactId,
             useItem = useItem
-          }, (object) artifactInfoData);
+          }, artifactInfoData);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) artifactInfoData)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(artifactInfoData));
         Pokemon_ProtocolSerializeExtension.Write(writer, artifactInfoData);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "神器重置", (object) new object[2]
+          exceptionLog(__session.GetSession(), "神器重置", new object[2]
           {
-            (object) artifactId,
-            (object) useItem
+            artifactId,
+            useItem
           }, ex);
       }
       PerfStatistic.AddItem("IGameService.ResetArtifact", (int) timeCounter.End());
@@ -938,53 +670,35 @@ namespace Pokemon
       BinaryStreamWriter writer = new BinaryStreamWriter();
       int id;
       __reader.Read(out id);
-      Log.Debug("Request({0}): RecycleArtifact id={1}", new object[2]
-      {
-        (object) __session.ID,
-        (object) id
-      });
+      Log.Debug("Request({0}): RecycleArtifact id={1}", __session.ID, id);
       writer.Write(1);
       try
       {
         UpMakeArtifactRet artifactRet = this._handler.RecycleArtifact((PokemonPlayer) __session.GetSession(), id);
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "神器回收", (object) new
+          successLog(__session.GetSession(), "神器回收", new
           {
             id = id
-          }, (object) artifactRet);
+          }, artifactRet);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) artifactRet)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(artifactRet));
         Pokemon_ProtocolSerializeExtension.Write(writer, artifactRet);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "神器回收", (object) new object[1]
+          exceptionLog(__session.GetSession(), "神器回收", new object[1]
           {
-            (object) id
+            id
           }, ex);
       }
       PerfStatistic.AddItem("IGameService.RecycleArtifact", (int) timeCounter.End());
@@ -999,42 +713,25 @@ namespace Pokemon
     {
       TimeCounter timeCounter = TimeCounter.BeginNew();
       BinaryStreamWriter writer = new BinaryStreamWriter();
-      Log.Debug("Request({0}): UpdateFollowLove ", new object[1]
-      {
-        (object) __session.ID
-      });
+      Log.Debug("Request({0}): UpdateFollowLove ", __session.ID);
       writer.Write(1);
       try
       {
         List<UpdateFollowLoveRet> followLoveRetList = this._handler.UpdateFollowLove((PokemonPlayer) __session.GetSession());
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          Log.FormatObjectLazy((object) followLoveRetList)
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(followLoveRetList));
         // An empty result list is still written through the list writer, so the client receives a
         // valid reply with zero elements.
         writer.Write<UpdateFollowLoveRet>((IList<UpdateFollowLoveRet>) followLoveRetList);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
       }
       PerfStatistic.AddItem("IGameService.UpdateFollowLove", (int) timeCounter.End());
@@ -1049,48 +746,31 @@ namespace Pokemon
     {
       TimeCounter timeCounter = TimeCounter.BeginNew();
       BinaryStreamWriter writer = new BinaryStreamWriter();
-      Log.Debug("Request({0}): Unlockgrid ", new object[1]
-      {
-        (object) __session.ID
-      });
+      Log.Debug("Request({0}): Unlockgrid ", __session.ID);
       writer.Write(1);
       try
       {
         bool flag = this._handler.Unlockgrid((PokemonPlayer) __session.GetSession());
         var successLog = this.SuccessLog;
         if (successLog != null)
-          successLog((object) __session.GetSession(), "孵蛋格子解锁", (object) new
-          {}, (object) flag);
+          successLog(__session.GetSession(), "孵蛋格子解锁", new
+          {}, flag);
         writer.Write(0);
-        Log.Debug("Reply({0}) {1}", new object[2]
-        {
-          (object) __session.ID,
-          (object) flag
-        });
+        Log.Debug("Reply({0}) {1}", __session.ID, flag);
         writer.Write(flag);
       }
       catch (ServiceException ex)
       {
-        Log.Debug("\tRequest({0}) error:{1} message:{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.ErrCode,
-          (object) ex.Message
-        });
+        Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, ex.ErrCode, ex.Message);
         this.WriteErrorReply(writer, ex.ErrCode, ex.Message);
       }
       catch (Exception ex)
       {
-        Log.Error("\tRequest({0}) internal error: {1}\n{2}", new object[3]
-        {
-          (object) __session.ID,
-          (object) ex.Message,
-          (object) ex.StackTrace
-        });
+        Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, ex.Message, ex.StackTrace);
         this.WriteErrorReply(writer, -1, "generic service error.");
         var exceptionLog = this.ExceptionLog;
         if (exceptionLog != null)
-          exceptionLog((object) __session.GetSession(), "孵蛋格子解锁", (object) new object[0], ex);
+          exceptionLog(__session.GetSession(), "孵蛋格子解锁", new object[0], ex);
       }
       PerfStatistic.AddItem("IGameService.Unlockgrid", (int) timeCounter.End());
       __session.Connection.Write(writer.Buffer, writer.Position);

@@ -18,7 +18,7 @@ namespace Pokemon
             bool win;
             __reader.Read(out win);
 
-            Log.Debug("Request({0}): EndOnhookLegendary win={1}", (object)__session.ID, (object)win);
+            Log.Debug("Request({0}): EndOnhookLegendary win={1}", __session.ID, win);
 
             // Written before the handler runs, so every reply starts with this value, whether it
             // succeeds or fails. The client reads it first, before the status code.
@@ -36,14 +36,14 @@ namespace Pokemon
                 // Zero marks success. It is written only once the handler has returned, so a
                 // thrown exception never leaves a zero in the buffer ahead of the error reply.
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
                 // Handler-raised errors are expected outcomes. They are logged at Debug level
                 // only, and their own code and message go back to the client.
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
@@ -51,7 +51,7 @@ namespace Pokemon
                 // Any other exception is logged at Error level with its stack trace. The client
                 // gets only the fixed code -1 and a generic message, so internal details stay on
                 // the server.
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                                         // Arguments are passed in the same order they were
                                                                         // read from the request, so failures can be replayed
@@ -77,7 +77,7 @@ namespace Pokemon
             BinaryStreamWriter __output = new BinaryStreamWriter();
 
 
-            Log.Debug("Request({0}): UpdatePreBattle ", (object)__session.ID);
+            Log.Debug("Request({0}): UpdatePreBattle ", __session.ID);
 
             __output.Write(1);
             try
@@ -89,12 +89,12 @@ namespace Pokemon
                             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                             }
             PerfStatistic.AddItem("IGameService.UpdatePreBattle", (int)__timer.End());
@@ -111,7 +111,7 @@ namespace Pokemon
             BinaryStreamWriter __output = new BinaryStreamWriter();
 
 
-            Log.Debug("Request({0}): EndQuickBattle ", (object)__session.ID);
+            Log.Debug("Request({0}): EndQuickBattle ", __session.ID);
 
             __output.Write(1);
             try
@@ -119,17 +119,17 @@ namespace Pokemon
                 var __ret = _handler.EndQuickBattle(((PokemonPlayer)__session.GetSession()));
                                                 SuccessLog?.Invoke(__session.GetSession(), "结束快速战斗", new {}, __ret);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                 // No arguments were read, so an empty array is
                                                 // logged to keep the callback's shape the same as in
@@ -152,7 +152,7 @@ namespace Pokemon
             // any read shifts every later field.
             __reader.Read(ref rival);
 
-            Log.Debug("Request({0}): StartEngageWith rival={1}", (object)__session.ID, Log.FormatObjectLazy(rival));
+            Log.Debug("Request({0}): StartEngageWith rival={1}", __session.ID, Log.FormatObjectLazy(rival));
 
             __output.Write(1);
             try
@@ -162,17 +162,17 @@ namespace Pokemon
                 __output.Write(0);
                 // The result is formatted directly here rather than through the lazy formatter
                 // used elsewhere.
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, (object)(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, (__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                                         ExceptionLog?.Invoke(__session.GetSession(), "开始与对手切磋", new object[] {
                                                                         rival }, __e);
@@ -198,7 +198,7 @@ namespace Pokemon
             __reader.Read(out win);
             __reader.Read(ref rival);
 
-            Log.Debug("Request({0}): EndEngageWith win={1}, rival={2}", (object)__session.ID, (object)win, Log.FormatObjectLazy(rival));
+            Log.Debug("Request({0}): EndEngageWith win={1}, rival={2}", __session.ID, win, Log.FormatObjectLazy(rival));
 
             __output.Write(1);
             try
@@ -208,17 +208,17 @@ namespace Pokemon
                 var __ret = await _handler.EndEngageWith(((PokemonPlayer)__session.GetSession()), win, rival);
                                                                         SuccessLog?.Invoke(__session.GetSession(), "结束与对手切磋", new {win = win, rival = rival}, __ret);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                                         ExceptionLog?.Invoke(__session.GetSession(), "结束与对手切磋", new object[] {
                                                                         win, rival }, __e);
@@ -236,24 +236,24 @@ namespace Pokemon
             BinaryStreamWriter __output = new BinaryStreamWriter();
 
 
-            Log.Debug("Request({0}): StartBattle ", (object)__session.ID);
+            Log.Debug("Request({0}): StartBattle ", __session.ID);
 
             __output.Write(1);
             try
             {
                 var __ret = _handler.StartBattle(((PokemonPlayer)__session.GetSession()));
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
             }
             PerfStatistic.AddItem("IGameService.StartBattle", (int)__timer.End());
@@ -283,7 +283,7 @@ namespace Pokemon
 
             // The two lists are logged through the lazy formatter, so they are only turned into
             // text if Debug output is enabled.
-            Log.Debug("Request({0}): EndSpecialBattle seed={1}, level={2}, win={3}, pokemons={4}, ops={5}", (object)__session.ID, (object)seed, (object)level, (object)win, Log.FormatObjectLazy(pokemons), Log.FormatObjectLazy(ops));
+            Log.Debug("Request({0}): EndSpecialBattle seed={1}, level={2}, win={3}, pokemons={4}, ops={5}", __session.ID, seed, level, win, Log.FormatObjectLazy(pokemons), Log.FormatObjectLazy(ops));
 
             __output.Write(1);
             try
@@ -293,17 +293,17 @@ namespace Pokemon
                 // large for long battles.
                 SuccessLog?.Invoke(__session.GetSession(), "特殊副本战斗结算", new {seed = seed, level = level, win = win, pokemons = pokemons, ops = ops}, __ret);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                                         ExceptionLog?.Invoke(__session.GetSession(), "特殊副本战斗结算", new object[] {
                                                                         seed, level, win, pokemons, ops }, __e);
@@ -322,7 +322,7 @@ namespace Pokemon
             BinaryStreamWriter __output = new BinaryStreamWriter();
 
 
-            Log.Debug("Request({0}): BuySpecialCopyCount ", (object)__session.ID);
+            Log.Debug("Request({0}): BuySpecialCopyCount ", __session.ID);
 
             __output.Write(1);
             try
@@ -332,17 +332,17 @@ namespace Pokemon
                 var __ret = _handler.BuySpecialCopyCount(((PokemonPlayer)__session.GetSession()));
                                                 SuccessLog?.Invoke(__session.GetSession(), "购买特殊副本战斗次数", new {}, __ret);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, (object)(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, (__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                 ExceptionLog?.Invoke(__session.GetSession(), "购买特殊副本战斗次数", new object[0], __e);
             }
@@ -360,7 +360,7 @@ namespace Pokemon
             BinaryStreamWriter __output = new BinaryStreamWriter();
 
 
-            Log.Debug("Request({0}): BuyTowerBattleCount ", (object)__session.ID);
+            Log.Debug("Request({0}): BuyTowerBattleCount ", __session.ID);
 
             __output.Write(1);
             try
@@ -368,17 +368,17 @@ namespace Pokemon
                 var __ret = _handler.BuyTowerBattleCount(((PokemonPlayer)__session.GetSession()));
                                                 SuccessLog?.Invoke(__session.GetSession(), "购买地底挑战次数", new {}, __ret);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, (object)(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, (__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                 ExceptionLog?.Invoke(__session.GetSession(), "购买地底挑战次数", new object[0], __e);
             }
@@ -396,7 +396,7 @@ namespace Pokemon
             BinaryStreamWriter __output = new BinaryStreamWriter();
 
 
-            Log.Debug("Request({0}): SweepTower ", (object)__session.ID);
+            Log.Debug("Request({0}): SweepTower ", __session.ID);
 
             __output.Write(1);
             try
@@ -404,17 +404,17 @@ namespace Pokemon
                 var __ret = _handler.SweepTower(((PokemonPlayer)__session.GetSession()));
                                                 SuccessLog?.Invoke(__session.GetSession(), "扫荡挑战模式", new {}, __ret);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                 ExceptionLog?.Invoke(__session.GetSession(), "扫荡挑战模式", new object[0], __e);
             }
@@ -439,7 +439,7 @@ namespace Pokemon
             // enum's defined members reaches the handler unchanged.
             type = (PvpType)__reader.ReadInt();
 
-            Log.Debug("Request({0}): RefreshPvPMatchList force={1}, type={2}", (object)__session.ID, (object)force, Log.FormatObjectLazy(type));
+            Log.Debug("Request({0}): RefreshPvPMatchList force={1}, type={2}", __session.ID, force, Log.FormatObjectLazy(type));
 
             __output.Write(1);
             try
@@ -448,17 +448,17 @@ namespace Pokemon
                 // is only visible in the Debug and Error logs.
                 var __ret = await _handler.RefreshPvPMatchList(((PokemonPlayer)__session.GetSession()), force, type);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
             }
             PerfStatistic.AddItem("IGameService.RefreshPvPMatchList", (int)__timer.End());
@@ -482,7 +482,7 @@ namespace Pokemon
             // Cast with no range check, as in RefreshPvPMatchList.
             type = (PvpType)__reader.ReadInt();
 
-            Log.Debug("Request({0}): EndPvPBattle win={1}, rivalKey={2}, type={3}", (object)__session.ID, (object)win, Log.FormatObjectLazy(rivalKey), Log.FormatObjectLazy(type));
+            Log.Debug("Request({0}): EndPvPBattle win={1}, rivalKey={2}, type={3}", __session.ID, win, Log.FormatObjectLazy(rivalKey), Log.FormatObjectLazy(type));
 
             __output.Write(1);
             try
@@ -491,17 +491,17 @@ namespace Pokemon
                 // results recorded here appear only in the Debug and Error logs.
                 var __ret = _handler.EndPvPBattle(((PokemonPlayer)__session.GetSession()), win, rivalKey, type);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
             }
             PerfStatistic.AddItem("IGameService.EndPvPBattle", (int)__timer.End());
@@ -518,24 +518,24 @@ namespace Pokemon
             BinaryStreamWriter __output = new BinaryStreamWriter();
 
 
-            Log.Debug("Request({0}): GetPvPInfo ", (object)__session.ID);
+            Log.Debug("Request({0}): GetPvPInfo ", __session.ID);
 
             __output.Write(1);
             try
             {
                 var __ret = await _handler.GetPvPInfo(((PokemonPlayer)__session.GetSession()));
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
             }
             PerfStatistic.AddItem("IGameService.GetPvPInfo", (int)__timer.End());
@@ -553,7 +553,7 @@ namespace Pokemon
             PvpType type;
             type = (PvpType)__reader.ReadInt();
 
-            Log.Debug("Request({0}): BuyPvPBattleCount type={1}", (object)__session.ID, Log.FormatObjectLazy(type));
+            Log.Debug("Request({0}): BuyPvPBattleCount type={1}", __session.ID, Log.FormatObjectLazy(type));
 
             __output.Write(1);
             try
@@ -563,17 +563,17 @@ namespace Pokemon
                 var __ret = _handler.BuyPvPBattleCount(((PokemonPlayer)__session.GetSession()), type);
                                                                         SuccessLog?.Invoke(__session.GetSession(), "购买PVP战斗次数", new {type = type}, __ret);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, (object)(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, (__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                                         ExceptionLog?.Invoke(__session.GetSession(), "购买PVP战斗次数", new object[] {
                                                                         type }, __e);
@@ -594,7 +594,7 @@ namespace Pokemon
             int shop;
             __reader.Read(out shop);
 
-            Log.Debug("Request({0}): RefreshShop shop={1}", (object)__session.ID, (object)shop);
+            Log.Debug("Request({0}): RefreshShop shop={1}", __session.ID, shop);
 
             __output.Write(1);
             try
@@ -602,17 +602,17 @@ namespace Pokemon
                 // This method calls neither the success log nor the exception log.
                 var __ret = _handler.RefreshShop(((PokemonPlayer)__session.GetSession()), shop);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
             }
             PerfStatistic.AddItem("IGameService.RefreshShop", (int)__timer.End());
@@ -635,7 +635,7 @@ namespace Pokemon
             __reader.Read(out id);
             __reader.Read(out count);
 
-            Log.Debug("Request({0}): BuyShopItem shop={1}, id={2}, count={3}", (object)__session.ID, (object)shop, (object)id, (object)count);
+            Log.Debug("Request({0}): BuyShopItem shop={1}, id={2}, count={3}", __session.ID, shop, id, count);
 
             __output.Write(1);
             try
@@ -644,17 +644,17 @@ namespace Pokemon
                 var __ret = _handler.BuyShopItem(((PokemonPlayer)__session.GetSession()), shop, id, count);
                                                                         SuccessLog?.Invoke(__session.GetSession(), "购买商店物品", new {shop = shop, id = id, count = count}, __ret);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                                         ExceptionLog?.Invoke(__session.GetSession(), "购买商店物品", new object[] {
                                                                         shop, id, count }, __e);
@@ -675,7 +675,7 @@ namespace Pokemon
             List<int> ids;
             __reader.Read(out ids);
 
-            Log.Debug("Request({0}): CallbackPokemons ids={1}", (object)__session.ID, Log.FormatObjectLazy(ids));
+            Log.Debug("Request({0}): CallbackPokemons ids={1}", __session.ID, Log.FormatObjectLazy(ids));
 
             __output.Write(1);
             try
@@ -685,17 +685,17 @@ namespace Pokemon
                 var __ret = _handler.CallbackPokemons(((PokemonPlayer)__session.GetSession()), ids);
                                                                         SuccessLog?.Invoke(__session.GetSession(), "回收宝可梦", new {ids = ids}, __ret);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                                         ExceptionLog?.Invoke(__session.GetSession(), "回收宝可梦", new object[] {
                                                                         ids }, __e);
@@ -715,7 +715,7 @@ namespace Pokemon
             int id;
             __reader.Read(out id);
 
-            Log.Debug("Request({0}): ExchangePokemon id={1}", (object)__session.ID, (object)id);
+            Log.Debug("Request({0}): ExchangePokemon id={1}", __session.ID, id);
 
             __output.Write(1);
             try
@@ -725,17 +725,17 @@ namespace Pokemon
                 var __ret = _handler.ExchangePokemon(((PokemonPlayer)__session.GetSession()), id);
                                                                         SuccessLog?.Invoke(__session.GetSession(), "碎片兑换宝可梦", new {id = id}, __ret);
                 __output.Write(0);
-                Log.Debug("Reply({0}) {1}", (object)__session.ID, Log.FormatObjectLazy(__ret));
+                Log.Debug("Reply({0}) {1}", __session.ID, Log.FormatObjectLazy(__ret));
                 __output.Write(__ret);
             }
             catch (ServiceException __e)
             {
-                Log.Debug("\tRequest({0}) error:{1} message:{2}", (object)__session.ID, (object)(__e.ErrCode), (object)(__e.Message));
+                Log.Debug("\tRequest({0}) error:{1} message:{2}", __session.ID, __e.ErrCode, __e.Message);
                 WriteErrorReply(__output, __e.ErrCode, __e.Message);
             }
             catch (Exception __e)
             {
-                Log.Error("\tRequest({0}) internal error: {1}\n{2}", (object)__session.ID, __e.Message, __e.StackTrace);
+                Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, __e.Message, __e.StackTrace);
                 WriteErrorReply(__output, -1, "generic service error.");
                                                                         ExceptionLog?.Invoke(__session.GetSession(), "碎片兑换宝可梦", new object[] {
                                                                         id }, __e);

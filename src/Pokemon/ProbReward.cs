@@ -17,7 +17,7 @@ namespace Pokemon
             ProbReward reward = new ProbReward();
             if (string.IsNullOrEmpty(str))
             {
-                Log.Error("ProbReward::Parse:null or empty str", new object[0]);
+                Log.Error("ProbReward::Parse:null or empty str");
             }
             else
             {
