@@ -67,13 +67,13 @@ namespace Pokemon {
                     // The delegate is copied to a local before the null check. If another thread
                     // clears the field between the check and the call, this avoids a null
                     // invocation.
-                    var __nv5044 = SuccessLog;
-                    if ((__nv5044 != null)) {
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
                         // SuccessLog gets the session object, a fixed label, the request arguments
                         // as an anonymous object, and the result. It runs before the 0 status is
                         // written, so if it throws, the generic catch handles that as an internal
                         // error.
-                        __nv5044(__session.GetSession(), "领取每日钻石消费活动", new { id }, __result);
+                        successLog(__session.GetSession(), "领取每日钻石消费活动", new { id }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -93,12 +93,12 @@ namespace Pokemon {
                     // ExceptionLog runs only for non-ServiceException failures. It gets the
                     // request arguments as an object array, in the same order they were read from
                     // the stream.
-                    var __nv5045 = ExceptionLog;
-                    if ((__nv5045 != null)) {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
                         // The label here must match the one passed to SuccessLog in the same
                         // handler, so that success and failure entries for one action share a
                         // name.
-                        __nv5045(__session.GetSession(), "领取每日钻石消费活动", new object[] {
+                        exceptionLog(__session.GetSession(), "领取每日钻石消费活动", new object[] {
                                     id}, e);
                     }
                 }
@@ -119,9 +119,9 @@ namespace Pokemon {
                 // and uses its own log label.
                 GetMailItemRet __result = this._handler.GetDailyRechargedGift(((PokemonPlayer)(__session.GetSession())), id);
                 {
-                    var __nv5053 = SuccessLog;
-                    if ((__nv5053 != null)) {
-                        __nv5053(__session.GetSession(), "领取每日充值活动", new { id }, __result);
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
+                        successLog(__session.GetSession(), "领取每日充值活动", new { id }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -136,9 +136,9 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5054 = ExceptionLog;
-                    if ((__nv5054 != null)) {
-                        __nv5054(__session.GetSession(), "领取每日充值活动", new object[] {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
+                        exceptionLog(__session.GetSession(), "领取每日充值活动", new object[] {
                                     id}, e);
                     }
                 }
@@ -274,11 +274,11 @@ namespace Pokemon {
                 // to DigMining.
                 DigMiningRet __result = this._handler.DigMining(((PokemonPlayer)(__session.GetSession())), hang, lie, useItem);
                 {
-                    var __nv5062 = SuccessLog;
-                    if ((__nv5062 != null)) {
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
                         // The anonymous object's property names become the argument names in the
                         // success log. Renaming the locals would change those names.
-                        __nv5062(__session.GetSession(), "开始挖一个块", new { hang, lie, useItem }, __result);
+                        successLog(__session.GetSession(), "开始挖一个块", new { hang, lie, useItem }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -293,9 +293,9 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5063 = ExceptionLog;
-                    if ((__nv5063 != null)) {
-                        __nv5063(__session.GetSession(), "开始挖一个块", new object[] {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
+                        exceptionLog(__session.GetSession(), "开始挖一个块", new object[] {
                                     hang,
                                     lie,
                                     useItem}, e);
@@ -320,9 +320,9 @@ namespace Pokemon {
                 // contrast, is a list.
                 Pokemon.Item __result = this._handler.PickMining(((PokemonPlayer)(__session.GetSession())), hang, lie);
                 {
-                    var __nv5069 = SuccessLog;
-                    if ((__nv5069 != null)) {
-                        __nv5069(__session.GetSession(), "收取一个块", new { hang, lie }, __result);
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
+                        successLog(__session.GetSession(), "收取一个块", new { hang, lie }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -337,9 +337,9 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5070 = ExceptionLog;
-                    if ((__nv5070 != null)) {
-                        __nv5070(__session.GetSession(), "收取一个块", new object[] {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
+                        exceptionLog(__session.GetSession(), "收取一个块", new object[] {
                                     hang,
                                     lie}, e);
                     }
@@ -363,9 +363,9 @@ namespace Pokemon {
                 // requested digs is up to PickAllMining.
                 List<Pokemon.Item> __result = this._handler.PickAllMining(((PokemonPlayer)(__session.GetSession())), digs);
                 {
-                    var __nv5075 = SuccessLog;
-                    if ((__nv5075 != null)) {
-                        __nv5075(__session.GetSession(), "一键收取挖矿", new { digs }, __result);
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
+                        successLog(__session.GetSession(), "一键收取挖矿", new { digs }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -380,9 +380,9 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5076 = ExceptionLog;
-                    if ((__nv5076 != null)) {
-                        __nv5076(__session.GetSession(), "一键收取挖矿", new object[] {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
+                        exceptionLog(__session.GetSession(), "一键收取挖矿", new object[] {
                                     digs}, e);
                     }
                 }
@@ -405,9 +405,9 @@ namespace Pokemon {
                 // to an occupation by an int id rather than by coordinates.
                 MiningOccupy __result = this._handler.OccupyMining(((PokemonPlayer)(__session.GetSession())), hang, lie);
                 {
-                    var __nv5083 = SuccessLog;
-                    if ((__nv5083 != null)) {
-                        __nv5083(__session.GetSession(), "挖矿占领", new { hang, lie }, __result);
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
+                        successLog(__session.GetSession(), "挖矿占领", new { hang, lie }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -422,9 +422,9 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5084 = ExceptionLog;
-                    if ((__nv5084 != null)) {
-                        __nv5084(__session.GetSession(), "挖矿占领", new object[] {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
+                        exceptionLog(__session.GetSession(), "挖矿占领", new object[] {
                                     hang,
                                     lie}, e);
                     }
@@ -446,9 +446,9 @@ namespace Pokemon {
                 // to check.
                 Pokemon.Item __result = this._handler.PickOccupyMining(((PokemonPlayer)(__session.GetSession())), id);
                 {
-                    var __nv5089 = SuccessLog;
-                    if ((__nv5089 != null)) {
-                        __nv5089(__session.GetSession(), "收取挖矿占领", new { id }, __result);
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
+                        successLog(__session.GetSession(), "收取挖矿占领", new { id }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -463,9 +463,9 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5090 = ExceptionLog;
-                    if ((__nv5090 != null)) {
-                        __nv5090(__session.GetSession(), "收取挖矿占领", new object[] {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
+                        exceptionLog(__session.GetSession(), "收取挖矿占领", new object[] {
                                     id}, e);
                     }
                 }
@@ -488,9 +488,9 @@ namespace Pokemon {
                 // extension. The debug log prints it without lazy formatting.
                 bool __result = this._handler.KillMiningBoss(((PokemonPlayer)(__session.GetSession())), hang, lie);
                 {
-                    var __nv5094 = SuccessLog;
-                    if ((__nv5094 != null)) {
-                        __nv5094(__session.GetSession(), "击杀矿洞BOSS", new { hang, lie }, __result);
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
+                        successLog(__session.GetSession(), "击杀矿洞BOSS", new { hang, lie }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -505,9 +505,9 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5095 = ExceptionLog;
-                    if ((__nv5095 != null)) {
-                        __nv5095(__session.GetSession(), "击杀矿洞BOSS", new object[] {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
+                        exceptionLog(__session.GetSession(), "击杀矿洞BOSS", new object[] {
                                     hang,
                                     lie}, e);
                     }
@@ -530,9 +530,9 @@ namespace Pokemon {
                 // refers to the returned class, not the handler method.
                 StartAutoDig __result = this._handler.StartAutoDig(((PokemonPlayer)(__session.GetSession())), count);
                 {
-                    var __nv5099 = SuccessLog;
-                    if ((__nv5099 != null)) {
-                        __nv5099(__session.GetSession(), "开始自动挖矿", new { count }, __result);
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
+                        successLog(__session.GetSession(), "开始自动挖矿", new { count }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -547,9 +547,9 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5100 = ExceptionLog;
-                    if ((__nv5100 != null)) {
-                        __nv5100(__session.GetSession(), "开始自动挖矿", new object[] {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
+                        exceptionLog(__session.GetSession(), "开始自动挖矿", new object[] {
                                     count}, e);
                     }
                 }
@@ -568,9 +568,9 @@ namespace Pokemon {
                 // the exception log gets an empty array.
                 bool __result = this._handler.BuyTansuoli(((PokemonPlayer)(__session.GetSession())));
                 {
-                    var __nv5106 = SuccessLog;
-                    if ((__nv5106 != null)) {
-                        __nv5106(__session.GetSession(), "购买探索力", new { }, __result);
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
+                        successLog(__session.GetSession(), "购买探索力", new { }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -585,11 +585,11 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5107 = ExceptionLog;
-                    if ((__nv5107 != null)) {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
                         // An empty array is passed rather than null, so ExceptionLog can count on
                         // an argument list being there.
-                        __nv5107(__session.GetSession(), "购买探索力", new object[0], e);
+                        exceptionLog(__session.GetSession(), "购买探索力", new object[0], e);
                     }
                 }
             }
@@ -606,9 +606,9 @@ namespace Pokemon {
                 // This has the same shape as BuyTansuoli: no request arguments and a bool result.
                 bool __result = this._handler.BuyBomb(((PokemonPlayer)(__session.GetSession())));
                 {
-                    var __nv5114 = SuccessLog;
-                    if ((__nv5114 != null)) {
-                        __nv5114(__session.GetSession(), "购买炸弹", new { }, __result);
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
+                        successLog(__session.GetSession(), "购买炸弹", new { }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -623,9 +623,9 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5115 = ExceptionLog;
-                    if ((__nv5115 != null)) {
-                        __nv5115(__session.GetSession(), "购买炸弹", new object[0], e);
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
+                        exceptionLog(__session.GetSession(), "购买炸弹", new object[0], e);
                     }
                 }
             }
@@ -675,9 +675,9 @@ namespace Pokemon {
                 // throwing log delegate would turn a completed purchase into an error reply.
                 BuyShopItemRet __result = this._handler.BuyMysteryShopItem(((PokemonPlayer)(__session.GetSession())), index);
                 {
-                    var __nv5120 = SuccessLog;
-                    if ((__nv5120 != null)) {
-                        __nv5120(__session.GetSession(), "购买神秘商店物品", new { index }, __result);
+                    var successLog = SuccessLog;
+                    if (successLog != null) {
+                        successLog(__session.GetSession(), "购买神秘商店物品", new { index }, __result);
                     }
                 }
                 __writer.Write(0);
@@ -692,9 +692,9 @@ namespace Pokemon {
                 Log.Error("\tRequest({0}) internal error: {1}\n{2}", __session.ID, e.Message, e.StackTrace);
                 base.WriteErrorReply(__writer, -1, "generic service error.");
                 {
-                    var __nv5121 = ExceptionLog;
-                    if ((__nv5121 != null)) {
-                        __nv5121(__session.GetSession(), "购买神秘商店物品", new object[] {
+                    var exceptionLog = ExceptionLog;
+                    if (exceptionLog != null) {
+                        exceptionLog(__session.GetSession(), "购买神秘商店物品", new object[] {
                                     index}, e);
                     }
                 }
