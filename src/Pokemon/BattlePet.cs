@@ -116,9 +116,9 @@ namespace Pokemon
         /// </summary>
         public bool IsHit(ActiveSkill skill, BattlePet target, Random rand)
         {
-            double num = (this.Hit + (this.HitFactor * skill.data.hit)) - target.Dod;
-            double num2 = ((double) rand.Next(100)) / 100.0;
-            if (num2 < num)
+            double hitChance = (this.Hit + (this.HitFactor * skill.data.hit)) - target.Dod;
+            double hitRoll = ((double) rand.Next(100)) / 100.0;
+            if (hitRoll < hitChance)
             {
                 Log.Debug("skill hit:");
                 return true;
@@ -139,15 +139,15 @@ namespace Pokemon
                 {
                     int aTKDamage = this.GetATKDamage(skill);
                     double cri = this.Cri;
-                    double num3 = 1.0;
+                    double critMultiplier = 1.0;
                     // Same 0.00 to 0.99 roll as IsHit, so Cri is a fraction: 0.25 gives a 25% crit
                     // chance.
-                    double num4 = ((double) rand.Next(100)) / 100.0;
-                    if (num4 < cri)
+                    double critRoll = ((double) rand.Next(100)) / 100.0;
+                    if (critRoll < cri)
                     {
-                        num3 = this.CriDamage - target.AntiCriDamage;
+                        critMultiplier = this.CriDamage - target.AntiCriDamage;
                     }
-                    target.SetDamage((int) (aTKDamage * num3));
+                    target.SetDamage((int) (aTKDamage * critMultiplier));
                     return;
                 }
                 case 1:

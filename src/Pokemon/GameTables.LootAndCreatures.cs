@@ -522,17 +522,17 @@ namespace Pokemon
                     dictionary[1] += (int)(gold * percent);
                 table_宝可梦 tElf1 = GameTables.GetPmClassData(pmInfo.type);
                 int constB = tElf1.parseStarUpCost[0].type;
-                int num1 = 0;
+                int starCostItems = 0;
                 // Adds the per-star costs for stars 1 through star-1 only. For example, star 3
                 // adds entries 0 and 1. The item id is always taken from entry 0.
                 for (int i = 0; i < pmInfo.star - 1; i++)
                 {
-                    num1 += tElf1.parseStarUpCost[i].count;
+                    starCostItems += tElf1.parseStarUpCost[i].count;
                 }
-                if (num1 > 0 && type == 0)
-                    dictionary.Add(constB, num1);
-                else if (num1 > 0 && type == 1)
-                    dictionary.Add(constB, (int)(num1 * percent));
+                if (starCostItems > 0 && type == 0)
+                    dictionary.Add(constB, starCostItems);
+                else if (starCostItems > 0 && type == 1)
+                    dictionary.Add(constB, (int)(starCostItems * percent));
             }
             // Intimacy gives gold at eachLoveNeedGold per point. It also gives a love item, but
             // only after the rebirth Intimacy rate is applied and the result is divided by the
@@ -556,11 +556,11 @@ namespace Pokemon
                 if (tItem != null && tItem.number1 > 0)
                 {
                     love = (int)(love * tPetRebirth.Intimacy);
-                    int num3 = love / tItem.number1;
-                    if (num3 > 0 && type == 0)
-                        dictionary.Add(Constant.ElfRecycleScaleLoveItem, num3);
-                    else if (num3 > 0 && type == 1)
-                        dictionary.Add(Constant.ElfRecycleScaleLoveItem, (int)(num3 * percent));
+                    int loveItems = love / tItem.number1;
+                    if (loveItems > 0 && type == 0)
+                        dictionary.Add(Constant.ElfRecycleScaleLoveItem, loveItems);
+                    else if (loveItems > 0 && type == 1)
+                        dictionary.Add(Constant.ElfRecycleScaleLoveItem, (int)(loveItems * percent));
                 }
             }
             // The quality row comes from the upgraded form tElf.upElf, but the refunded prices
@@ -701,51 +701,51 @@ namespace Pokemon
             //---洗练
             if (pmInfo.effort.atk > 0)
             {
-                int num1 = (int)(pmInfo.effort.atk * tPetRebirth.strive);
-                if (num1 > 0 && type == 0)
-                    dictionary.Add(Constant.rebornAtkStone, num1);
-                else if (num1 > 0 && type == 1)
-                    dictionary.Add(Constant.rebornAtkStone, (int)(num1 * percent));
+                int atkStones = (int)(pmInfo.effort.atk * tPetRebirth.strive);
+                if (atkStones > 0 && type == 0)
+                    dictionary.Add(Constant.rebornAtkStone, atkStones);
+                else if (atkStones > 0 && type == 1)
+                    dictionary.Add(Constant.rebornAtkStone, (int)(atkStones * percent));
             }
             if (pmInfo.effort.def > 0)
             {
-                int num2 = (int)(pmInfo.effort.def * tPetRebirth.strive);
-                if (num2 > 0 && type == 0)
-                    dictionary.Add(Constant.rebornDefStone, num2);
-                else if (num2 > 0 && type == 1)
-                    dictionary.Add(Constant.rebornDefStone, (int)(num2 * percent));
+                int defStones = (int)(pmInfo.effort.def * tPetRebirth.strive);
+                if (defStones > 0 && type == 0)
+                    dictionary.Add(Constant.rebornDefStone, defStones);
+                else if (defStones > 0 && type == 1)
+                    dictionary.Add(Constant.rebornDefStone, (int)(defStones * percent));
             }
             if (pmInfo.effort.hp > 0)
             {
-                int num3 = (int)(pmInfo.effort.hp * tPetRebirth.strive);
-                if (num3 > 0 && type == 0)
-                    dictionary.Add(Constant.rebornHpStone, num3);
-                else if (num3 > 0 && type == 1)
-                    dictionary.Add(Constant.rebornHpStone, (int)(num3 * percent));
+                int hpStones = (int)(pmInfo.effort.hp * tPetRebirth.strive);
+                if (hpStones > 0 && type == 0)
+                    dictionary.Add(Constant.rebornHpStone, hpStones);
+                else if (hpStones > 0 && type == 1)
+                    dictionary.Add(Constant.rebornHpStone, (int)(hpStones * percent));
             }
             if (pmInfo.effort.spAtk > 0)
             {
-                int num4 = (int)(pmInfo.effort.spAtk * tPetRebirth.strive);
-                if (num4 > 0 && type == 0)
-                    dictionary.Add(Constant.rebornSpAtkStone, num4);
-                else if (num4 > 0 && type == 1)
-                    dictionary.Add(Constant.rebornSpAtkStone, (int)(num4 * percent));
+                int spAtkStones = (int)(pmInfo.effort.spAtk * tPetRebirth.strive);
+                if (spAtkStones > 0 && type == 0)
+                    dictionary.Add(Constant.rebornSpAtkStone, spAtkStones);
+                else if (spAtkStones > 0 && type == 1)
+                    dictionary.Add(Constant.rebornSpAtkStone, (int)(spAtkStones * percent));
             }
             if (pmInfo.effort.spDef > 0)
             {
-                int num5 = (int)(pmInfo.effort.spDef * tPetRebirth.strive);
-                if (num5 > 0 && type == 0)
-                    dictionary.Add(Constant.rebornSpDefStone, num5);
-                else if (num5 > 0 && type == 1)
-                    dictionary.Add(Constant.rebornSpDefStone, (int)(num5 * percent));
+                int spDefStones = (int)(pmInfo.effort.spDef * tPetRebirth.strive);
+                if (spDefStones > 0 && type == 0)
+                    dictionary.Add(Constant.rebornSpDefStone, spDefStones);
+                else if (spDefStones > 0 && type == 1)
+                    dictionary.Add(Constant.rebornSpDefStone, (int)(spDefStones * percent));
             }
             if (pmInfo.effort.speed > 0)
             {
-                int num6 = (int)(pmInfo.effort.speed * tPetRebirth.strive);
-                if (num6 > 0 && type == 0)
-                    dictionary.Add(Constant.rebornSpeedStone, num6);
-                else if (num6 > 0 && type == 1)
-                    dictionary.Add(Constant.rebornSpeedStone, (int)(num6 * percent));
+                int speedStones = (int)(pmInfo.effort.speed * tPetRebirth.strive);
+                if (speedStones > 0 && type == 0)
+                    dictionary.Add(Constant.rebornSpeedStone, speedStones);
+                else if (speedStones > 0 && type == 1)
+                    dictionary.Add(Constant.rebornSpeedStone, (int)(speedStones * percent));
             }
             // This pass runs after every category has been merged, so a card or stone id picked up
             // from several sources is scaled once on its total. Under type 0 the row's per-item
