@@ -279,6 +279,12 @@ namespace Game
                     DataStorage.UpdatePokemonPetPvPInfo(key, pvpInfo.ToTPetPvPInfoData(key));//恢复petPvpInfo
                 else
                     Log.Warning("restore petPvpInfo is fail sid:{0} pid:{1}", key.sid, key.pid);
+                if (player != null)
+                {
+                    // As in the full rollback, the live player takes the restored PvP records.
+                    player._pvpInfo = petPvpInfo;
+                    player._petPvpInfo = pvpInfo;
+                }
             }
             PlayerInfoData infoData = null;
             if (types.Contains("3") || types.Contains("info"))//有该字段的时候替换

@@ -412,10 +412,7 @@ namespace Game {
             }
             mail.message = GameTables.Constant.GMMailMessage.Replace("{value}", items);
             mail.title = GameTables.Constant.GMMailTitle.Replace("{value}", items);
-            // The same mail goes to this pid on every hosted server id, not only the given sid.
-            foreach (var s in serverIdList) {
-                await VeldaTec.DataStorage.SendMailAsync(new PlayerKey((short)s, key.pid), "", EasyGame.JSON.Serialize(mail), "");
-            }
+            await VeldaTec.DataStorage.SendMailAsync(key, "", EasyGame.JSON.Serialize(mail), "");
             IGameNotifyProxy.OnNewMail(key);
         }
 

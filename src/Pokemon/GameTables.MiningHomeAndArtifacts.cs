@@ -215,10 +215,9 @@ namespace Pokemon
 			for (int i = 0; i < listCount; ++i)
 			{
 				var need = 宝可梦组合[i].elfs;
-				// The union's size equals need.Count only when no type in pmTypes lies outside
-				// need, which is a subset test in the opposite direction from the variable names.
-				// Distinct counting also assumes need holds no duplicates.
-				if (pmTypes.Union(need).Count() != need.Count) continue;
+				// A combo counts only when every type it needs is among pmTypes; extra types do no
+				// harm.
+				if (need.Except(pmTypes).Any()) continue;
 				var effTid = GetTEffect(宝可梦组合[i].effectId);
 				if (effTid == null) continue;
 				// Every matching combo adds its effect into the same accumulator, so the bonuses
@@ -587,10 +586,9 @@ namespace Pokemon
 				}
 				else
 				{
-					// This merges with a flat recovery item of the same type. It mutates that
-					// element, which may be shared with the Constant array if Item is a reference
-					// type.
-					list[index].count += item.count;
+					// This merges with a flat recovery item of the same type into a new element,
+					// so the Constant array's item keeps its count.
+					list[index] = new Item(item.type, list[index].count + item.count);
 				}
 			}
 			return list;

@@ -776,6 +776,7 @@ namespace Pokemon
                 // The new leader is set before RemoveMember runs, so the guild always has a leader
                 // in memory.
                 assist.info.position = GuildPositionType.Leader;
+                chairmanName = assist.playerInfo.name;
 
                 logParams.Add(assist.playerInfo.name);
 
@@ -867,8 +868,9 @@ namespace Pokemon
                 target.Save();
                 var player = member.Player;
                 // The new leader receives no position push here and sees the change through normal
-                // data sync.
-                player.Connection.OnPositionChange(member.info.position);
+                // data sync. The old leader is told only while attached on this server.
+                if (player != null)
+                    player.Connection.OnPositionChange(member.info.position);
             }
             else if (position == GuildPositionType.Assist)
             {

@@ -793,7 +793,8 @@ namespace Pokemon
             {
                 var board = Alloc(sid).Rankings[RankType.PetPVP].RankList;
                 board.Insert(Math.Min(pvpInfo.rank - 1, board.Count), new PlayerRankData(info, 0, pvpInfo.rank));
-                _petPvpInfos.Add(playerKey, pvpInfo);
+                // The pet arena keeps its own copy, so a swap there leaves the career rank alone.
+                _petPvpInfos.Add(playerKey, JSON.Parse<PvpInfo>(JSON.Serialize(pvpInfo)));
                 Game.VeldaTec.DataStorage.CreatePokemonPetPvPInfo(pvpInfo.ToTPetPvPInfoData(playerKey));
                 Game.VeldaTec.DataStorage.UpdatePlayerRankValue(playerKey, (int)RankType.PetPVP + 1, pvpInfo.rank);
             }
@@ -939,7 +940,7 @@ namespace Pokemon
             if (item.ranks[(int)RankType.SevenRegister].value >= 200000) maxRank = 10;//亲亲版单独奖励数量
 
             //发奖励
-            PRankServer.SendConsumptionRankReward(sid, (int)RankType.SevenRegister);
+            PokemonPlayer.SendRetRankReward(sid);
 
             string sqlString = "DELETE FROM t_huo_qinqin_join WHERE sid = '" + sid + "';";
             await DatabaseMysql.ExecuteAsync(sqlString);//delete表里数据

@@ -82,12 +82,12 @@ namespace Pokemon
                     }
                     var fcount = fcountList[0] + 1;
                     Log.Info("fcount:{0}", fcount);
+                    DatabaseMysql.ExecuteSQL("update t_player set fcount=@p0 where sid=@p1 and pid=@p2;", fcount, user.fsid, user.fpid);
                     foreach (var item in GameTables.THuoInviteTbl.Values)
                     {
                         if (fcount == item.data.count)
                         {
                             SendSystemMail(new PlayerKey(user.fsid, user.fpid), "邀请奖励", string.Format("您邀请的第{0}名好友[{1}]通过了20关", fcount, this.data.info.name), item.data.rewardList);
-                            DatabaseMysql.ExecuteSQL("update t_player set fcount=@p0 where sid=@p1 and pid=@p2;", fcount, user.fsid, user.fpid);
                             break;
                         }
                     }

@@ -567,13 +567,12 @@ namespace Pokemon{
                 throw new ArgumentException ("minus count", "count");
             }
        
-            // The gem balance is lowered before the check, so an overspend leaves the negative
-            // balance in memory while skipping the save, the activities and the logs.
-            Info.gem -= count;
-            if (Info.gem < 0) {
+            // An overspend leaves the balance as it is and fails like a minus count.
+            if (Info.gem < count) {
                 Log.Warning ("消耗数量错误");
-                return;
+                throw new InvalidOperationException ("not enough gem");
             }
+            Info.gem -= count;
             UpdatePlayerInfo (true);
             GemSpendActivity (count);
             OpLog ("消费钻石", JSON.Serialize (new { reason=reason, spend=count, id=itemId, count=itemCount }), JSON.Serialize (new { count = Info.gem }));

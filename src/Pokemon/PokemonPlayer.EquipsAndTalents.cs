@@ -495,7 +495,7 @@ namespace Pokemon
                 if (removePmData.slot == 0)
                 {
                     teamChg = true;
-                    team.gridConfig.RemoveAll(x => x.index == removePmData.slot);
+                    team.gridConfig.RemoveAll(x => x.id == removePmData.id);
                 }
                 //去除宝可梦神器
                 if (removePmData.artifact != 0)

@@ -112,11 +112,10 @@ namespace Pokemon
                     ef = true;
                 }
 
-                // A pet with slot 0 is cleared from the team grid by its type. Any grid entry with
-                // that pet type is removed.
+                // A pet with slot 0 is cleared from the team grid by its id.
                 if (pmInfoData.slot == 0)
                 {
-                    team.gridConfig.RemoveAll(e => e.pet == pmInfoData.type);
+                    team.gridConfig.RemoveAll(e => e.id == pmInfoData.id);
                     f = true;
                 }
                 // Only the first artifact that lists this pet type has its equip cleared.

@@ -221,6 +221,11 @@ namespace Pokemon
                 Log.Error("UseSkillBook:skill book:{0} point to a not exist skill:{1}", skillBook.id, skillBook.number1);
                 return false;
             }
+            if (!data.parsedLearnSkill.Contains(skill.id))
+            {
+                Log.Warning("UseSkillBook:daldedor:{0} can not learn skill:{1}", data.id, skill.id);
+                return false;
+            }
             // 该技能是否已经习得
             int index = elf.skills.IndexOf(skill.id);
             if (index != -1)

@@ -243,7 +243,7 @@ namespace Pokemon
             var treasures = WordTreasure.CheckTeam(Info.id);
             foreach (var treasure in treasures)
             {
-                var playerData = treasure.treasureItems.FirstOrDefault(e => e != null && (long)e.player.id == (long)Key);
+                var playerData = treasure.treasureItems.FirstOrDefault(e => e != null && e.player != null && (long)e.player.id == (long)Key);
                 if (playerData == null) continue;
                 ThresurePmsTeam team = _Treasure.team.FirstOrDefault(e => e.teamId == playerData.teamid);
 
@@ -388,7 +388,7 @@ namespace Pokemon
                 Log.Error("冷却时间已过");
                 return null;
             }
-            int multiple = (GameTables.Constant.playerTreasureWait / 60 - span.Minutes) / 10 + 1;
+            int multiple = (GameTables.Constant.playerTreasureWait / 60 - (int)span.TotalMinutes) / 10 + 1;
 
             Item cost = GameTables.Constant.TreasureClearConsume.ToItem(GameTables.itemSeparator1);
             cost.count = cost.count * multiple;
@@ -555,7 +555,7 @@ namespace Pokemon
             if (treasureBattleStart.status == 1)
             {
                 TreasureItemPlayer data =
-                    treasure.treasureItems.FirstOrDefault(e => e.player.id == treasureBattleStart.player);
+                    treasure.treasureItems.FirstOrDefault(e => e.player != null && e.player.id == treasureBattleStart.player);
                 if (data == null)
                 {
                     Log.Debug("逻辑错误!");
@@ -569,7 +569,7 @@ namespace Pokemon
                     data.StartTime = data.StartTime.AddHours(extime);
                     data.ProtectSeconds = GameTables.Constant.TreasureProtection;
 
-                    SendSystemMail(Info.id, "矿洞", "您成功掠夺了矿洞，获得了这些战利品", string.Format("{0};{1}", table.Type, exCount));
+                    SendSystemMail(Info.id, "矿洞", "您成功掠夺了矿洞，获得了这些战利品", string.Format("{0};{1}", thisGet.type, thisGet.count));
 
                     TreasureBattleReport report =
                         new TreasureBattleReport(RepotId(), Info, data.player, 6, thisGet, now);
@@ -599,7 +599,7 @@ namespace Pokemon
                 if (treasureBattleStart.player != 0)
                 {
                     TreasureItemPlayer data =
-                        treasure.treasureItems.FirstOrDefault(e => e.player.id == treasureBattleStart.player);
+                        treasure.treasureItems.FirstOrDefault(e => e.player != null && e.player.id == treasureBattleStart.player);
                     if (data == null)
                     {
                         Log.Debug("逻辑错误!");
@@ -667,13 +667,13 @@ namespace Pokemon
                         WordTreasure.SendTreasureNotify(treasure);
                     }
                 }
-                if (revenge & change)
-                {
-                    long pid = treasureBattleStart.player;
-                    _Treasure.revenges.RemoveAll(e => e.Rival.id == pid);
-                }
-                UpdateTreasure();
             }
+            if (revenge & change)
+            {
+                long pid = treasureBattleStart.player;
+                _Treasure.revenges.RemoveAll(e => e.Rival.id == pid);
+            }
+            UpdateTreasure();
 
             return new TreasureEndRet { data = treasure, get = null };
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Pokemon;
 using Xunit;
 
@@ -8,7 +9,7 @@ namespace GameServer.Tests
     /// <summary>Idle catching, formation, creature growth and equipment, as a new player runs them.</summary>
     public partial class JobTests
     {
-        const int OnhookCatchPm = 3, UpgradeFormation = 9, MasterSkill = 11, UpgradePm = 21, UpgradePmLoveLv = 22,
+        const int OnhookCatchPm = 3, UpgradeFormation = 9, MasterSkill = 11, UpgradePm = 21, UpgradePmLoveLv = 22, UseSkillBook = 12,
             UpgradePmStar = 38, EquipNewEquip = 721, OnCatchSuccess = 750, RebornPokemons = 703;
 
         [Fact]
@@ -90,6 +91,33 @@ namespace GameServer.Tests
                 Assert.Equal(3, love.level);
                 client.Call(MasterSkill, w => { w.Write(starter); w.Write(1); w.Write(3002); }).Read(out mastered);
                 Assert.True(mastered);
+            }
+        }
+
+        [Fact]
+        public void SkillBookTeachesItsSkillOnlyToACreatureThatCanLearnIt()
+        {
+            int pid;
+            using (var client = NewPlayer(out pid))
+            {
+                // Book 800001 teaches 3002, which the starter 1001 learns; for a while its row lists 3001 alone.
+                MailTo(client, pid, "800001;1");
+                int starter = LoginOf(client).pmList[0].id;
+                var row = GameTables.GetPmClassData(StarterCreature);
+                var learnable = row.parsedLearnSkill;
+                bool learned;
+                OnServer(() => { row.parsedLearnSkill = new List<int> { 3001 }; return Task.CompletedTask; });
+                try
+                {
+                    client.Call(UseSkillBook, w => { w.Write(starter); w.Write(1); w.Write(800001); }).Read(out learned);
+                    Assert.False(learned);
+                }
+                finally
+                {
+                    OnServer(() => { row.parsedLearnSkill = learnable; return Task.CompletedTask; });
+                }
+                client.Call(UseSkillBook, w => { w.Write(starter); w.Write(1); w.Write(800001); }).Read(out learned);
+                Assert.True(learned);
             }
         }
 

@@ -127,6 +127,13 @@ namespace GameServer.Tests
                 Assert.Equal(before.items.Single(i => i.type == 12001).count, after.items.Single(i => i.type == 12001).count);
                 Assert.Equal(gem, after.playerInfo.gem);
                 Assert.Equal(before.pvpData.pvpInfo.rank, after.pvpData.pvpInfo.rank);
+                // Restoring the creatures brings back the arena record, for the online player too.
+                client.Call(BuyPvPBattleCount, w => w.Write(0));
+                server.Command(string.Format("PlayersRestore 1;{0} 2 {1}|{2} JobTestsPms", pid,
+                    DateTime.Now.AddDays(1).ToString(format), DateTime.Now.AddDays(-1).ToString(format)));
+                GetPvPInfoRet pvp;
+                client.Call(GetPvPInfo).Read(out pvp);
+                Assert.Equal(before.pvpData.pvpInfo.remainCount, pvp.pvpInfos.pvpInfo.remainCount);
             }
         }
     }

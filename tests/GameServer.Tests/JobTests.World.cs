@@ -120,11 +120,12 @@ namespace GameServer.Tests
         [Fact]
         public void TreasureMineIsTakenAndThenTakenOverByAnAttacker()
         {
-            int a, b;
+            int a, b, c;
             using (var holder = NewPlayer(out a))
             using (var attacker = NewPlayer(out b))
+            using (var pending = NewPlayer(out c))
             {
-                foreach (var client in new[] { holder, attacker })
+                foreach (var client in new[] { holder, attacker, pending })
                 {
                     LoginResult login;
                     client.Call(Login).Read(out login);
@@ -134,11 +135,17 @@ namespace GameServer.Tests
                 holder.Call(GetTreasureInfo).Read(out world);
                 int mine = world.SelectMany(z => z.treasures).First().ID;
                 BattleStartRet start;
+                // A third player's attack on a free pit is still open: its pit holds no player yet.
+                pending.Call(GetTreasureBattleStart, w => { w.Write(1); w.Write(mine); w.Write(new Game.PlayerKey(0, 0)); }).Read(out start);
+                Assert.Equal(2, start.status);
                 holder.Call(GetTreasureBattleStart, w => { w.Write(1); w.Write(mine); w.Write(new Game.PlayerKey(0, 0)); }).Read(out start);
                 Assert.Equal(2, start.status);
                 TreasureEndRet end;
                 holder.Call(AttackTreasureEnd, w => { w.Write(true); w.Write(false); }).Read(out end);
                 Assert.Contains(end.data.treasureItems, t => t.player != null && t.player.pid == a);
+                TreasurePlayer held;
+                holder.Call(GetTreasurePlayerInfo).Read(out held);
+                Assert.Equal(mine, held.team.Single(t => t.teamId == 1).treasureId);
                 // A taken pit is protected (-8) until the minute tick has counted its protection down.
                 var waited = Stopwatch.StartNew();
                 do
@@ -151,7 +158,6 @@ namespace GameServer.Tests
                 Assert.Contains(end.data.treasureItems, t => t.player != null && t.player.pid == b);
                 Assert.DoesNotContain(end.data.treasureItems, t => t.player != null && t.player.pid == a);
                 // The holder's own record gets the report of the attack, naming the attacker.
-                TreasurePlayer held;
                 holder.Call(GetTreasurePlayerInfo).Read(out held);
                 var report = held.reports.Last();
                 Assert.Equal(b, report.player.pid);

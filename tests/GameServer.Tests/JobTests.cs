@@ -207,7 +207,17 @@ namespace GameServer.Tests
                 List<GuildBaseInfo> guilds;
                 client.Call(GetGuildList).Read(out guilds);
                 Assert.Contains(guilds, g => g.id == guild.id);
-                client.Call(QuitGuild);
+                // The leader leaves a member behind, who leads on under their own name.
+                int member;
+                using (var other = NewPlayer(out member))
+                {
+                    other.Call(ApplyJoinGuild, w => w.Write(guild.id));
+                    client.Call(ApproveJoinGuild, w => { w.Write(new Game.PlayerKey(1, member)); w.Write(true); });
+                    client.Call(QuitGuild);
+                    GuildBaseInfo led;
+                    other.Call(GetGuildBaseInfo).Read(out led);
+                    Assert.Equal("p" + member, led.chairmanName);
+                }
             }
         }
     }
